@@ -1,0 +1,7 @@
+
+namespace TelroVan.UI.Controls.Job
+{
+    partial class ucTriggers
+    {
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Data.OleDb;
+using WinSCP;
+
+namespace ZALBEFEN.DataSync.SyncFile
+{
+    /// <summary>
+    /// Type of path generation for drive operation
+    /// </summary>
+    public enum SyncFilePathType
+    {
+        /// <summary>
+        /// The default
+        /// </summary>
+        Default,
+
+        /// <summary>
+        /// The drive
+        /// </summary>
+        Drive = 3
+    }
+
+
+}
