@@ -114,7 +114,7 @@ namespace TelroVan
             try
             {
                 // Errors in this method are swallowed, and finally always restores the cursor.
-                Cursor.Current = Cursors.WaitCursor;
+                System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
                 listViewHistory.Items.Clear();
                 chartLineLastNDays.DataSource = null;
 
@@ -259,7 +259,7 @@ namespace TelroVan
             }
             finally
             {
-                Cursor.Current = Cursors.Default;
+                System.Windows.Forms.Cursor.Current = Cursors.Default;
             }
         }
 
@@ -319,7 +319,7 @@ namespace TelroVan
 
                 if (listViewHistory.SelectedItems.Count > 0)
                 {
-                    Cursor.Current = Cursors.WaitCursor;
+                    System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
                     OutputMessage[] msgs = null;
                     String execGuid = ((SyncStatus)listViewHistory.SelectedItems[0].Tag).ExecGuid;
@@ -381,7 +381,7 @@ namespace TelroVan
             }
             finally
             {
-                Cursor.Current = Cursors.Default;
+                System.Windows.Forms.Cursor.Current = Cursors.Default;
             }
         }
 

@@ -1,10 +1,5 @@
-using DzLib;
-using AlravioUnifiedDLL.Service;
 using Microsoft.CSharp.RuntimeBinder;
 using Newtonsoft.Json;
-using OpenAPI;
-using OpenAPI.Service;
-using OpenAPI.Service.Connectors;
 using Quartz;
 using Quartz.Impl.AdoJobStore;
 using Quartz.Impl.AdoJobStore.Common;

@@ -5,7 +5,6 @@ using System;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using System.Security.Authentication;
-using OAuth2Wizard;
 using Newtonsoft.Json.Linq;
 using System.Net.Http;
 
@@ -52,7 +51,7 @@ namespace TelroVan
                 // mode other than the first is selected, and the query-string flag only for the
                 // second. A blank limit is saved as 0. Non-numeric limit text makes double.Parse
                 // throw. Bursting is always saved as false when the first rate window is selected.
-                object c = HttpConnection.BuildConnection(ConnectionName, this.textBoxURI.Text, 
+                object c = HttpConnection.BuildConnection(ConnectionName, "HTTP", 
                     comboBoxAuthMode.Text.ToLower().Replace(" ", "").Split('/')[0],
                     comboBoxAuthMode.SelectedIndex > 0 ? this.textBoxParamName.Text : "",
                     comboBoxAuthMode.SelectedIndex > 0 ? this.textBoxParamKey.Text : "",

@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Linq;
 using System.Threading.Tasks;
-using DZFileLibs;
 using System.Runtime.ExceptionServices;
 using System.Net;
 using System.Drawing;

@@ -98,6 +98,7 @@ namespace TelroVan
 
 		private bool IsFilteredOut(ZALBEFEN.DataSync.JobInfoPackageSummary p)
 		{
+			string filter = CurrentFilter;
 
 			// Returns true when any field contains filter. Fields are lowercased before comparing,
 			// so filter must be lowercase, while Guid must match exactly. Null tags, system names

@@ -3,12 +3,6 @@ using System.Web;
 using System.Windows.Forms;
 
 using ZALBEFEN.DataSync;
-using ZALBEFEN.DataLib.Drawing;
-using ZALBEFEN.DataLib;
-using ZALBEFEN.DataLib.Integration;
-using ZALBEFEN.DataLib.Drawing.Forms;
-using ZALBEFEN.DataLib.Documents.Excel;
-using ZALBEFEN.DataLib.Messaging;
 using System.ServiceProcess;
 using TelroVan;
 using Newtonsoft.Json;

@@ -1,17 +1,8 @@
-using ZALBEFEN.AppConfig;
-using ZALBEFEN.ClientServer;
-using ZALBEFEN.ClientServer.Job;
-using ZALBEFEN.CommonUtils;
 using ZALBEFEN.DataSync;
-using ZALBEFEN.DataSync.ConfigObjLib;
-using ZALBEFEN.DataSync.Enzo;
 using ZALBEFEN.DataSync.SyncFile;
 using TelroVan.Common;
-using DataZen.Shared.UI;
 using TelroVan.Controls;
 using TelroVan.UI;
-using OpenAPIControls.UIHelpers;
-using OpenAPIControls.UIHelpers.Forms.Azure;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -21,7 +12,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Windows.Forms;
-using DataZen.Shared;
 
 namespace TelroVan
 {

@@ -401,7 +401,7 @@ namespace TelroVan
         {
             try
             {
-                Cursor.Current = Cursors.WaitCursor;
+                System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
                 ucAgent selected = (ucAgent)sender;
                 SelectedAgent = selected;
                 _syncStore = selected.Store;
@@ -439,6 +439,7 @@ namespace TelroVan
                 SelectedAgent.IsSelected = true;
                 toolStripStatusLabelConnected.Text = SelectedAgent.AgentURL;
                 RefreshMenuStatus();
+                UpdatePanelVisibilities();
                 this.agentSettingsToolStripMenuItem.Enabled = true;
                 this.centralConnectionStringsToolStripMenuItem.Enabled = true;
                 this.newConnectionToolStripMenuItem.Enabled = true;
@@ -471,7 +472,7 @@ namespace TelroVan
             }
             finally
             {
-                Cursor.Current = Cursors.Default;
+                System.Windows.Forms.Cursor.Current = Cursors.Default;
             }
         }
 

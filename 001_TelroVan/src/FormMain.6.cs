@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Newtonsoft.Json;
-using AlravioDBManage;
 
 namespace TelroVan
 {
@@ -12,7 +11,7 @@ namespace TelroVan
     {
         internal OutputMessage LastOutputMessage { get; set; }
 
-        internal object LastOutputMessageAll { get; set; }
+        internal dynamic LastOutputMessageAll { get; set; }
 
         /// <summary>
         /// Puts the job-specific controls back to the no-selection state, clearing the selected

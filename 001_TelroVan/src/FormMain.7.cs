@@ -5,26 +5,14 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Net.Http;
 using System.Runtime.InteropServices;
-using DataZenSync;
-using DataZenManager;
 using System.Xml.Serialization;
 using System.IO;
-using ZALBEFEN.Messaging;
-using ZALBEFEN.Messaging.Queues.Remote;
-using DZ.Shared.ManagerConsole;
 using System.Diagnostics;
 using Quartz;
-using OAuth2Wizard;
 using TelroVan.Upgrade;
-using TelroVan.HTTPS;
 using ZALBEFEN;
 using BriteVio;
-using DataZenManager.Repository;
 using ZALBEFEN.DataSync;
-using DZDataLibs.Repository.BigData;
-using DZDataLibs.Repository.DataBase;
-using DZDataLibs.Repository.File;
-using ZALBEFEN.Messages;
 using Newtonsoft.Json;
 
 namespace TelroVan
@@ -344,7 +332,7 @@ namespace TelroVan
                     Cursor.Current = Cursors.WaitCursor;
                     try
                     {
-                        var upgrade = new UpgradeEnzoDSManager(this.SelectedAgent.AgentURL);
+                        var upgrade = new UpgradeAlravioDSManager(this.SelectedAgent.AgentURL);
                         // An upgrade may have been applied in the dialog, so the toolbar button's
                         // visibility is refreshed afterwards. If this check fails, the button
                         // keeps its previous visibility.
@@ -369,7 +357,7 @@ namespace TelroVan
                 Cursor.Current = Cursors.WaitCursor;
                 try
                 {
-                    var upgrade = new UpgradeEnzoDSManager(this.SelectedAgent.AgentURL);
+                    var upgrade = new UpgradeAlravioDSManager(this.SelectedAgent.AgentURL);
                     this.toolStripButtonUpgrade.Visible = upgrade.UpgradeAvailable;
                 }
                 catch { }

@@ -10,26 +10,16 @@ using ZALBEFEN.APISpec;
 using System.Net.Http;
 using Newtonsoft.Json.Linq;
 using System.Threading.Tasks;
-using ZALBEFEN.Windows.Database;
 using Newtonsoft.Json;
 using TelroVan.UI;
-using TelroVan.UI.Agents;
-using ZALBEFEN.DataSync.Alravio_Functions;
 using System.Data.Odbc;
 using TelroVan.UI.Connection;
 using System.Management;
-using TelroVan.UI.Connection.HTTP;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Runtime.ConstrainedExecution;
-using DZDesiredState;
 using Quartz.Util;
 using Quartz;
-using TelroVan.UI.Cloud.Subscription;
-using ZALBEFEN.WinForms.Forms.NewFolder;
-using TelroVan.UI.Utilities;
 using TelroVan;
-using TelroVan.UI.Common;
-using TelroVan.Http;
 
 namespace TelroVan
 {
@@ -384,7 +374,7 @@ namespace TelroVan
 
         private void newHTTPDataSourceToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            NewReader(true, AlravioHttpDataServiceManager.ConnectionTypeFilter.HTTP);
+            NewReader(true, ConnectionTypeFilter.HTTP);
         }
 
         #region Filters
@@ -511,17 +501,17 @@ namespace TelroVan
 
         private void newDatabaseReaderToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            NewReader(true, AlravioHttpDataServiceManager.ConnectionTypeFilter.DB);
+            NewReader(true, ConnectionTypeFilter.DB);
         }
 
         private void newFileReaderToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            NewReader(true, AlravioHttpDataServiceManager.ConnectionTypeFilter.Drive);
+            NewReader(true, ConnectionTypeFilter.Drive);
         }
 
         private void newBigDataReaderToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            NewReader(true, AlravioHttpDataServiceManager.ConnectionTypeFilter.BigData);
+            NewReader(true, ConnectionTypeFilter.BigData);
 
         }
 
@@ -612,6 +602,7 @@ namespace TelroVan
                 foreach (IGrouping<string, JToken> item in topLevel)
                 {
                     ToolStripMenuItem item2 = new ToolStripMenuItem();
+                    item2.Text = item.Key;
 
                     if (item2.Image == null)
                         item2.Image = ((System.Drawing.Image)(TelroVan.Properties.Resources.PublicWebSite_16x));
@@ -619,6 +610,7 @@ namespace TelroVan
                     // The whole group is kept in Tag so the click handler can reach that add-on's
                     // components.
                     item2.Tag = item;
+                    item2.Text = item.Key;
                     item2.Click += item2_Click;
 
                     mainItemList.Add(item2);

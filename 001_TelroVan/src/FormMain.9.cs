@@ -1,24 +1,6 @@
-using DZAPISpec.Models;
-using DZSharedLibs;
-using EnzoEncryption;
-using TelroVan.Helpers;
-using TelroVan.Installer;
-using TelroVan.Models;
-using TelroVan.Models.DesiredState;
-using TelroVan.Services;
-using TelroVan.Services.DesiredState;
 using ListViewItem = System.Windows.Forms.ListViewItem;
 using Newtonsoft.Json;
-using OAuth2Wizard;
-using OAuth2Wizard.Exceptions;
-using OAuth2Wizard.Helpers;
-using OAuth2Wizard.Services;
 using Org.BouncyCastle.Crypto.Macs;
-using Server2.Services;
-using Server2.Services.DesiredState;
-using Syncranize.Controls.OpenAPIControls;
-using Syncranize.Infrastructure.FileStorage;
-using Syncranize.Services;
 using System;
 using System.Data.SqlClient;
 using System.Net.Http;
@@ -31,11 +13,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 using SysTask = System.Threading.Tasks;
 using Timer = System.Windows.Forms.Timer;
 using ZALBEFEN.DataSync;
-using Enzo.Data.Manager.Control;
 using TelroVan.Controls;
-using TelroVan.Controls.ConfigToolbox;
-using TelroVan.Services.MonitoringSetupControls;
-using Syncranize.Controls.Schedulers;
 namespace TelroVan
 {
     public partial class FormMain : Form

@@ -1,6 +1,5 @@
 using ZALBEFEN;
 using ZALBEFEN.DataSync;
-using DZOAuthLib;
 using TelroVan.UI;
 using Newtonsoft.Json.Linq;
 using System;

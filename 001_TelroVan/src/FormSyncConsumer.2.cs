@@ -1,16 +1,6 @@
 using ZALBEFEN;
 using ZALBEFEN.DataSync;
-using ZALBEFEN.DataSync.AZConnect;
-using ZALBEFEN.DataSync.Connect;
-using ZALBEFEN.DataSync.Data;
-using ZALBEFEN.DataSync.ShardedFileExport;
 using ZALBEFEN.DataSync.Sources;
-using ZALBEFEN.Enzo.Client;
-using ZALBEFEN.Security;
-using ZALBEFEN.Security.Certificates;
-using TelroVan.Common;
-using TelroVan.Dialogs;
-using TelroVan.LookupForm;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -2,15 +2,10 @@ using System;
 using System.Linq;
 using System.Net.Http.Headers;
 using System.Windows.Forms;
-using ZALBEFEN.Utility;
 using Newtonsoft.Json;
 using ZALBEFEN.DataSync;
-using ZALBEFEN.DataSync.Sync;
 using ZALBEFEN.DataSync.Transformation;
-using ZALBEFEN.OPenAPI.Control;
-using ZALBEFEN.SharedLibs;
 using Quartz.Util;
-using SchemaBrowser;
 
 
 namespace TelroVan

@@ -1,24 +1,6 @@
 using ZALBEFEN.DataSync;
-using ZALBEFEN.DataSync.Common.Engines.SQL;
 using ZALBEFEN.DataSync.Sources.Engines;
 using ZALBEFEN.DataSync.Sources.Engines.CDC;
-using ZALBEFEN.DataZen.AgentManager.Classes;
-using ZALBEFEN.DataZen.AgentManager.Classes.Extensions;
-using ZALBEFEN.DataZen.AgentManager.Classes.JobControl;
-using ZALBEFEN.DataZen.BSP;
-using ZALBEFEN.DataZen.Integration;
-using ZALBEFEN.DataZen.Plugins.Base;
-using ZALBEFEN.DataZen.Plugins.Base.Classes;
-using ZALBEFEN.DataZen.Plugins.Base.Classes.JobGraph;
-using ZALBEFEN.DataZen.Plugins.Base.UI.Extensions;
-using ZALBEFEN.DataZen.SharedTypes;
-using ZALBEFEN.Alravio.Common;
-using ZALBEFEN.Alravio.Events;
-using ZALBEFEN.Alravio.Jobs;
-using ZALBEFEN.Alravio.Jobs.AgentExtensions;
-using ZALBEFEN.Alravio.OperationTypes;
-using DataZen.OpenAPILib.AgentManager;
-using TelroVan.Classes;
 using TelroVan.UI;
 using TelroVan.UI.Controls.Job;
 using TelroVan.UI.Controls.Job.Source;
@@ -31,11 +13,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
-using CDC = ZALBEFEN.DataSync.Sources.Engines.CDC.SourceCDC;
-using CommonTypes = ZALBEFEN.DataZen.SharedTypes.CommonTypes;
-using TelroVan.Engines;
-using DataZenManager;
-using ZALBEFEN.DataZen.Connector.OpenAPISpec;
 
 namespace TelroVan
 {
@@ -153,7 +130,7 @@ namespace TelroVan
 
                     KeepChangeLogFiles = DirectMode ? checkBoxKeepChangeLogFiles.Checked : true,
 
-                    EncryptionFile = _target.ConnectionType == TargetTypes.Drive ? textBoxEncFile.Text : "",
+                    EncryptionFile = _target.ConnectionType == ConnectionTypes.Drive ? textBoxEncFile.Text : "",
 
                     BypassTopN = isDB ? checkBoxBypassTopN.Checked : false,
 
@@ -177,7 +154,7 @@ namespace TelroVan
 
                     SQLSourceSettings = _connection.SelectedConnectionType == ConnectionTypes.DB ? SelectedSourceSystem.Settings : null,
 
-                    WebSourceSettings = _connection.SelectedConnectionType == ConnectionTypes.HTTP ? SelectedSourceSystem.Settings : null,
+                    HttpSourceSettings = _connection.SelectedConnectionType == ConnectionTypes.HTTP ? SelectedSourceSystem.Settings : null,
 
                     BigDataSourceSettings = _connection.SelectedConnectionType == ConnectionTypes.BigData ? SelectedSourceSystem.Settings : null,
 

@@ -4,21 +4,10 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using ZALBEFEN.Common;
-using ZALBEFEN.Common.Application;
-using ZALBEFEN.Data.DataConnect;
 using ZALBEFEN.DataSync;
-using ZALBEFEN.DataSync.Common;
-using ZALBEFEN.DataSync.ConnectorServices.Jobs;
 using ZALBEFEN.DataSync.Sources.Engines;
 using ZALBEFEN.DataSync.Sources.Engines.CDC;
-using ZALBEFEN.DataSync.Validation;
-using ZALBEFEN.Security.JsonWebTokens;
-using DataZen.Common;
-using DataZen.Shared;
-using DataZenAPISpec;
 using Newtonsoft.Json;
-using OpenAPIDzLib.OpenAPI;
 
 namespace TelroVan {
     public partial class FormSyncReader : Form {

@@ -7,19 +7,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ZALBEFEN;
-using ZALBEFEN.DataSourceConnectors;
 using ZALBEFEN.DataSync;
 using ZALBEFEN.DataSync.Connections;
-using ZALBEFEN.DataSync.Pipelines;
-using ZALBEFEN.DataSync.Sources.Databases;
 using ZALBEFEN.DataSync.Sources.Engines.CDC;
-using ZALBEFEN.Utilities;
 using ZALBEFEN.Utilities.Data;
-using ZALBEFEN.Utilities.Reflection;
-using DZSharedLibs;
-using DZSharedLibs.Common;
 using BriteVio.Common;
-using BriteVio.FileExport;
 using TelroVan.UI.Job.Support;
 
 namespace TelroVan

@@ -531,7 +531,7 @@ namespace TelroVan {
         /// </summary>
         ZALBEFEN.DataSync.Sources.Engines.CDC.CDCSourceSettings SourceCDCSettings {
             get {
-                return (SelectedSourceSystem.IsCDCReplication ? SelectedSourceSystem.CDCSettings : null);
+                return (ZALBEFEN.DataSync.Sources.Engines.CDC.CDCSourceSettings)(SelectedSourceSystem.IsCDCReplication ? SelectedSourceSystem.CDCSettings : null);
             }
         }
 

@@ -4,15 +4,9 @@ using System.Text;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
-using ZALBEFEN.DataSync.Helper;
-using ZALBEFEN.Security.OAuth2;
-using ZALBEFEN.Driver;
-using ZALBEFEN.Security;
 using System.Security.Cryptography.X509Certificates;
 using ZALBEFEN.DataSync.Security;
 using ZALBEFEN.License;
-using ZALBEFEN.Sys;
-using ZALBEFEN.MessageQueue;
 using System.Dynamic;
 using Newtonsoft.Json;
 namespace TelroVan
@@ -20,6 +14,10 @@ namespace TelroVan
     class Registration
     {
         readonly string AZ_KEY = "<functions-key>";
+        // Base of the registration functions; set with the appSettings key "RegistrationBaseUri"
+        // (or the environment variable REGISTRATION_BASEURI) to point a run at a stand-in.
+        internal static string RegistrationBaseUri { get; set; } = System.Configuration.ConfigurationManager.AppSettings["RegistrationBaseUri"]
+            ?? Environment.GetEnvironmentVariable("REGISTRATION_BASEURI") ?? "https://registration-functions.example/api/";
         internal Registration()
         {
 
@@ -77,7 +75,7 @@ namespace TelroVan
             // field order changes the hash sent.
             string hash = EnzoLicenseManager.GenerateHash(datastring2);
 
-            string server = "https://registration-functions.example/api/RegisterLicenseKey";
+            string server = RegistrationBaseUri + "RegisterLicenseKey";
             // This setting is process-wide and affects every later ServicePointManager connection.
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             dynamic json = new ExpandoObject();
@@ -106,7 +104,7 @@ namespace TelroVan
         {
             get
             {
-                string folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\TelroVan";
+                string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TelroVan");
                 // Creation errors are swallowed and the path is still returned, so a later file
                 // write fails instead.
                 try
@@ -128,7 +126,7 @@ namespace TelroVan
             // or separators changes the hash.
             string hash = EnzoLicenseManager.GenerateHash(datastring);
 
-            string server = "https://registration-functions.example/api/RegisterDataZen";
+            string server = RegistrationBaseUri + "RegisterDataZen";
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             dynamic json = new ExpandoObject();
             json.fullName = fullName;
@@ -173,7 +171,7 @@ namespace TelroVan
 
         internal bool IsEmailRegistered(string email)
         {
-            string server = "https://registration-functions.example/api/IsEmailRegistered";
+            string server = RegistrationBaseUri + "IsEmailRegistered";
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             string datastring = "Email: {0}";
             datastring = String.Format(datastring, email);

@@ -465,6 +465,21 @@ namespace TelroVan
             get { return _isConfigured; }
         }
 
+        /// <summary>
+        /// Asks the agent for its status now and updates IsConfigured from its stage settings;
+        /// an unreachable agent leaves it as it was.
+        /// </summary>
+        public void UpdateConfigurationStatus()
+        {
+            try
+            {
+                var status = Store.GetAgentStatus();
+                if (status.Status != null)
+                    _isConfigured = (status.Status.StageDatabaseServer?.Length > 0);
+            }
+            catch { }
+        }
+
 
         public bool HasError { get; set; }
         

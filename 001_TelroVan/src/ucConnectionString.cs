@@ -4,11 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-using ZALBEFEN.Data;
-using ZALBEFEN.Data.Rule;
-using ZALBEFEN.Debug;
-using ZALBEFEN.Exceptions;
-using ZALBEFEN.Diagnostics;
 using ZALBEFEN.DataSync;
 
 namespace TelroVan {

@@ -1,6 +1,5 @@
 using ZALBEFEN.DataSync;
 using ZALBEFEN.DataSync.Drive;
-using ZALBEFEN.DataSync.MonitorDrive;
 using ZALBEFEN.DataSync.SyncFile;
 using Newtonsoft.Json;
 using System;

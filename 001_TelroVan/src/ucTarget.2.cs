@@ -1,6 +1,3 @@
-using ZALBEFEN.DataSyncGUI;
-using ZALBEFEN.DataSyncGUI.Controls;
-using ZALBEFEN.DataSyncGUI.Desktop;
 using System;
 using System.Windows.Forms;
 using ZALBEFEN.DataSync;

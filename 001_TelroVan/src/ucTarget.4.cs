@@ -1,22 +1,14 @@
 using ZALBEFEN.DataSync;
+using ScriptBuilder = ZALBEFEN.DataSync.ScriptBuilder;
 using ZALBEFEN.Utilities.Data;
-using DataZen.Common.Esb;
-using DataZen.Controls.Params;
-using DataZen.UI.Controls.Params;
-using DataZen.UI.DataEntities;
-using DataZenDirectory;
 using BriteVio;
-using TelroVan.Controls.Other;
-using TelroVan.UI.Base;
 using TelroVan.UI.Controls.Other;
-using TelroVan.UI.Controls.Target;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Map = DataZen.Common.Esb.Map;
 
 namespace TelroVan
 {

@@ -7,30 +7,12 @@ using System.Windows.Forms.DataVisualization.Charting;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using TelroVan.Controls.Source;
 using TelroVan.Controls.Target;
-using TelroVan.Source;
-using TelroVan.GenericFormatters;
 using System.Net.Http;
-using TelroVan.HttpSource;
-using TelroVan.Controls.Target.WebServer;
-using OAuth2Wizard;
-using DZService;
-using DataZen;
 using System.ServiceProcess;
-using DataZen.BigData.Processing;
-using DataZen.BigData.Store;
-using DataZen.Formatters;
 using System.Data.Common;
-using DataZen.Target;
 using System.Security.Cryptography;
-using BriteVio.Main;
-using BriteVio.Main.Forms;
 using Quartz;
-using TelroVan.Controls.Imports;
-using DataZen.BigData;
-using DataZen.BigData.Target;
-using DataZen.BigData.Source;
 
 namespace TelroVan
 {

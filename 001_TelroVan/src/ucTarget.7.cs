@@ -1,37 +1,10 @@
-using ZALBEFEN.Data.Adapters;
 using ZALBEFEN.DataSync;
 using ZALBEFEN.DataSync.Connections;
 using ZALBEFEN.DataSync.Targets;
-using ZALBEFEN.Exceptions;
-using ZALBEFEN.Utilities.Data;
-using DZFileLibs;
-using DZOAuthLib;
-using EnzoAPIProvider;
-using EnzoLibs;
-using EnzoNET;
-using EnzoSQLParser;
-using EnzoSQLParserLibs;
-using TelroVan.AppHelper;
-using TelroVan.Configuration.Connections;
 using TelroVan.UI.Controls.Other;
-using TelroVan.UI.Controls.Target.API;
-using TelroVan.UI.Controls.Target.API.CV360;
-using TelroVan.UI.Controls.Target.API.Datazen;
-using TelroVan.UI.Controls.Target.API.JdeTable;
-using TelroVan.UI.Controls.Target.API.SQL;
-using TelroVan.UI.Job.Support;
 using TelroVan.UI.Management;
-using TelroVan.UI.Others;
-using TelroVan.Utility;
-using FTPHelper;
-using Modules.EncryptDecrypt;
 using Newtonsoft.Json;
-using ODataServerObject;
 using Quartz.Util;
-using SchemaLibs;
-using SharedLibs;
-using SwaggerWcf.Support;
-using SystemExtensions;
 using System;
 using System.Windows.Forms;
 
@@ -141,7 +114,7 @@ namespace TelroVan
         {
             try
             {
-                FormEnzoFunction frmEnzoFunctions = new FormEnzoFunction(comboBoxTargetObject.Text, _syncStore, null, null, ucEnzoFunctions.RuntimeDisplayOptions.Simple);
+                FormAlravioFunction frmEnzoFunctions = new FormAlravioFunction(comboBoxTargetObject.Text, _syncStore, null, null, ucAlravioFunctions.RuntimeDisplayOptions.Simple);
                 // Dynamic-parameter and schema nodes are removed before the picker is shown.
                 frmEnzoFunctions.RemoveDynamicParametersNode();
                 frmEnzoFunctions.RemoveSchemaNode();

@@ -1,10 +1,4 @@
 #define TRACE
-using DataZen.APIControls;
-using DataZen.ConnectionWizard;
-using DataZen.FileLibs;
-using DataZen.SharedLibs;
-using DataZen.OAuthLib;
-using DataZen.Windows;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -16,27 +10,17 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using static AlravioUnifiedLib.ApiSpecClass;
-using static AlravioUnifiedLib.GlobalFunctions;
 
 namespace TelroVan
 {
     public partial class ucTarget : UserControl, IParentTarget
     {
-        vmTargetPresenter _targetPresenter;
-        /// <summary>
-        /// This is a read-only view of _targetPresenter.
-        /// </summary>
-        public vmTargetPresenter vmMyTarget { get { return _targetPresenter; } }
-
         public int FormFunctionId { get; set; } = -1;
         public string FormFunctionName { get; set; } = "";
         public string FormFunctionFile { get; set; } = "";
         public bool IsP2P { get; set; } = false;
         public string EntityName { get; set; } = "";
 
-        public vmUserControl ParentVM { get; set; }
-        public vmBaseUserControlPanel InnerPanelVM { get; set; }
         /// <summary>
         /// Defaults to 3 passes.
         /// </summary>
@@ -45,9 +29,7 @@ namespace TelroVan
         public string SourceObjectName { get; set; }
 
         public string ProviderScripting { get; set; }
-        vmAuth _auth;
 
-        OAuthPanelForm _oauthPanel = null;
 
         /// <summary>
         /// Docked controls lay out in reverse order of Controls.Add, so the Fill container is added
@@ -1211,7 +1193,6 @@ namespace TelroVan
         private System.Windows.Forms.TabControl tabControlHttp;
         private System.Windows.Forms.TabPage tabPageUpsert;
         private System.Windows.Forms.Panel panel1;
-        private System.Windows.Forms.RichTextBox richTextBoxUpsertBody;
         private System.Windows.Forms.RichTextBox richTextBox3;
         private System.Windows.Forms.Panel panel2;
         private System.Windows.Forms.Panel panel3;
@@ -1220,7 +1201,6 @@ namespace TelroVan
         private System.Windows.Forms.LinkLabel linkLabelGenerateHttpPayload;
         private System.Windows.Forms.TabPage tabPageDelete;
         private System.Windows.Forms.Panel panel4;
-        private System.Windows.Forms.RichTextBox richTextBoxDeleteBody;
         private System.Windows.Forms.RichTextBox richTextBox5;
         private System.Windows.Forms.Panel panel8;
         private System.Windows.Forms.Panel panel9;

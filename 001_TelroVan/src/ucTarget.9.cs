@@ -1,8 +1,5 @@
 using ZALBEFEN.DataSync;
 using ZALBEFEN.DataSync.Targets;
-using ZALBEFEN.DataSync.UI.SyncWizard;
-using ZALBEFEN.DataSync.UI.SyncWizard.Filters;
-using SharedControls;
 using System.Windows.Forms;
 
 namespace TelroVan

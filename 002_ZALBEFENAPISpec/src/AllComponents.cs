@@ -19,17 +19,23 @@ namespace ZALBEFEN.APISpec
         object _oauthSettings = null;
         dynamic _httpConnections = null;
         dynamic _httpDataSources = null;
+        dynamic _availableComponents = null;
         /// <summary>
         /// All remote documents live under this root. GetRawURI and the named Get overload append a
         /// file name to it directly.
+        /// Set with the appSettings key "SpecStoreBaseUri" (or the environment variable
+        /// SPECSTORE_BASEURI); by default a spec store on this machine.
         /// </summary>
-        private static readonly string _baseUri = "https://specstore.example/httpdefinitions";
+        public static string BaseUri { get; set; } = System.Configuration.ConfigurationManager.AppSettings["SpecStoreBaseUri"]
+            ?? Environment.GetEnvironmentVariable("SPECSTORE_BASEURI") ?? "http://127.0.0.1:9580/httpdefinitions";
+        private static string _baseUri => BaseUri;
         /// <summary>
         /// {0} takes the version, so major version 3 gives ".../v3_httpquicksetup.json".
         /// </summary>
-        private static string _uriHttpDataSources = _baseUri + "/v{0}_httpquicksetup.json";
-        private static string _uriHTTPConnectionSetup = _baseUri + "/v{0}_httpsetup.json";
-        private static string _uriOAuthSetup = _baseUri + "/v{0}_oauth2settings.json";
+        private static string _uriHttpDataSources => _baseUri + "/v{0}_httpquicksetup.json";
+        private static string _uriHTTPConnectionSetup => _baseUri + "/v{0}_httpsetup.json";
+        private static string _uriOAuthSetup => _baseUri + "/v{0}_oauth2settings.json";
+        private static string _uriAvailableComponents => _baseUri + "/v{0}_availablecomponents.json";
 
         /// <summary>
         /// This single instance holds the typed documents between calls, so they are cached for the
@@ -47,6 +53,14 @@ namespace ZALBEFEN.APISpec
             HTTPDataSources = 0,
             HTTPConnection = 1,
             OAuthSettings = 3,
+            /// <summary>
+            /// The catalogue of API components.
+            /// </summary>
+            FULL = 4,
+            /// <summary>
+            /// The same list as HTTPDataSources: the quick-setup requests, keyed by component.
+            /// </summary>
+            Json = HTTPDataSources,
         }
 
         public static string GetURI(DocumentType documentType, string versionOverride = null)
@@ -63,6 +77,9 @@ namespace ZALBEFEN.APISpec
                     break;
                 case DocumentType.HTTPConnection:
                     uriToUse = _uriHTTPConnectionSetup;
+                    break;
+                case DocumentType.FULL:
+                    uriToUse = _uriAvailableComponents;
                     break;
                 default:
                     throw new NotImplementedException();
@@ -108,6 +125,8 @@ namespace ZALBEFEN.APISpec
                     return _allComponents.GetHTTPDataSources(forceReload, useLocalCache);
                 case DocumentType.HTTPConnection:
                     return _allComponents.GetHTTPConnections(forceReload, useLocalCache);
+                case DocumentType.FULL:
+                    return _allComponents.GetAvailableComponents(forceReload, useLocalCache);
                 default:
                     throw new NotImplementedException();
             }
@@ -298,6 +317,25 @@ namespace ZALBEFEN.APISpec
                 _httpConnections = DownloadSpecificationIfExists(_uriHTTPConnectionSetup) ?? _httpConnections;
 
                 return _httpConnections;
+            }
+        }
+
+        internal dynamic GetAvailableComponents(bool forceReload, bool useLocalCache = false)
+        {
+            if (!forceReload && null != _availableComponents)
+                return _availableComponents;
+
+            if (useLocalCache)
+            {
+                var payload = Encoding.UTF8.GetString(Resource.availablecomponents);
+                dynamic data = JsonConvert.DeserializeObject(payload);
+                return data;
+            }
+            else
+            {
+                _availableComponents = DownloadSpecificationIfExists(_uriAvailableComponents) ?? _availableComponents;
+
+                return _availableComponents;
             }
         }
 

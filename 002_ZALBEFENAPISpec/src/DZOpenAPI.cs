@@ -2,12 +2,6 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ZALBEFEN.Data.Web.Exec;
-using ZALBEFEN.Data.Services.Exec;
-using ZALBEFEN.Data.Services.EntityModels;
-using ZALBEFEN.Data.Services.Web;
-using ZALBEFEN.Data;
-using ZALBEFEN.Data.Web;
 
 using Microsoft.OpenApi.Models;
 

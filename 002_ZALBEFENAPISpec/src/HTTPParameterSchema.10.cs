@@ -1,9 +1,7 @@
 namespace ZALBEFEN.APISpec
 {
-    public class HTTPParameterSchema
+    public partial class HTTPParameterSchema
     {
-        public dynamic schema { get; set; }
-
         public bool isArray
         {
             get

@@ -1,7 +1,4 @@
 using ZALBEFEN;
-using E.DAL.SpecificationManagement;
-using E.Web.Application;
-using E.Web.Schema;
 using Microsoft.OpenApi.Any;
 using Microsoft.OpenApi.Models;
 using Microsoft.OpenApi.Readers;
@@ -10,7 +7,6 @@ using Newtonsoft.Json.Linq;
 using System.Dynamic;
 using System.Runtime;
 using System.Security.Policy;
-using static E.Web.Schema.SystemDefine;
 
 namespace ZALBEFEN.APISpec
 {

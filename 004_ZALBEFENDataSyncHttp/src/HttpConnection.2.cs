@@ -9,6 +9,8 @@ namespace ZALBEFEN.DataSync.Http
 {
 	public partial class HttpConnection
 	{
+		public HttpConnection() { }
+
 		public HttpConnection(string connection)
 		{
 			var jObj = (dynamic)JsonConvert.DeserializeObject(connection);

@@ -26,9 +26,9 @@ namespace ZALBEFEN.DataSync.Http
             // Both limit objects are always built, but they are serialised only when their flag is
             // on. Otherwise the property is null.
             object throttlingCallsLimit =
-              new { maxRate = maxCallsLimit, limitWindow = rateCallsWindowLimit, bursting = callBursting, ratePer = callsUnits };
+              new { maxRate = maxCallsLimit, rateWindow = rateCallsWindowLimit, bursting = callBursting, units = callsUnits };
             object throttlingBandLimit =
-              new { maxRate = maxSizeLimit, limitWindow = rateKbWindowLimit, bursting = kbBursting, ratePer = kbsUnits };
+              new { maxRate = maxSizeLimit, rateWindow = rateKbWindowLimit, bursting = kbBursting, units = kbsUnits };
             object conn = new
             {
                 type = "HTTP",
@@ -36,15 +36,15 @@ namespace ZALBEFEN.DataSync.Http
                 displayName,
                 authType,
                 keyName,
-                keyValue,
+                keyVal = keyValue,
                 uri,
-                sendKeyAsQueryString = isQuery,
+                useQuery = isQuery,
                 encodePwd64 = encodePwd,
                 callTokenForRefresh,
                 throttlingCallsLimit = useCallsLimit ? throttlingCallsLimit : null,
-                throttlingBandLimit = useKBLimit ? throttlingBandLimit : null,
-                oAuthSettings = oAuth,
-                jwtConfig = jwt,
+                throttlingKBLimit = useKBLimit ? throttlingBandLimit : null,
+                oauth = oAuth,
+                jwt,
                 responseAuth,
                 sessionAuth,
                 sessionLogout
@@ -55,26 +55,25 @@ namespace ZALBEFEN.DataSync.Http
 
         public override string ToString()
         {
-            // Unlike BuildConnection, the limits here carry only maxRate and limitWindow, and
-            // displayName is taken from URI.
-            object cl = new { maxRate = ThrottlingCallsLimit?.MaxRate, limitWindow = ThrottlingCallsLimit?.RateWindow };
-            object bl = new { maxRate = ThrottlingEngineKBLimit?.RatePerSecond, limitWindow = ThrottlingEngineKBLimit?.RateWindow };
+            // Unlike BuildConnection, the limits here carry only maxRate and rateWindow.
+            object cl = new { maxRate = ThrottlingCallsLimit?.MaxRate, rateWindow = ThrottlingCallsLimit?.RateWindow };
+            object bl = new { maxRate = ThrottlingKBLimit?.MaxRate, rateWindow = ThrottlingKBLimit?.RateWindow };
             object conn = new
             {
                 type = "HTTP",
                 key = Key,
-                displayName = URI,
+                displayName = "HTTP",
                 authType = AuthMode,
                 keyName = KeyName,
-                keyValue = Secret,
+                keyVal = Secret,
                 uri = URI,
-                sendKeyAsQueryString = SendKeyAsQueryString,
+                useQuery = SendKeyAsQueryString,
                 encodePwd64 = EncodePwd64,
                 callTokenForRefresh = CallTokenForRefresh,
                 throttlingCallsLimit = ThrottlingCallsLimit == null ? null : cl,
-                throttlingBandLimit = ThrottlingEngineKBLimit == null ? null : bl,
-                oAuthSettings = OAuthSettings,
-                jwtConfig = JWTConfig,
+                throttlingKBLimit = ThrottlingEngineKBLimit == null ? null : bl,
+                oauth = OAuthSettings,
+                jwt = JWTConfig,
                 responseAuth = HTTPResponseAuth,
                 sessionAuth = HTTPSessionAuth
 
@@ -95,7 +94,7 @@ namespace ZALBEFEN.DataSync.Http
             if (this.AuthMode.ToLower() == "bearer" && OAuthSettings != null &&
               (!string.IsNullOrEmpty(OAuthSettings.RefreshToken) || !string.IsNullOrEmpty(OAuthSettings.OAuthTokenURL)))
             {
-                BearerTokenResult res = this.RefreshBearerToken(OAuthSettings, null);
+                BearerTokenResult res = RefreshBearerToken(OAuthSettings, null);
                 if (res != null)
                 {
                     string token = res.Token;

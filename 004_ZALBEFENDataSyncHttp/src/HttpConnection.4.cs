@@ -6,7 +6,6 @@ using System.Net;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Microsoft.Win32;
-using DZDataLibs;
 using ZALBEFEN.DataSync.Http.OAuth;
 using System.Diagnostics;
 
@@ -40,7 +39,7 @@ namespace ZALBEFEN.DataSync.Http
                     // ================================================================================================ //
                     // configura o comportamento que será observado para o comando de requisição POST do access-token  //
                     // ================================================================================================ //
-                    var behavior = useRefreshTokenBehavior ? info.refreshToken_behavior : info.token_behavior;
+                    var behavior = useRefreshTokenBehavior ? (OAuth.behavior)info.refreshToken_behavior : info.token_behavior;
                     // The request carries no credentials unless the behavior asks for "basic" (any
                     // letter case). In that case the client value and secret are sent as Basic
                     // credentials.
@@ -153,11 +152,12 @@ namespace ZALBEFEN.DataSync.Http
                     var cmd = new HttpOperation(XCON);
 
                     cmd.ExecSend(
-                        data: payload,
-                        operation: method,
+                        body: payload,
+                        method: method,
                         uri: uri,
-                        contentTypeOverride: contentType,
-                        defaultRequestHeaders: JsonConvert.SerializeObject(requestHeaders)
+                        contentType: contentType,
+                        headers: JsonConvert.SerializeObject(requestHeaders),
+                        throwErrorIfStatusNotIn: null
                     );
 
                     // The raw response is kept on the result even when the call fails, so callers

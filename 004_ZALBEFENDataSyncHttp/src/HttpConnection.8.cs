@@ -11,7 +11,6 @@ using Newtonsoft.Json.Linq;
 using ZALBEFEN.DataSync;
 using ZALBEFEN.Utilities.URI;
 using ZALBEFEN.Utilities;
-using ZALBEFEN.Utilities.System;
 
 namespace ZALBEFEN.DataSync.Http
 {

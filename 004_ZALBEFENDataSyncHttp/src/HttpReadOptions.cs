@@ -26,7 +26,7 @@ namespace ZALBEFEN.DataSync.Http
         public string HighWaterMark { get; set; }
         public string HighWaterMarkParam { get; set; }
         public HttpPagingStrategy PagingStrategy { get; set; }
-        public object OffsetStrategy { get; set; }
+        public dynamic OffsetStrategy { get; set; }
         public string HTTPPayload { get; set; }
         public bool ApplyContentTx { get; set; }
         public string SelectedColumns { get; set; }

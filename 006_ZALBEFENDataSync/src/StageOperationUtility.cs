@@ -15,7 +15,7 @@ namespace ZALBEFEN.DataSync
         {
             isDeleteBatch = false;
             var ret = dt.Clone();
-            foreach(DataRow row in dt.Select().Skip(fromIdx))
+            foreach(DataRow row in dt.Rows.Cast<DataRow>().Skip(fromIdx))
             {
                 // Membership is a linear scan of deletedRows for every row.
                 var isDeletedRow = deletedRows != null && deletedRows.Contains(row);

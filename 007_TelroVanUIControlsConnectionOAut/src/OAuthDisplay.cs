@@ -4,7 +4,7 @@ namespace TelroVan.UI.Controls.Connection.OAuth
 {
     public class OAuthDisplay
     {
-        public object Settings { get; set; }
+        public dynamic Settings { get; set; }
         public string Key { get; set; }
         public string Name { get; set; }
         public string DisplayName { get; set; }

@@ -1,6 +1,4 @@
 using ZALBEFEN.DataSync.Http.OAuth;
-using DAL.Descriptors;
-using DZOAuthLib;
 using Newtonsoft.Json;
 using System;
 using System.Windows.Forms;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using ZALBEFEN.DataSync.Http.OAuth;
-using ZALBEFEN.DataSync.Http.OAuth.OAuth2WIzard;
 using ZALBEFEN.DataSync.Http;
 
 namespace TelroVan.UI.Controls.Connection.OAuth

@@ -82,7 +82,7 @@ namespace TelroVan.UI.Controls.Connection.OAuth
                 // The validation exceptions thrown above also end up here, so any missing input
                 // marks the call as not completed.
                 this._tokenCallCompletedSuccessfully = false;
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
             finally
             {

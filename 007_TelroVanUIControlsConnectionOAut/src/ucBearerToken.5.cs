@@ -1,14 +1,8 @@
 using System.Windows.Forms;
 
-using DZOAuthLib;
-using DZOAuthLib.Specs;
 
-using UniversalOAuthHelpers.Models;
-using UniversalOAuthHelpers.Infrastructure;
 
-using UniversalOAuthHelpers;
 
-using TelroVan.Enterprise;
 
 namespace TelroVan.UI.Controls.Connection.OAuth
 {

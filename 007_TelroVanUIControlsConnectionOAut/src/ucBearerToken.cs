@@ -1,10 +1,5 @@
 using ZALBEFEN.DataSync;
-using ZALBEFEN.DataSync.Http.Net20;
 using ZALBEFEN.DataSync.Http.OAuth;
-using DZOAuthLib;
-using TelroVan.UI.Dialogs.OAuth;
-using TelroVan.UI.Help.Content;
-using TelroVan.UI.Shared;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;

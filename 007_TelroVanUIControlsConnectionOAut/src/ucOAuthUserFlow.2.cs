@@ -1,11 +1,4 @@
 using ZALBEFEN.DataSync.Http.OAuth;
-using EnzoDataLibs.DataJobs.ATD;
-using TelroVan.Support.Utils;
-using TelroVan.UI.Controls.General;
-using TelroVan.UI.Controls.General.ComplexFilter;
-using TelroVan.UI.Controls.General.Files;
-using TelroVan.UI.Controls.General.RelativePathBuilder;
-using TelroVan.UI.Forms.Windows;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

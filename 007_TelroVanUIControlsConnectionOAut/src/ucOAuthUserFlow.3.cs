@@ -8,7 +8,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Windows.Forms;
-using static ZALBEFEN.DataSync.Http.OAuth.OAuthWebHook;
 
 namespace TelroVan.UI.Controls.Connection.OAuth
 {
@@ -178,7 +177,7 @@ namespace TelroVan.UI.Controls.Connection.OAuth
             }
             catch (Exception e)
             {
-                AlravioExceptionHandling.DisplayException(this, e);
+                EnzoExceptionHandling.DisplayException(this, e);
             }
             finally
             {

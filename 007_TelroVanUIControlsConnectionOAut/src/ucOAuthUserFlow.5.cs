@@ -2,13 +2,6 @@ using System;
 using System.Dynamic;
 using System.Windows.Forms;
 
-using DevZest.Data;
-using DZDesktopLibrary;
-using DZOAuthLib;
-using DZOAuthLib.V2.OAuthClasses;
-using DZOAuthLib.V2.OAuthFlow;
-using DZOAuthLib.V2.OIDC;
-using TelroVan.UI.Controls.Connection.OAuth.PKCE;
 using Newtonsoft.Json;
 
 namespace TelroVan.UI.Controls.Connection.OAuth

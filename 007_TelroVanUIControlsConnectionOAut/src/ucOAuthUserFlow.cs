@@ -5,7 +5,6 @@ using System.Net;
 using System.Threading;
 using System.Windows.Forms;
 using ZALBEFEN.DataSync.Http.OAuth;
-using ZALBEFEN.Http.Protocols;
 using Newtonsoft.Json;
 
 namespace TelroVan.UI.Controls.Connection.OAuth {

@@ -7,10 +7,8 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Drawing;
 using ZALBEFEN.DataSync.Http.OAuth;
-using static DZOAuthLib.DZOAuth;
 using ZALBEFEN.DataSync;
-using ZALBEFEN.Utilities.Data;
-using DZ.Common.OAuth;
+using TelroVan.Management;
 
 namespace TelroVan.UI.Controls.Connection.OAuth
 {

@@ -25,7 +25,7 @@ namespace TelroVan.CloudAdapter_OLD
                 {
                     foreach (dynamic child in node)
                     {
-                        PropertyReference param = new PropertyReference(typeof(PropertyReference), child);
+                        PropertyReference param = new PropertyReference(child);
                         Properties.Add(param);
                     }
                 }
@@ -44,7 +44,7 @@ namespace TelroVan.CloudAdapter_OLD
                     {
                         foreach (dynamic child in originalNode.parameters)
                         {
-                            PropertyReference param = new PropertyReference(typeof(PropertyReference), child);
+                            PropertyReference param = new PropertyReference(child);
                             Properties.Add(param);
                         }
                     }

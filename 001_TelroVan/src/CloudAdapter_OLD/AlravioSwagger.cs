@@ -1,4 +1,3 @@
-using DataZenManager.CloudAdapter_OLD;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -340,6 +340,18 @@ namespace TelroVan.Transformation
             }
         }
 
+        /// <summary>
+        /// Runs the pipeline as above for a background worker, and gives the number of rows the
+        /// pipeline filtered out.
+        /// </summary>
+        public DataTable ProcessPipeline(DataTable table, List<ZALBEFEN.DataSync.Connections.ConnectionItem> pipelineConnections, ZALBEFEN.DataSync.ExecutionDebugOutputDelegate onOutput, System.ComponentModel.BackgroundWorker worker, CancellationToken token, out int filteredCount)
+        {
+            DataTable dtOUT = ProcessPipeline(table, pipelineConnections, token);
+            filteredCount = table.Rows.Count - (dtOUT?.Rows.Count ?? 0);
+            worker?.ReportProgress(100);
+            return dtOUT;
+        }
+
         public bool IsDirty
         {
             get

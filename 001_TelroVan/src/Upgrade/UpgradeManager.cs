@@ -17,8 +17,12 @@ namespace TelroVan.Upgrade
     {
        internal const string _upgradeDataSyncManagerFile = "UpgradeDataSyncManager.exe";
        internal const string _upgradeDataSyncManagerManifest = "datasyncmanager.json";
-       internal const string _upgradeURI = "https://downloads.example/upgradeds2/";
-       internal const string _manifestURI = "https://downloads.example/manifestds2/";
+       // Base of the download host; set with the appSettings key "DownloadsBaseUri" (or the
+       // environment variable DOWNLOADS_BASEURI) to point a run at a stand-in.
+       internal static string DownloadsBaseUri { get; set; } = System.Configuration.ConfigurationManager.AppSettings["DownloadsBaseUri"]
+           ?? Environment.GetEnvironmentVariable("DOWNLOADS_BASEURI") ?? "https://downloads.example/";
+       internal static string _upgradeURI => DownloadsBaseUri + "upgradeds2/";
+       internal static string _manifestURI => DownloadsBaseUri + "manifestds2/";
 
        internal AlravioUpgradeManifest LastUpdateAvailable
        {
@@ -217,8 +221,8 @@ namespace TelroVan.Upgrade
     {
         internal const string _syncServiceDirectory = "SyncService";
         internal const string _upgradeAlravioDSManifest = "enzods.json";
-        internal const string _manifestURI = "https://downloads.example/manifestds2/";
-        internal const string _upgradeURI = "https://downloads.example/upgradeserverds2/";
+        internal static string _manifestURI => UpgradeManager.DownloadsBaseUri + "manifestds2/";
+        internal static string _upgradeURI => UpgradeManager.DownloadsBaseUri + "upgradeserverds2/";
 
 
         internal string _serviceUri = null;

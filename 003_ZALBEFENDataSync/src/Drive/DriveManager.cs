@@ -8,7 +8,7 @@ namespace ZALBEFEN.DataSync.Drive
 {
     public class DriveManager
     {
-        public static IDriveConnection Get(string connectionString, CancellationToken token)
+        public static IDriveConnection Get(string connectionString, CancellationToken token = default)
         {
             dynamic credentials = JsonConvert.DeserializeObject(connectionString);
 

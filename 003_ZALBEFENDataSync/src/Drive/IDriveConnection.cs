@@ -52,7 +52,7 @@ namespace ZALBEFEN.DataSync.Drive
 
         void CreateContainerIfNotExists(string containerName);
 
-        List<string> GetContainers(string nameStartsWith);
+        List<string> GetContainers(string nameStartsWith = null);
 
         ZALBEFEN.DataSync.Drive.File.GenericFile[] ListFiles(string pattern, bool includeSubdirectories, string lastTsPointer, bool firstFileOnly);
     }

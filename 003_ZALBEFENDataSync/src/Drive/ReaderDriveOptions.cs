@@ -23,7 +23,7 @@ namespace ZALBEFEN.DataSync.Drive
         public string DriveRootPath;
         //Qualquer arquivo que chegue no container é o arquivo desejado. Deve ser processado, mesmo que tenham padrões e extensões diferentes no nome do arquivo
         public bool SingleFileProcessing;
-        public object ExtendedOptions;//Opção para armazenar propriedades estendida não previstas nas propriedades acima
+        public dynamic ExtendedOptions;//Opção para armazenar propriedades estendida não previstas nas propriedades acima
         public bool ArchiveOnSuccess;//Arquiva arquivos de origem com processamento finalizado
         public string ArchiveFolder;//Pasta de arquivamento de origem
 

@@ -61,7 +61,7 @@ namespace ZALBEFEN.DataSync.Http.OAuth
             {
                 if (oauthConfig.token_behavior != null)
                 {
-                    info.token_behavior = BehaviorManager<token_behavior>.Build(oauthConfig.token_behavior, oauthConfig, settings.OAuthTokenURL, "authorization_code", settings.SavedQueryParams, settings.SavedPayload);
+                    info.token_behavior = BehaviorManager<token_behavior>.Build(oauthConfig.token_behavior, settings.OAuthTokenURL, "authorization_code", settings.SavedQueryParams, settings.SavedPayload);
                     // The stored encode flags replace whatever the built behavior set.
                     info.token_behavior.payload_encode = settings.TokenPayloadEncode;
                     info.token_behavior.query_encode = settings.TokenQueryEncode;
@@ -71,7 +71,7 @@ namespace ZALBEFEN.DataSync.Http.OAuth
                 {
                     // The refresh rule gets no saved query parameters and starts from the default
                     // form payload.
-                    info.refreshToken_behavior = BehaviorManager<refreshToken_behavior>.Build(oauthConfig.refreshToken_behavior, oauthConfig, settings.OAuthTokenURL, "refresh_token", null, payload);
+                    info.refreshToken_behavior = BehaviorManager<refreshToken_behavior>.Build(oauthConfig.refreshToken_behavior, settings.OAuthTokenURL, "refresh_token", null, payload);
                 }
 
                 // Falls back to a plain form POST only when a refresh token exists and no custom

@@ -30,7 +30,7 @@ namespace TelroVan.UI.Controls.Components
         public string Link {  get; set; }
         public bool Preview {  get; set; }
         public string License { get; set; }
-        public object Item { get; set; }
+        public dynamic Item { get; set; }
         public List<HTTPSourceDisplay> CustomHTTPSourceDisplay { get; set; }
 
         public string Key { get; set; }

@@ -1,10 +1,8 @@
 #region Usings
 
 using ZALBEFEN;
-using ZALBEFEN.DZClientLibraries;
+using APISpec = ZALBEFEN.APISpec;
 
-using TelroVan.UI.Classes;
-using TelroVan.UI.Controls.MarketPlace;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -73,9 +71,9 @@ namespace TelroVan.UI.Controls.Components
 
                 // Custom components skip the preview, search and version checks and end up above
                 // all market components.
-                if (_userSettings.CustomAPIs.Settings != null)
+                if (_userSettings.Settings.CustomAPIs != null)
                 {
-                    foreach (KeyValuePair<string, string> customComponent in _userSettings.CustomAPIs.Settings)
+                    foreach (KeyValuePair<string, string> customComponent in _userSettings.Settings.CustomAPIs)
                     {
                         // Caught per entry so one malformed JSON value does not stop the rest from
                         // loading.

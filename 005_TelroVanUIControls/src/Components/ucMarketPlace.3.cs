@@ -1,5 +1,5 @@
 using ZALBEFEN;
-using DZDataLibs;
+using APISpec = ZALBEFEN.APISpec;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

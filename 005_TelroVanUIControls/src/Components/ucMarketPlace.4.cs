@@ -1,8 +1,5 @@
 using Newtonsoft.Json;
 using ZALBEFEN.APISpec;
-using ZALBEFEN.DZFile.TranslationAssistant;
-using ZALBEFEN.OAuth;
-using EnzoUI;
 using System.Windows.Forms;
 
 using ZALBEFEN.APISpec;

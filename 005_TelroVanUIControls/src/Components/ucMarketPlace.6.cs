@@ -1,5 +1,5 @@
 using ZALBEFEN.APISpec;
-using ZALBEFEN.DataSync.EnzoFunctions;
+using ZALBEFEN.DataSync.AlravioFunctions;
 using ZALBEFEN.DataSync.Http;
 using ZALBEFEN.DataSync.Http.Paging;
 using ZALBEFEN.DataSync.Sources.Engines;
@@ -7,6 +7,7 @@ using ZALBEFEN.DataSync.Targets;
 using ZALBEFEN.DataSync.Transformation;
 using ZALBEFEN.Utilities.Data;
 using DZOpenAPIControls;
+using TelroVan.UI.Controls.Job.Source;
 using Newtonsoft.Json;
 using System;
 using System.Data;
@@ -50,7 +51,7 @@ namespace TelroVan.UI.Controls.Components
 
                     if (hasParameters)
                     {
-                        ucHTTPParameters2 ctrlParameters = new ucHTTPParameters2();
+                        ucHTTPParameters ctrlParameters = new ucHTTPParameters();
                         ctrlParameters.Dock = DockStyle.Fill;
                         foreach (var p in pickedParameters)
                         {
@@ -75,7 +76,7 @@ namespace TelroVan.UI.Controls.Components
                     if (hasParameterHeaders)
                     {
 
-                        var panelHeaders = new ucHTTPParameters2();
+                        var panelHeaders = new ucHTTPParameters();
                         panelHeaders.Dock = DockStyle.Fill;
                         foreach (var p in pickedParameters)
                         {
@@ -279,7 +280,7 @@ namespace TelroVan.UI.Controls.Components
                     // control and is showing. Otherwise the call is made with no parameter row.
                     if (panelParameters.Controls.Count == 1 && panelParameters.Visible )
                     {
-                        var ctrlHTTPParams = (ucHTTPParameters2)panelParameters.Controls[0];
+                        var ctrlHTTPParams = (ucHTTPParameters)panelParameters.Controls[0];
                         parameters = ctrlHTTPParams.GetParameterValues(true);
                     }
 
@@ -330,7 +331,7 @@ namespace TelroVan.UI.Controls.Components
             if (panelParameters.Controls.Count > 0)
             {
 
-                var ctrlHTTPParams = (ucHTTPParameters2)panelParameters.Controls[0];
+                var ctrlHTTPParams = (ucHTTPParameters)panelParameters.Controls[0];
                return ctrlHTTPParams.ValidateParameters(throwOnError);
             }
             // Null means no parameter editor exists, i.e. the call has no query or path
@@ -344,7 +345,7 @@ namespace TelroVan.UI.Controls.Components
                 System.Data.DataRow parameters = null;
                 if (panelParameters.Controls.Count > 0)
                 {
-                    var ctrlHTTPParams = (ucHTTPParameters2)panelParameters.Controls[0];
+                    var ctrlHTTPParams = (ucHTTPParameters)panelParameters.Controls[0];
                     parameters = ctrlHTTPParams.GetParameterValues(false);
                 }
 

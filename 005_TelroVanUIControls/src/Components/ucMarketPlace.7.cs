@@ -14,7 +14,6 @@ using ZALBEFEN.DataSync.Http;
 using ZALBEFEN.DataSync.Http.Paging;
 using ZALBEFEN.DataSync.Transformation;
 using ZALBEFEN.Utilities.Data;
-using ZALBEFEN.DataSync.Dynamic.SQLParser;
 using ZALBEFEN.DataSync.Dynamic.DataColumnParser;
 using ZALBEFEN.DataSync.Dynamic.MessageParser;
 using System.Runtime.CompilerServices;

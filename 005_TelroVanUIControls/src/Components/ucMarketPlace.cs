@@ -7,9 +7,6 @@ using System.Web;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using static System.Net.Mime.MediaTypeNames;
-using DZDataLibs.CommonFuncs;
-using DZDataLibs;
-using DZDataLibs.Settings;
 
 namespace TelroVan.UI.Controls.Components
 {
@@ -19,7 +16,7 @@ namespace TelroVan.UI.Controls.Components
         private Color deselectedColor = Color.Gray;
         private Color highlightedColor = Color.DeepSkyBlue;
 
-        private object _connection = null;
+        private dynamic _connection = null;
         /// <summary>
         /// Dynamic, so member names on these objects are checked only when the code runs, not at
         /// compile time.

@@ -2,7 +2,6 @@ using Amazon.Runtime;
 using Amazon.S3;
 using Amazon.S3.IO;
 using Amazon.S3.Model;
-using ZALBEFEN.DataSync.Delegates;
 using ZALBEFEN.DataSync.Drive.File;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;

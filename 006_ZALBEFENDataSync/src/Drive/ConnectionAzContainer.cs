@@ -6,7 +6,6 @@ using System.Linq;
 using Azure.Storage.Blobs;
 using Azure.Storage.Blobs.Models;
 using Azure.Storage;
-using ZALBEFEN.Debug;
 using Newtonsoft.Json;
 using System.Threading;
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using ZALBEFEN.Runtime;
 using WinSCP;
 using Newtonsoft.Json;
 using System.Threading;
@@ -121,7 +120,7 @@ namespace ZALBEFEN.DataSync.Drive
             {
                 session.DisableVersionCheck = true;
                 session.Open(GetWinSCPSession());
-                var r = session.DoPutFiles(localFileName, remoteFile, false, new TransferOptions());
+                var r = session.PutFiles(localFileName, remoteFile, false, new TransferOptions());
             }
         }
 

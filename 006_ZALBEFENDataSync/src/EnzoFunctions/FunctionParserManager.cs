@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-namespace ZALBEFEN.DataSync.EnzoFunctions
+namespace ZALBEFEN.DataSync.AlravioFunctions
 {
     /// <summary>
     /// Holds one text's original form and a working copy. Each located function is evaluated into
@@ -68,7 +68,7 @@ namespace ZALBEFEN.DataSync.EnzoFunctions
         {
             if (Parser != null)
             {
-                string parsed = func.Parse(param);
+                string parsed = func.Parse(param)?.ToString();
                 string data = Parser.HasQuotes ? FunctionParser.Unquote(parsed) : parsed;
                 WIPData = Parser.Eval(data, false);
             }

@@ -1,7 +1,6 @@
 using ZALBEFEN.DataSync.Connections;
 using ZALBEFEN.DataSync.Dynamic.MessageParser;
 using ZALBEFEN.DataSync.Http;
-using ZALBEFEN.DataSync.Targets.Http;
 using ZALBEFEN.Utilities.Data;
 
 using Microsoft.CSharp.RuntimeBinder;
@@ -22,7 +21,7 @@ using System.Threading;
 
 using static System.Net.WebRequestMethods;
 
-namespace ZALBEFEN.DataSync.EnzoFunctions
+namespace ZALBEFEN.DataSync.AlravioFunctions
 {
     public class FunctionProcessor
     {

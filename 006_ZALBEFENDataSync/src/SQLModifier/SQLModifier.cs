@@ -1,5 +1,4 @@
 using ZALBEFEN.Utilities.Data;
-using QuickType;
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;

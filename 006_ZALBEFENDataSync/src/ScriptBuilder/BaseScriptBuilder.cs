@@ -4,11 +4,9 @@ namespace ZALBEFEN.DataSync.ScriptBuilder
     using System.Collections.Generic;
     using System.Data.SqlClient;
     using System.Linq;
-    using ZALBEFEN.DataSync.Targets.SQLServer;
     using ZALBEFEN.Utilities.Data;
     using System.Net.NetworkInformation;
     using System.Linq.Expressions;
-    using ZALBEFEN.DataSync.Targets.Generic;
     using Newtonsoft.Json;
     using System.Security.Policy;
 

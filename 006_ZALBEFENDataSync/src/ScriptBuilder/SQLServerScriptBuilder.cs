@@ -1,4 +1,3 @@
-using ZALBEFEN.DataLayer;
 using ZALBEFEN.Utilities;
 using ZALBEFEN.Utilities.Data;
 using System;

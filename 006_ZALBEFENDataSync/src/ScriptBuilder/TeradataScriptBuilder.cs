@@ -1,4 +1,3 @@
-using ZALBEFEN.Data.Scripting;
 using ZALBEFEN.Utilities.Data;
 using System.Collections.Generic;
 using System;

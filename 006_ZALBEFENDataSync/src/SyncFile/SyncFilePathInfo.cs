@@ -51,13 +51,13 @@ namespace ZALBEFEN.DataSync.SyncFile
                 dynamic drivePath = JsonConvert.DeserializeObject(value);
                 
                 // Is the target of type drive
-                switch (drivePath.type.ToString())
+                switch ((drivePath.type ?? drivePath.PathType).ToString())
                 {
                     case "drive":
                         this.SyncFilePathType = SyncFilePathType.Drive;
-                        this.SubFolder = drivePath.subFolder;
+                        this.SubFolder = drivePath.subFolder ?? drivePath.SubFolder;
                         this.HasSubFolder = true;
-                        this.DriveConnectionString = drivePath.connectionString;
+                        this.DriveConnectionString = drivePath.connectionString ?? drivePath.ConnectionString;
                         break;
                     default:
                         this.Path = drivePath;

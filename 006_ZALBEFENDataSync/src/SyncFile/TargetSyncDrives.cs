@@ -12,7 +12,6 @@ using System.Net;
 
 using Newtonsoft.Json;
 
-using ZALBEFEN.DataLibrary;
 using ZALBEFEN.DataSync.Drive;
 using System.Threading;
 
@@ -44,7 +43,7 @@ namespace ZALBEFEN.DataSync.SyncFile
         private SyncFilePathInfo _syncFileInfo = null;
         private CancellationTokenSource _cancellation;
         private string _jobGuid = null;
-        public TargetSyncDrives(SyncFilePathInfo syncFileInfo, CancellationTokenSource cancellation, string jobGuid)
+        public TargetSyncDrives(SyncFilePathInfo syncFileInfo, CancellationTokenSource cancellation, string jobGuid = null)
         {
             _syncFileInfo = syncFileInfo;
             _cancellation = cancellation ?? new CancellationTokenSource();

@@ -1,10 +1,6 @@
-using ZALBEFEN.DataSync.Checks;
 using ZALBEFEN.DataSync.Connections;
 using ZALBEFEN.DataSync.ScriptBuilder;
-using ZALBEFEN.DataSync.AlravioFunctions.APIFunctions;
 using ZALBEFEN.DataSync.AlravioFunctions;
-using ZALBEFEN.DataSync.Mappers;
-using DZDataLibs;
 using System;
 using System.Collections.Generic;
 using System.Data;

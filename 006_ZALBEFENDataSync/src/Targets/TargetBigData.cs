@@ -1,9 +1,7 @@
 using ZALBEFEN.DataSync.Http;
-using ZALBEFEN.DataSync.Interfaces;
 using ZALBEFEN.DataSync.Targets.BigData;
 using ZALBEFEN.DataSync.Throttling;
 using ZALBEFEN.DataSync.Transformation;
-using ZALBEFEN.ExceptionManagement;
 using System;
 using System.Collections.Generic;
 using System.Data;

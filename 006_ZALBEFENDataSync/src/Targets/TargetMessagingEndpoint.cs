@@ -13,7 +13,6 @@ using System.Threading;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Security.Policy;
-using ZALBEFEN.DataSync.Scripting;
 using ZALBEFEN.DataSync.Targets.Messaging;
 
 namespace ZALBEFEN.DataSync.Targets
@@ -122,7 +121,7 @@ namespace ZALBEFEN.DataSync.Targets
                     for(int i=0; i < batchSize; i++)
                     {
                         int itemsInserted = 0;
-                        var csvData = BuildPayload(cmd, dt, intOffset, 1, out itemsInserted);
+                        var csvData = BuildPayload(cmd, dt, intOffset, 1, out itemsInserted, OnOutput);
                         if (itemsInserted == 0) break;
 
                         intOffset += itemsInserted;
@@ -245,7 +244,7 @@ namespace ZALBEFEN.DataSync.Targets
                     for (int i = 0; i < batchSize; i++)
                     {
                         int itemsInserted = 0;
-                        var csvData = BuildPayload(cmd, dt, intOffset, 1, out itemsInserted);
+                        var csvData = BuildPayload(cmd, dt, intOffset, 1, out itemsInserted, OnOutput);
                         if (itemsInserted == 0) break;
 
                         intOffset += itemsInserted;

@@ -44,7 +44,7 @@ namespace ZALBEFEN.DataSync.Targets
 
             // tableParts[0] is the database part. The brackets are the identifier delimiters, and
             // "dbo" is the schema used when none is given.
-            string[] tableParts = DBUtility.GetNormalizedTableParts(targetTableName, throwIfMissingDBDelimiters: false, defaultDB: this.DefaultDB, defaultSchemaName: "dbo", '[', ']');
+            string[] tableParts = DBUtility.GetNormalizedTableParts(targetTableName, includeBackets: false, defaultDB: this.DefaultDB, defaultSchema: "dbo", '[', ']');
             string actualDB = tableParts[0];
             // If the table names a database different from the catalog (compared
             // case-insensitively), the connection moves to that database. For example, catalog

@@ -1,5 +1,5 @@
 using ZALBEFEN.DataSync.Connections;
-using ZALBEFEN.DataSync.EnzoFunctions;
+using ZALBEFEN.DataSync.AlravioFunctions;
 
 using ZALBEFEN.DataSync.Targets;
 

@@ -214,9 +214,9 @@ namespace ZALBEFEN.DataSync.Transformation
                             // The parser is picked from the content. Content seen as TEXT cannot
                             // be queried and counts as a conversion failure.
                             IMessageParser parser = MessageParserManager.Get(json);
-                            if (parser.MessageType != MessageTypes.TEXT)
+                            if (parser.MessageType != MessageContentType.FlatFile)
                             {
-                                DataTable converted = parser.ToDataTable(json);
+                                DataTable converted = parser.ToDataTable(json, null);
 
                                 // create table using remaining filters
                                 DataTable filtered = ApplySQLFilter(converted);
@@ -270,7 +270,7 @@ namespace ZALBEFEN.DataSync.Transformation
                         else
                         {
                             IMessageParser parser = MessageParserManager.Get(json);
-                            if (parser.MessageType != MessageTypes.TEXT)
+                            if (parser.MessageType != MessageContentType.FlatFile)
                             {
                                 // Bound at runtime through dynamic; the row is kept when the query
                                 // yields at least one object.

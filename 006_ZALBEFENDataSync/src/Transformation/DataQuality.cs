@@ -1,4 +1,3 @@
-using ZALBEFEN.DataSync.Components.Common;
 using ZALBEFEN.DataSync.Connections;
 using ZALBEFEN.Utilities.Data;
 using System;

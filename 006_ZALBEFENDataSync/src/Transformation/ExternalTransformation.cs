@@ -1,8 +1,5 @@
-using ZALBEFEN.DataSync.Components.Common;
 using ZALBEFEN.DataSync.Connections;
 using ZALBEFEN.Utilities.Data;
-using ZALBEFEN.Utilities.Encryption;
-using ZALBEFEN.Utilities.File;
 using Microsoft.CodeAnalysis.CSharp.Scripting;
 using Microsoft.CodeAnalysis.CSharp.Scripting.Hosting;
 using Microsoft.CodeAnalysis.Scripting;

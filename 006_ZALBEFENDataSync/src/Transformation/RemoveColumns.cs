@@ -2,7 +2,6 @@ using System.Data;
 using ZALBEFEN.Utilities.Data;
 using System.Collections.Generic;
 using ZALBEFEN.DataSync.Connections;
-using ZALBEFEN.DataSync.Components.Common;
 using System.Threading;
 
 namespace ZALBEFEN.DataSync.Transformation

@@ -2,7 +2,6 @@ using ZALBEFEN.DataSync.Connections;
 using ZALBEFEN.DataSync.Dynamic.DataColumnParser;
 using ZALBEFEN.DataSync.Sources;
 using ZALBEFEN.Utilities.Data;
-using ZALBEFEN.Utilities.Extensions;
 using System;
 using System.Collections;
 using System.Collections.Generic;

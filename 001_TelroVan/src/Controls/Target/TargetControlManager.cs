@@ -1,4 +1,3 @@
-using DataZen;
 using TelroVan.Management;
 using Quartz;
 using System;

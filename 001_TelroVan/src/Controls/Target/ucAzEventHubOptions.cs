@@ -1,5 +1,6 @@
 using ZALBEFEN.DataSync;
 using ZALBEFEN.DataSync.Targets.Messaging.AzureEventHub;
+using TelroVan.Management;
 using System;
 using System.Windows.Forms;
 using Newtonsoft.Json;

@@ -1,5 +1,5 @@
 using ZALBEFEN.DataSync.Drive.File;
-using ZALBEFEN.DataSync.Dynamic.MessageParser.CSVFlatFileParser;
+using static ZALBEFEN.DataSync.Dynamic.MessageParser.CSVFlatFileParser;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -4,9 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Linq;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.TrackBar;
-using ZALBEFEN.OAuth2Wizard.Controls;
-using OAuth2Wizard.Model;
-using ZALBEFEN.Utilities.Data;
 
 namespace TelroVan.Controls.Target
 {

@@ -1,7 +1,6 @@
 using ZALBEFEN.DataSync;
 using ZALBEFEN.DataSync.Drive;
 using ZALBEFEN.DataSync.Drive.File;
-using ZALBEFEN.Utilities.Data;
 using TelroVan.UI.Controls.Other;
 using TelroVan.UI.Management;
 using System;

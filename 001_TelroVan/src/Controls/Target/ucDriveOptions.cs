@@ -1,15 +1,7 @@
 using ZALBEFEN.DataSync;
-using ZALBEFEN.Data.ControlStore.ControlStoreService;
-using DSC.Data.ControlStore;
-using Enzo;
 using TelroVan.Controls.Target;
-using TelroVan.Exceptions;
-using TelroVan.ProjectManager;
-using TelroVan.ProjectManager.WorkItems.Target;
-using EDC = ZALBEFEN.DataSync.eDataFileFormat;
 using System;
 using System.Windows.Forms;
-using DataZen.Extensions;
 
 namespace TelroVan.Controls.Target
 {

@@ -167,7 +167,7 @@ namespace TelroVan.Controls.Target
 
                 // The current URI is handed to the picker as its starting expression, and on OK
                 // the picked function replaces the whole URI.
-                TelroVan.UI.Management.FormEnzoFunction formEnzoFunctions = new TelroVan.UI.Management.FormEnzoFunction(textBoxHttpURI.Text, this.SyncStore, sourceColumn, null, UI.Controls.Other.ucEnzoFunctions.RuntimeDisplayOptions.Simple);
+                TelroVan.UI.Management.FormAlravioFunction formEnzoFunctions = new TelroVan.UI.Management.FormAlravioFunction(textBoxHttpURI.Text, this.SyncStore, sourceColumn, null, UI.Controls.Other.ucAlravioFunctions.RuntimeDisplayOptions.Simple);
 
                 if (formEnzoFunctions.ShowDialog(this) == DialogResult.OK)
                 {

@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Windows.Forms;
 using TelroVan.Controls.Target;
-using TelroVan.Controls.Connection;
 namespace TelroVan.Controls.Target
 {
     public partial class ucKafkaOptions : UserControl,ITargetControl
@@ -162,7 +161,7 @@ namespace TelroVan.Controls.Target
                 if (TargetContainer.SelectedConnection is JObject)                   
                     return new KafkaConnection((TargetContainer.SelectedConnection as JObject).ToString());
                 else
-                    return TargetContainer.SelectedConnection;              
+                    return (KafkaConnection)TargetContainer.SelectedConnection;              
             }
         }
 

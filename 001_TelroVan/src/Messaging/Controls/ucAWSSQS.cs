@@ -48,11 +48,11 @@ namespace TelroVan.Messaging.Controls
                     InternalName=_INTERNAL_NAME_,
                     FriendlyName= _FRIENDLY_NAME_,
                     Server = textBoxAWSSQSServiceURL.Text,
-                    ServiceURL = textBoxAWSSQSServiceURL.Text,
-                    AccessKey = textBoxAWSSQSAccessKey.Text,
-                    AccessSecret = textBoxAWSSQSAccessSecret.Text,
-                    AccountID = textBoxAWSSQSAccountID.Text,
-                    QueueName = textBoxQueueName.Text
+                    serviceUrl = textBoxAWSSQSServiceURL.Text,
+                    accessKey = textBoxAWSSQSAccessKey.Text,
+                    accessSecret = textBoxAWSSQSAccessSecret.Text,
+                    accountId = textBoxAWSSQSAccountID.Text,
+                    queueName = textBoxQueueName.Text
                 };
 
                 var settings = JsonConvert.SerializeObject(temp);

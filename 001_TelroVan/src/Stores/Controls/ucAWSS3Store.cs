@@ -4,12 +4,10 @@ using System.Collections.Generic;
 
 using TelroVan.Management;
 using ZALBEFEN.DataSync;
-using ZALBEFEN.DataSync.Stores;
 using ZALBEFEN.DataSync.Drive;
 
 using System.Threading;
 using System.Security;
-using ZALBEFEN.DataSync.Jobs;
 
 namespace TelroVan.Stores.Controls
 {
@@ -40,7 +38,7 @@ namespace TelroVan.Stores.Controls
             {
                 // Bucket and Container are both taken from the same combo box text. The
                 // credentials are written out as plain text in this string.
-                return Newtonsoft.Json.JsonConvert.SerializeObject(new { Type = _INTERNAL_NAME_, Name = _FRIENDLY_NAME_, Bucket = comboBoxContainer.Text, Container = comboBoxContainer.Text,            AccessKey = textBoxAWSS3AccessKey.Text, AccessSecret = textBoxAWSS3AccessSecret.Text, Region = comboBoxAWSS3Region.Text});
+                return Newtonsoft.Json.JsonConvert.SerializeObject(new { Type = _INTERNAL_NAME_, service = _INTERNAL_NAME_, Name = _FRIENDLY_NAME_, bucket = comboBoxContainer.Text, Container = comboBoxContainer.Text,            accessKey = textBoxAWSS3AccessKey.Text, accessSecret = textBoxAWSS3AccessSecret.Text, region = comboBoxAWSS3Region.Text});
 
             }
             set

@@ -48,6 +48,7 @@ namespace TelroVan.Stores.Controls
                 var connectionObject = new
                 {
                     typeName = InternalName,
+                    service = InternalName,
                     typeUI = ComponentName,
                     description = comboBoxContainer.Text,
                     container = comboBoxContainer.Text,

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using ZALBEFEN.DataSync.Connections;
 using ZALBEFEN.DataSync.Transformation;
-using ZALBEFEN.Scribe.ErrorLog;
 using Newtonsoft.Json;
 
 namespace TelroVan.Transformation.External

@@ -1,6 +1,4 @@
 using ZALBEFEN.DataSync.Transformation;
-using ZALBEFEN.DataSync.Transformation.SubComponent;
-using ZALBEFEN.Shared;
 using BriteVio;
 using System;
 using System.Collections.Generic;

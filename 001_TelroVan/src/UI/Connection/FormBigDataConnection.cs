@@ -42,7 +42,7 @@ namespace TelroVan.UI.Connection
             _syncStore = syncStore;
 
             Type interfaceType = typeof(IBigDataControl);
-            Type[] controlList = Management.Extensions.GetDataZenObjectsByInterface(interfaceType);
+            Type[] controlList = TelroVan.Management.Extensions.GetDataZenObjectsByInterface(interfaceType);
 
             foreach (Type type in controlList)
             {
@@ -259,7 +259,7 @@ namespace TelroVan.UI.Connection
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
         }
 
@@ -286,7 +286,7 @@ namespace TelroVan.UI.Connection
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
             finally
             {

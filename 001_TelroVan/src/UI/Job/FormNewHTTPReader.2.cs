@@ -117,7 +117,7 @@ namespace TelroVan.UI.Job
                     PluginArgumentsList = (object)null,
                     Encoding = (object)null,
                     DBReadWritePointers = (object)null,
-                    HTTPSettings = Settings,
+                    HttpSourceSettings = Settings,
                     GraphSpecSettings = (object)null,
                     Triggers = _triggers.Triggers.ToArray(),
                     TriggersEnabled = _triggers.TriggersEnabled,

@@ -6,15 +6,11 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using ZALBEFEN.DataSync;
-using TelroVan.UI.Shared;
-using ZALBEFEN.Utilities;
 using ZALBEFEN.Utilities.Data;
-using ZALBEFEN.OAuth;
 using TelroVan.UI.Job.Support;
 using Newtonsoft.Json.Linq;
 using ZALBEFEN.DataSync.Http;
 using ZALBEFEN.DataSync.Http.Paging;
-using ZALBEFEN.Data;
 using System.Text.RegularExpressions;
 using Quartz;
 

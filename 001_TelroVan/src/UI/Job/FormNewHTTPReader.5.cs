@@ -2,20 +2,9 @@ namespace TelroVan.UI.Job
 {
     using ZALBEFEN.DataSync;
     using ZALBEFEN.DataSync.Connections;
-    using ZALBEFEN.DataSync.Tasks;
-    using ZALBEFEN.DataSync.Tasks.UI.Job;
     using ZALBEFEN.DataSync.Transformation;
-    using ZALBEFEN.DataSync.Transformation.Pipeline;
-    using ZALBEFEN.DZ.AuthHelper;
-    using ZALBEFEN.DZConfig.Api;
-    using ZALBEFEN.DZFileLibs;
-    using ZALBEFEN.DZMessageLibs;
-    using ZALBEFEN.Helpers;
-    using ZALBEFEN.LoggerLibs;
-    using ZALBEFEN.Utilities.Conversions;
     using ZALBEFEN.Utilities.Data;
     using TelroVan.UI.Job.Support;
-    using TelroVan.UI.Support;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
     using System;
@@ -39,11 +28,7 @@ namespace TelroVan.UI.Job
         {
             FormPleaseWait formWait = new FormPleaseWait();
             formWait.Show((IWin32Window)this);
-            ConnectionPipeline pipeline1 = new ConnectionPipeline();
-            // This throws if no pipeline connection is selected, because SelectedValue is then
-            // null.
-            pipeline1.Add(cmbPipelineConnection.SelectedValue.ToString(), this.ConnectionsList);
-            List<ZALBEFEN.DataSync.Connections.ConnectionItem> pipelineConnections = pipeline1.PipelineConnections;
+            List<ZALBEFEN.DataSync.Connections.ConnectionItem> pipelineConnections = _pipeline.BuildPipelineConnections(_syncStore);
             CancellationTokenSource tokenSource = new CancellationTokenSource();
             DataTable output = null;
 

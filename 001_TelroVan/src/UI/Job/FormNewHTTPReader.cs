@@ -1,6 +1,3 @@
-using ZALBEFEN.DataSync.Runtime;
-using ZALBEFEN.DataSync.Sources.Engines.HTTP;
-using ZALBEFEN.Utilities.Config.WellknownSourceConnections;
 using ZALBEFEN.Utilities.Data;
 using System;
 using System.Collections.Generic;
@@ -9,7 +6,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using ZALBEFEN.DataSync;
-using TelroVan.UI.Controls.Management.DataSync.Connections;
 using TelroVan.Transformation;
 using ZALBEFEN.DataSync.Transformation;
 using System.ComponentModel;
@@ -17,13 +13,8 @@ using System.Runtime;
 using System.Threading;
 using TelroVan.UI.Job.Support;
 using ZALBEFEN.DataSync.Sources.Engines;
-using ZALBEFEN.DataSync.Messaging.Settings;
-using ZALBEFEN.Utilities.Config;
 using TelroVan;
-using TelroVan.Shared;
 using TelroVan.UI.Controls;
-using TelroVan.UI.Management;
-using ZALBEFEN.Licensing;
 
 namespace TelroVan.UI.Job
 {
@@ -119,11 +110,6 @@ namespace TelroVan.UI.Job
         private ToolTip toolTip1;
         private CheckBox checkBoxIncludeBytes;
         internal Button buttonOnlineHelp;
-        internal ZALBEFEN.DataSync.JobReaderDefinition Job
-        {
-            get { return _job; }
-        }
-        public Object Settings { get; set; }
 
 
         ucTarget _target
@@ -172,7 +158,7 @@ namespace TelroVan.UI.Job
             {
                 if (_target == null) return true;
 
-                if (_target.ConnectionType == ConnectionType.AgentOnly)
+                if (_target.ConnectionType == ConnectionTypes.AgentOnly)
                     return false;
                 else
                     return true;
@@ -553,7 +539,7 @@ namespace TelroVan.UI.Job
                 // must not be read from inside DoWork.
                 var pipelineConnections = _pipeline.BuildPipelineConnections(_syncStore);
 
-                ZALBEFEN.Utilities.Config.NodeOperationDescriptor output = null;
+                DataTable output = null;
 
                 var tokenSource = new CancellationTokenSource();
                 // The wait form gets the token source, so cancelling there reaches Preview through
@@ -585,7 +571,7 @@ namespace TelroVan.UI.Job
                         }
                         else
                         {
-                            if (output.Items == null)
+                            if (output == null)
                             {
                                 throw new Exception("Result not available");
                             }
@@ -595,14 +581,12 @@ namespace TelroVan.UI.Job
                             dataGridViewTxPreview.Rows.Clear();
                             // PipelineTable keeps the display-safe table that the grid is bound
                             // to.
-                            PipelineTable = v2.Items.GetTable().ToSafeTableForDisplay();
+                            PipelineTable = v2.ToSafeTableForDisplay();
                             dataGridViewTxPreview.DataSource = PipelineTable;
                             toolStripStatusLabelFilteredCount.Text = dataGridViewTxPreview.RowCount.ToTerseString();
                             toolStripStatusLabelTotalCount.Text = dataGridViewTxPreview.RowCount.ToTerseString() + ((newCount == 0) ? "" : " (" + newCount.ToTerseString() + ")");
 
                             toolStripStatusLabelStatus.Text = "";
-
-                            CheckForPipelineErrors(v2.RecordsRejected);
                         }
                     }
                     catch (Exception ex)
@@ -628,7 +612,7 @@ namespace TelroVan.UI.Job
                     // This runs on a pool thread and touches no control. The pipeline connections
                     // and the token were taken on the UI thread beforehand, and output is handed
                     // back through the captured local.
-                    output = PipelineTransformations.Preview(pipelineConnections, tokenSource.Token);
+                    output = _pipeline.ProcessPipeline(SourceTable, pipelineConnections, null, a as BackgroundWorker, tokenSource.Token, out newCount);
                 };
 
 

@@ -322,7 +322,7 @@ namespace TelroVan.UI.Job
                     if (comboBoxQueueName.Items.Count > 0)
                         return;
 
-                    Management.Extensions.Fill(comboBoxQueueName, this.SelectedMessagingConnection, Management.Extensions.PubSubEnum.SubcriptionOperation);
+                    TelroVan.Management.Extensions.Fill(comboBoxQueueName, this.SelectedMessagingConnection, TelroVan.Management.Extensions.PubSubEnum.SubcriptionOperation);
                 }
             }
             catch

@@ -267,6 +267,8 @@ namespace ZALBEFEN.DataSync
         /// Synchronous variant on the shared client. Errors are stored in result.Exception instead
         /// of being thrown.
         /// </summary>
+        public AgentStatusResult GetAgentStatus() { return GetAgentStatus(5); }
+
         public AgentStatusResult GetAgentStatus(double timeoutSec)
         {
             AgentStatusResult result = new AgentStatusResult();
@@ -433,6 +435,8 @@ namespace ZALBEFEN.DataSync
             }
             catch { throw; }
         }
+        public void StartJobNow(string guid) { StartJobNow(guid, false); }
+
         public void StartJobNow(string guid,bool initialize, string replayFromExecId = null, string replayExecId = null, bool recreateTarget = false, bool isTestRun = false)
         {
             try

@@ -252,6 +252,19 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
 			return ret;
 		}
 
+		public DataTable AsDataTableSchema
+		{
+			get { return this.BuildDataTableSchema(this.Message, this.RootPath); }
+		}
+
+		/// <summary>
+		/// Flat text has no document objects to select with a path (DataFilter skips FlatFile content).
+		/// </summary>
+		public object GetObjectsForDocument(string content, string rootPath)
+		{
+			throw new NotSupportedException("A flat file has no document objects to query.");
+		}
+
 		public DataTable ToDataTable(string content, string rootPath, int maxRows = -1, string msgContentColumn = null, string schemaDef = null)
 		{
 			// Detected options stay on the instance, so later calls reuse them for other content.

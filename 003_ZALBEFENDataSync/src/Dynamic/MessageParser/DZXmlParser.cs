@@ -6,7 +6,6 @@ using System.Data;
 using System.Xml;
 using System.IO;
 using System.Xml.Serialization;
-using ZALBEFEN.DataSync.Dynamic.MessageParser.Xml;
 
 namespace ZALBEFEN.DataSync.Dynamic.MessageParser
 {

@@ -30,5 +30,55 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
 
         public string fullPath { get; set; }
         public bool isSubArray { get; set; }
+
+        /// <summary>
+        /// Reads a column schema given by hand: a JSON array of definitions (DataType as a type
+        /// name), or a list "name:type:path, ..." where type (default string) and path (default
+        /// the name) may be left out. Type names may be short ("int", "datetime") or full.
+        /// </summary>
+        public static MessageColumnDefinition[] Parse(string schemaDef)
+        {
+            var result = new System.Collections.Generic.List<MessageColumnDefinition>();
+            if (string.IsNullOrWhiteSpace(schemaDef)) return result.ToArray();
+            schemaDef = schemaDef.Trim();
+            if (schemaDef.StartsWith("["))
+            {
+                foreach (var item in Newtonsoft.Json.Linq.JArray.Parse(schemaDef))
+                {
+                    string name = (string)item["columnName"];
+                    string path = (string)item["path"] ?? name;
+                    result.Add(new MessageColumnDefinition() { columnName = name, path = path, fullPath = (string)item["fullPath"] ?? path, DataType = ToType((string)item["DataType"]), isSubArray = (bool?)item["isSubArray"] ?? false });
+                }
+                return result.ToArray();
+            }
+            foreach (string entry in schemaDef.Split(new[] { ',', ';', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] parts = entry.Split(':');
+                string name = parts[0].Trim();
+                if (name.Length == 0) continue;
+                string path = parts.Length > 2 && parts[2].Trim().Length > 0 ? parts[2].Trim() : name;
+                result.Add(new MessageColumnDefinition() { columnName = name, path = path, fullPath = path, DataType = ToType(parts.Length > 1 ? parts[1].Trim() : null) });
+            }
+            return result.ToArray();
+        }
+
+        private static Type ToType(string name)
+        {
+            switch ((name ?? "").Trim().ToLower())
+            {
+                case "": case "string": return typeof(string);
+                case "int": case "int32": return typeof(int);
+                case "long": case "int64": return typeof(long);
+                case "short": case "int16": return typeof(short);
+                case "bool": case "boolean": return typeof(bool);
+                case "double": return typeof(double);
+                case "float": case "single": return typeof(float);
+                case "decimal": return typeof(decimal);
+                case "datetime": return typeof(DateTime);
+                case "datetimeoffset": return typeof(DateTimeOffset);
+                case "guid": return typeof(Guid);
+            }
+            return Type.GetType(name, false, true) ?? Type.GetType("System." + name, false, true) ?? typeof(string);
+        }
     }
 }

@@ -1,5 +1,4 @@
 using ZALBEFEN.DataSync.Targets.BigData;
-using ZALBEFEN.Shared;
 using System;
 using System.Data;
 using System.Linq;

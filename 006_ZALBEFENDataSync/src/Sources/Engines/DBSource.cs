@@ -4,7 +4,6 @@ using ZALBEFEN.DataSync.ScriptBuilder;
 using ZALBEFEN.DataSync.Sources.Engines.CDC;
 using ZALBEFEN.DataSync.Targets;
 using ZALBEFEN.DataSync.Transformation;
-using ZALBEFEN.DataSync.Utilities;
 using ZALBEFEN.Utilities.Data;
 using System;
 using System.Collections.Generic;

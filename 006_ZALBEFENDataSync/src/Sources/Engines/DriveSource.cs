@@ -2,12 +2,13 @@ using ZALBEFEN.DataSync.Connections;
 using ZALBEFEN.DataSync.Drive;
 using ZALBEFEN.DataSync.Drive.File;
 using ZALBEFEN.DataSync.Transformation;
-using DZDesiredState;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Threading;
+using ZALBEFEN.DataSync.Sources.Engines.DataPipeline;
 
 namespace ZALBEFEN.DataSync.Sources.Engines
 {
@@ -83,6 +84,80 @@ namespace ZALBEFEN.DataSync.Sources.Engines
         public DataTable ExtractDetailedSourceSchema()
         {
             return null;
+        }
+
+        /// <summary>
+        /// Lists the files of the drive that match the pattern (every file of the container with
+        /// SingleFileProcessing; only those modified after lastTsPointer when timestamps are
+        /// tracked), reads each through the format's reader and stages it as one batch through
+        /// the data pipeline. The watermark is the UTC modification time of the newest staged file.
+        /// </summary>
+        /// <returns>One FetchResult object for each file staged</returns>
+        public FetchResult[] Start(int topNHeuristic, string lastTsPointer, CancellationToken token)
+        {
+            ExecutionId = DateTimeOffset.Now.ToUnixTimeMilliseconds().ToString();
+
+            ISourceFile reader = SourceFileManager.Get(SourceConnectionString, DriveOptions, token);
+            IDriveConnection connection = reader.DriveConnection;
+            connection.OnOutput += (string jobKey, string area, MessageLevel level, string message) => OnOutput?.Invoke(jobKey, area, level, message);
+
+            string pattern = DriveOptions.SingleFileProcessing ? "" : DriveOptions.DriveFilePattern;
+            Files = new GenericFiles(connection).ListFiles(pattern, DriveOptions.DriveIncludeSubfolders, TracksTimeStamps ? lastTsPointer : null, false);
+            OnOutput?.Invoke(StagingArea.JobKey, "Source", MessageLevel.Info, $"{Files.Count} file(s) found matching '{pattern}'");
+
+            var dataPipeline = new ZALBEFEN.DataSync.Sources.Engines.DataPipeline.DataProcessor(ExecutionId, StagingArea, null, _pipelineConnections, this.DataPipeline, token, null);
+            dataPipeline.OnOutput += (string jobKey, string area, MessageLevel level, string message) => OnOutput?.Invoke(jobKey, area, level, message);
+
+            // One file per batch; files without rows are skipped. The timestamps of the files
+            // returned are kept in the same order as the fetch results they produce.
+            int next = 0;
+            var staged = new List<GenericFile>();
+            dataPipeline.OnGetNext += (string continuationToken) =>
+            {
+                while (next < Files.Count && !token.IsCancellationRequested)
+                {
+                    var file = Files[next++];
+                    file.DownloadIfRemote(connection);
+                    OnOutput?.Invoke(StagingArea.JobKey, "Source", MessageLevel.Debug, $"Reading file {file.FileName}");
+                    DataTable table = reader.GetData(file.TmpFileName ?? file.FileName);
+                    if (table == null || table.Rows.Count == 0)
+                        continue;
+                    if (DriveOptions.DriveAddFolderColumn && !string.IsNullOrEmpty(DriveOptions.DriveFolderColumnName))
+                    {
+                        if (table.Columns.Contains(DriveOptions.DriveFolderColumnName))
+                            throw new Exception($"Column name: '{DriveOptions.DriveFolderColumnName}' already found in source data. Cannot add extra column.");
+                        table.Columns.Add(new DataColumn(DriveOptions.DriveFolderColumnName) { DefaultValue = file.MustDownload ? $"{file.Container}/{file.FileName}" : file.FileName });
+                    }
+                    staged.Add(file);
+                    return new GetNextBatchResult { Success = true, Result = table, ContinuationToken = next.ToString(), Done = next >= Files.Count };
+                }
+                return GetNextBatchResult.GetDoneResult();
+            };
+
+            dataPipeline.Start(CaptureDeletes, lastTsPointer);
+            FetchResult[] results = dataPipeline.Result.ToArray();
+
+            if (TracksTimeStamps)
+            {
+                for (int i = 0; i < results.Length && i < staged.Count; i++)
+                    results[i].LastTsPointer = staged[i].LastModified.ToUniversalTime().ToString("o");
+                LastHighWatermark = GetLastTsPointerFromResult(results) ?? lastTsPointer;
+            }
+
+            bool archive = DriveOptions.ArchiveOnSuccess && !string.IsNullOrEmpty(DriveOptions.ArchiveFolder)
+                && !token.IsCancellationRequested && results.All(p => p.Success);
+            foreach (var file in staged)
+            {
+                if (archive)
+                {
+                    connection.Copy(file.TmpFileName ?? file.FileName, System.IO.Path.GetFileName(file.FileName), DriveOptions.ArchiveFolder);
+                    connection.Delete(file.FileName, file.Container);
+                }
+                file.Clean();
+            }
+
+            HasMoreToProcess = false;
+            return results;
         }
 
         /// <summary>

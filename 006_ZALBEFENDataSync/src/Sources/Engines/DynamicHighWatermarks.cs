@@ -1,8 +1,6 @@
 using ZALBEFEN.DataSync.Connections;
-using ZALBEFEN.DataSync.Core.Options;
 
 using ZALBEFEN.DataSync.Sources.Engines;
-using DZDesiredState;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,17 +1,12 @@
-using ZALBEFEN.Core;
 using ZALBEFEN.DataSync.Connections;
 using ZALBEFEN.DataSync.Dynamic.MessageParser;
 using ZALBEFEN.DataSync.Http;
 using ZALBEFEN.DataSync.Http.OAuth;
 using ZALBEFEN.DataSync.Http.Paging;
-using ZALBEFEN.DataSync.Http.RateLimiting;
 using ZALBEFEN.DataSync.Transformation;
-using ZALBEFEN.DataSync.Utility;
 using ZALBEFEN.Utilities;
 using ZALBEFEN.Utilities.Data;
-using ZALBEFEN.Utilities.DateTimes;
 using ZALBEFEN.Utilities.URI;
-using ZALBEFEN.Utilities.URI.PagingStrategies;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;

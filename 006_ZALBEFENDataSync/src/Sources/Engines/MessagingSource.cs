@@ -8,7 +8,6 @@ using ZALBEFEN.DataSync.Connections;
 using ZALBEFEN.DataSync.Sources.Messaging;
 using ZALBEFEN.DataSync.Sources.Messaging.Storage;
 using ZALBEFEN.DataSync.Transformation;
-using ZALBEFEN.DataSync.XML;
 using ZALBEFEN.Utilities.Data;
 using Microsoft.VisualBasic;
 using Newtonsoft.Json;

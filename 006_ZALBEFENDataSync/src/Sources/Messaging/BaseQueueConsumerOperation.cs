@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Dynamic;
 using System.Reflection;
 using System.Threading;
-using ZALBEFEN.DataSync.Security;
 using ZALBEFEN.DataSync.Targets.Messaging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

@@ -1,8 +1,6 @@
 using ZALBEFEN.DataSync;
-using ZALBEFEN.DataSync.Scripting;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
-using ZALBEFEN.DataSync.Throttling;
 
 namespace ZALBEFEN.DataSync.Targets.BigData
 {

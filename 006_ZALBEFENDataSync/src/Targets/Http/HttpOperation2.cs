@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace ZALBEFEN.DataSync.Targets.Http
+namespace ZALBEFEN.DataSync.Http
 {
     public class HttpOperation2
     {

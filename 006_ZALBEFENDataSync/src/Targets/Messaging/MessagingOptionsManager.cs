@@ -31,7 +31,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging
                 // assemblies wins.
                 if (type.Name.ToLower().Contains(inputString))
                 {
-                    string jsonString = mode == MessagingOptionsMode.Delete ? StronglyTypedOptions.MessagingDeleteSettings.ToString() : StronglyTypedOptions.MessagingUpsertSettings.ToString();
+                    string jsonString = mode == MessagingOptionsMode.DeleteOption ? StronglyTypedOptions.MessagingDeleteSettings.ToString() : StronglyTypedOptions.MessagingUpsertSettings.ToString();
 
                     dynamic messagingObject = JsonConvert.DeserializeObject(jsonString, type);
 

@@ -1,5 +1,4 @@
 using ZALBEFEN.DataSync.Http.OAuth;
-using ZALBEFEN.Utilities.Data;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -8,6 +7,7 @@ using System.Windows.Forms;
 using System.Security.Cryptography;
 using System.Net.Http;
 using TelroVan.UI.Controls.Connection.OAuth;
+using TelroVan.Management;
 
 namespace TelroVan.UI.Controls.Connection
 {

@@ -6,13 +6,7 @@ using System.Windows.Forms;
 using ZALBEFEN.DataSync.Http;
 using ZALBEFEN.DataSync.Http.OAuth;
 using Newtonsoft.Json;
-using ZALBEFEN.DesiredState;
 using System.Threading;
-using ZALBEFEN.DataSync.Common;
-using ZALBEFEN.DataSync.Http.Authorization;
-using ZALBEFEN.DataSync.Http.Authorization.OAuth;
-using TelroVan.Utilities;
-using ZALBEFEN.DataSync.Rest;
 
 namespace TelroVan.UI.Controls.Connection
 {
@@ -82,7 +76,7 @@ namespace TelroVan.UI.Controls.Connection
             }
             catch (Exception ex)
             {
-                this.DisplayException(ex);
+                AlravioExceptionHandling.DisplayException(this, ex);
             }
             finally
             {
@@ -275,7 +269,7 @@ namespace TelroVan.UI.Controls.Connection
             }
             catch (Exception ex)
             {
-                this.DisplayException(ex);
+                AlravioExceptionHandling.DisplayException(this, ex);
             }
             finally
             {

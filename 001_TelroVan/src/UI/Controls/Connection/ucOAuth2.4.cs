@@ -16,7 +16,7 @@ namespace TelroVan.UI.Controls.Connection
         /// </summary>
         internal OAuthDisplay SelectedOAuthSettings
         {
-            get => _selectedOAuthSettings;
+            get => (OAuthDisplay)_selectedOAuthSettings;
             set
             {
                 _selectedOAuthSettings = value;

@@ -1,4 +1,3 @@
-using DZConnectionLibs;
 using TelroVan.UI.Job.Support;
 using System;
 using System.Drawing;
@@ -145,7 +144,7 @@ namespace TelroVan.UI.Controls.Connection
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
             finally
             {

@@ -6,6 +6,8 @@ namespace TelroVan.UI.Controls.Job
     /// <summary>
     /// Callback with no arguments that returns the current big-data target options each time it is
     /// called.
+    /// Supplies the current target options. It may return null, in which case character validation
+    /// and target loading are skipped.
     /// </summary>
     public delegate IBigDataTargetOptions GetBigDataSettingsDelegate();
 

@@ -15,12 +15,6 @@ using ZALBEFEN.DataSync.Connections;
 
 namespace TelroVan.UI.Controls.Job
 {
-    /// <summary>
-    /// Supplies the current target options. It may return null, in which case character validation
-    /// and target loading are skipped.
-    /// </summary>
-    public delegate IBigDataTargetOptions GetBigDataSettingsDelegate();
-    public delegate void OnColumnMappingChangedDelegate();
     public partial class ucColumnMapping : UserControl
     {
         /// <summary>

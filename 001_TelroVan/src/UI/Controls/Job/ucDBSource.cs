@@ -1,11 +1,9 @@
-using ZALBEFEN.CLR.EnumExtensions;
 using ZALBEFEN.DataSync;
 using ZALBEFEN.DataSync.Dynamic;
 using ZALBEFEN.DataSync.Dynamic.DataColumnParser;
 using ZALBEFEN.DataSync.Sources.Engines;
 using ZALBEFEN.DataSync.Sources.Engines.CDC;
 using ZALBEFEN.DataSync.Sources.Engines.CDC.SQLServer;
-using ZALBEFEN.DataSync.Sources.Engines.Dynamic;
 using ZALBEFEN.DataSync.SQLModifier;
 using ZALBEFEN.Utilities.Data;
 using System;

@@ -1,5 +1,4 @@
 using ZALBEFEN.DataSync.Dynamic.MessageParser;
-using ZALBEFEN.DataSync.Extended.Data;
 
 namespace ZALBEFEN.DataSync.Drive.File.Json
 {

@@ -1,4 +1,3 @@
-using Parquet;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

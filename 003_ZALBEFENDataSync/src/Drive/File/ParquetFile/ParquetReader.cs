@@ -7,9 +7,7 @@ using System.Linq;
 using System.IO;
 using System.Collections.Generic;
 using Utility = ZALBEFEN.Utilities.Data.DataTableExtensions;
-using Parquet.Rows;
 using System.Diagnostics;
-using DZSharedLibs.FileOperations;
 
 namespace ZALBEFEN.DataSync.Drive.File.ParquetFile
 {

@@ -1,10 +1,8 @@
 using System;
 using System.IO;
-using Parquet;
 using System.Linq;
 using System.Data;
 using System.Collections;
-using Parquet.Data;
 using System.Collections.Generic;
 using System.Text;
 

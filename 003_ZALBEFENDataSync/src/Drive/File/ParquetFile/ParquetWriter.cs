@@ -161,7 +161,7 @@ namespace ZALBEFEN.DataSync.Drive.File.ParquetFile
                 // actually written takes its nullability from AllowDBNull.
                 var f2 = new DataField(column.ColumnName, f.DataType, column.AllowDBNull, false);
                 var item = ParquetUtility.ConvertList(GetDefault(type), data2);
-                var dataColumn = new Parquet.Data.DataColumn(f2, item);
+                var dataColumn = new Parquet.Data.DataColumn(f2, (Array)item);
 
                 fields.Add(f2);
                 columns.Add(dataColumn);

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using ZALBEFEN.DataSync.Dynamic.MessageParser;
-using Utility = ZALBEFEN.Utilities.Data.DataTableExtensions;
 
 namespace ZALBEFEN.DataSync.Drive.File.Xml
 {

@@ -8,11 +8,8 @@ namespace ZALBEFEN.DataSync.Sources.BigData.AzCosmosDBSource
     using System.Threading;
     using ZALBEFEN.DataSync.Http;
     using ZALBEFEN.DataSync.Targets.BigData.AzCosmosDBTarget;
-    using ZALBEFEN.Utilities.Data;
-    using ZALBEFEN.Utilities;
     using ZALBEFEN.DataSync.ScriptBuilder;
     using ZALBEFEN.DataSync.Shared;
-    using ZALBEFEN.Security;
     using Microsoft.Azure.Cosmos;
 
     /// <summary>

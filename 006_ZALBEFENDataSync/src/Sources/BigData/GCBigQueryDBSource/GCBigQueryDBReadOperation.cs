@@ -8,11 +8,8 @@ namespace ZALBEFEN.DataSync.Sources.BigData.GCBigQueryDBSource
     using System.Threading;
     using ZALBEFEN.DataSync.Http;
     using ZALBEFEN.DataSync.Targets.BigData.GCBigQueryTable;
-    using ZALBEFEN.Utilities.Data;
-    using ZALBEFEN.Utilities;
     using ZALBEFEN.DataSync.ScriptBuilder;
     using ZALBEFEN.DataSync.Shared;
-    using ZALBEFEN.Security;
 
     /// <summary>
     /// Reads the rows returned by Options.SelectCommand from BigQuery into a DataTable, one result

@@ -13,6 +13,7 @@ using ZALBEFEN.DataSync.Dynamic.DataColumnParser;
 namespace ZALBEFEN.DataSync.Sources.Engines.DataPipeline
 {
     /// <summary>
+    /// Fetches the batch that follows the position named by continuationToken.
     /// Receives the token returned with the previous page; it is null on the first call.
     /// </summary>
     public delegate GetNextBatchResult GetNextBatchDelegate(string continuationToken);

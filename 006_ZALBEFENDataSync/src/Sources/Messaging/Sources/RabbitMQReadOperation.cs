@@ -2,13 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 
-using DZ.OAuthLib;
 
-using ZALBEFEN.DataSync.Interfaces;
 using ZALBEFEN.DataSync.Targets.File;
-using ZALBEFEN.DataSync.Targets.Messaging.Interfaces;
 using ZALBEFEN.DataSync.Targets.Messaging.RabbitMQ;
-using ZALBEFEN.DataSync.Targets.Storage;
 
 using ZALBEFEN.DataSync.Sources.Messaging.Storage;
 
@@ -70,10 +66,10 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
 
                 _storageQueue = storageQueue;
 
-                string username = _connection.UserId;
-                string password = _connection.Password;
-                string hostname = _connection.HostName;
-                string queueName = _connection.QueueName;
+                string username = ((RabbitMQConnection)_connection).UserId;
+                string password = ((RabbitMQConnection)_connection).Password;
+                string hostname = ((RabbitMQConnection)_connection).HostName;
+                string queueName = ((RabbitMQConnection)_connection).QueueName;
 
                 if (string.IsNullOrEmpty(hostname) || string.IsNullOrEmpty(queueName)) { throw new Exception("Hostname and/or queue name is not defined."); }
 
@@ -84,7 +80,7 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
 
                 // A failure to set channel properties is ignored here and consuming still starts.
                 // Peek lets the same failure propagate.
-                try { RabbitMQOperation.SetChannelProperties(_connection, QueueChannel, queueName); } catch { }
+                try { RabbitMQOperation.SetChannelProperties((RabbitMQConnection)_connection, QueueChannel, queueName); } catch { }
 
                 EventingBasicConsumer consumer = new EventingBasicConsumer(QueueChannel);
                 consumer.Received += (ch, ea) =>
@@ -234,10 +230,10 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
 
             List<MessagePayload> messages = new List<MessagePayload>();
 
-            string username = _connection.UserId;
-            string password = _connection.Password;
-            string hostname = _connection.HostName;
-            string queueName = _connection.QueueName;
+            string username = ((RabbitMQConnection)_connection).UserId;
+            string password = ((RabbitMQConnection)_connection).Password;
+            string hostname = ((RabbitMQConnection)_connection).HostName;
+            string queueName = ((RabbitMQConnection)_connection).QueueName;
 
             // Peek reads the override queue when one is set.
             if (!string.IsNullOrEmpty(Options.QueueNameOverride)) { queueName = Options.QueueNameOverride; }
@@ -250,7 +246,7 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
             {
                 using (var queueChannel = queueConnection.CreateModel())
                 {
-                    RabbitMQOperation.SetChannelProperties(_connection, queueChannel, queueName);
+                    RabbitMQOperation.SetChannelProperties((RabbitMQConnection)_connection, queueChannel, queueName);
 
                     // A count of zero or less returns an empty array. The loop stops early when
                     // the queue is empty, because BasicGet then returns null.

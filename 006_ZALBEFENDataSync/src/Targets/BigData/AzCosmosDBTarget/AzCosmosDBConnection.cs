@@ -1,5 +1,4 @@
 using ZALBEFEN.DataSync.Throttling;
-using ZALBEFEN.DataSync.Transformations;
 using Microsoft.Azure.Cosmos;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -9,7 +9,6 @@ using Newtonsoft.Json.Linq;
 using Microsoft.Azure.Cosmos;
 using System.Threading;
 using System.Threading.Tasks;
-using DZDesiredState;
 
 namespace ZALBEFEN.DataSync.Targets.BigData.AzCosmosDBTarget
 {
@@ -284,7 +283,7 @@ namespace ZALBEFEN.DataSync.Targets.BigData.AzCosmosDBTarget
                     {
                         ser = BaseTargetSystem.ParseJson(options.DocumentTemplate, columnArray, dr, true);
 
-                        ser = EnzoFunctions.FunctionProcessor.EvalFunctions(ser, _pipelineConnections, OnOutput, token);
+                        ser = AlravioFunctions.FunctionProcessor.EvalFunctions(ser, _pipelineConnections, OnOutput, token);
 
                         try
                         {

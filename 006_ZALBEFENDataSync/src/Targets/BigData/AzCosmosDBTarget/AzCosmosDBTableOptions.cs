@@ -1,6 +1,5 @@
 using System.Data.Common;
 
-using ZALBEFEN.DataLibrary;
 
 namespace ZALBEFEN.DataSync.Targets.BigData.AzCosmosDBTarget
 {

@@ -1,6 +1,4 @@
 using Google.Cloud.BigQuery.V2;
-using Google.Apis.Bigquery.v2;
-using Google.Apis.Bigquery.v2.Data;
 using System.Collections.Generic;
 using System.Data.Common;
 using ZALBEFEN.DataSync.Throttling;

@@ -406,7 +406,7 @@ namespace ZALBEFEN.DataSync.Targets.BigData.GCBigQueryTable
             //api options for parquet format
             var opts = new UploadParquetOptions
             {
-                WriteDisposition = isFirstCall ? _options.TargetWriteOptions : WriteDisposition.WriteAppend,
+                WriteDisposition = isFirstCall ? (WriteDisposition)_options.TargetWriteOptions : WriteDisposition.WriteAppend,
                 AllowUnknownFields = true
             };
 

@@ -1,6 +1,5 @@
 using Amazon.SQS.Model;
 using ZALBEFEN.DataSync.Connections;
-using ZALBEFEN.DataSync.Messaging;
 using ZALBEFEN.DataSync.Sources.Messaging;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Azure.Messaging.ServiceBus.Administration;
-using ZALBEFEN.DataSync.Targets.Messaging.AzureBus.Arc;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

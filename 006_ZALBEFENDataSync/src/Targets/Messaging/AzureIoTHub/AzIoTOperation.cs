@@ -1,5 +1,4 @@
 using Azure.Messaging.ServiceBus;
-using ZALBEFEN.DataSync.Targets.Messaging.AzureEventHubs;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

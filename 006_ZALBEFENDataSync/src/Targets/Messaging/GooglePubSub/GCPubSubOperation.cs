@@ -88,7 +88,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.GooglePubSub
                 var content = container.Message;
                 var dr = container.DataRow;
 
-                string jsonPayload = (content is MessagePayload ? Encoding.UTF8.GetString(((MessagePayload)content).Content) : content);
+                string jsonPayload = (content is MessagePayload ? System.Text.Encoding.UTF8.GetString(((MessagePayload)content).Content) : content);
                 
                 PubsubMessage pubsubMessage = new PubsubMessage
                 {

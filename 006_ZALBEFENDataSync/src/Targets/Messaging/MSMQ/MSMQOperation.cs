@@ -5,7 +5,6 @@ using System.IO;
 using System.Messaging;
 using System.Text;
 using System.Threading;
-using ZALBEFEN.DataSync.Logging;
 using ZALBEFEN.DataSync.Sources.Messaging;
 
 namespace ZALBEFEN.DataSync.Targets.Messaging.MSMQ
@@ -58,7 +57,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.MSMQ
                             // a string) throws. The failure is reported, the property keeps its
                             // default, and the message is still built.
                             try { msg.AppSpecific = (int)kvp.Value; }
-                            catch (Exception ex) { MSMQOperation.FailedSettingKey(OnOutput, kvp.Key, ex); }
+                            catch (Exception ex) { FailedSettingKey(OnOutput, kvp.Key, ex); }
                             break;
                         }
 
@@ -68,14 +67,14 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.MSMQ
                     case "attachsenderid":
                         {
                             try { msg.AttachSenderId = (bool)kvp.Value; }
-                            catch (Exception ex) { MSMQOperation.FailedSettingKey(OnOutput, kvp.Key, ex); }
+                            catch (Exception ex) { FailedSettingKey(OnOutput, kvp.Key, ex); }
                             break;
                         }
 
                     case "bodytype":
                         {
                             try { msg.BodyType = (int)kvp.Value; }
-                            catch (Exception ex) { MSMQOperation.FailedSettingKey(OnOutput, kvp.Key, ex); }
+                            catch (Exception ex) { FailedSettingKey(OnOutput, kvp.Key, ex); }
                             break;
                         }
 
@@ -87,7 +86,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.MSMQ
                             // Only a value whose string form is exactly 10 characters long is
                             // applied; any other length is skipped without a report.
                             try { if (kvp.Value?.ToString().Length * 2 == 20) msg.CorrelationId = kvp.Value.ToString(); }
-                            catch (Exception ex) { MSMQOperation.FailedSettingKey(OnOutput, kvp.Key, ex); }
+                            catch (Exception ex) { FailedSettingKey(OnOutput, kvp.Key, ex); }
                             break;
                         }
 
@@ -98,7 +97,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.MSMQ
                         {
                             if (kvp.Value != null)
                                 try { msg.Extension = (byte[])kvp.Value; }
-                                catch (Exception ex) { MSMQOperation.FailedSettingKey(OnOutput, kvp.Key, ex); }
+                                catch (Exception ex) { FailedSettingKey(OnOutput, kvp.Key, ex); }
                             break;
                         }
 
@@ -106,7 +105,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.MSMQ
                         {
                             if (kvp.Value != null)
                                 try { }
-                                catch (Exception ex) { MSMQOperation.FailedSettingKey(OnOutput, kvp.Key, ex); }
+                                catch (Exception ex) { FailedSettingKey(OnOutput, kvp.Key, ex); }
                             break;
                         }
 
@@ -117,7 +116,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.MSMQ
                             // A null value throws here and is reported through the catch, leaving
                             // the label unset.
                             try { msg.Label = kvp.Value.ToString(); }
-                            catch (Exception ex) { MSMQOperation.FailedSettingKey(OnOutput, kvp.Key, ex); }
+                            catch (Exception ex) { FailedSettingKey(OnOutput, kvp.Key, ex); }
                             break;
                         }
 
@@ -128,7 +127,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.MSMQ
                         {
                             if (kvp.Value != null)
                                 try { msg.Priority = (MessagePriority)Convert.ToInt32(kvp.Value); }
-                                catch (Exception ex) { MSMQOperation.FailedSettingKey(OnOutput, kvp.Key, ex); }
+                                catch (Exception ex) { FailedSettingKey(OnOutput, kvp.Key, ex); }
                             break;
                         }
 
@@ -138,7 +137,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.MSMQ
                     case "recoverable":
                         {
                             try { msg.Recoverable = (bool)kvp.Value; }
-                            catch (Exception ex) { MSMQOperation.FailedSettingKey(OnOutput, kvp.Key, ex); }
+                            catch (Exception ex) { FailedSettingKey(OnOutput, kvp.Key, ex); }
                             break;
                         }
 

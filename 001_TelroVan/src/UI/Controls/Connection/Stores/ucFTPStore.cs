@@ -79,6 +79,7 @@ namespace TelroVan.UI.Controls.Connection.Stores
                 var fi = new
                 {
                     store = _INTERNAL_NAME_,
+                    service = _INTERNAL_NAME_,
                     name = _FRIENDLY_NAME_,
                     uri = fullURI,
                     fullURI = fullURI,

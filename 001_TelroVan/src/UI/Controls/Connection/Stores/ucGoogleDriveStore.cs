@@ -71,7 +71,7 @@ namespace TelroVan.UI.Controls.Connection.Stores
             {
                 object _json = HttpConnection.BuildConnection(
                     "", 
-                    _FRIENDLY_NAME_, "Bearer", "", textBoxToken.Text, textBoxURI.Text, 
+                    "HTTP", "Bearer", "", textBoxToken.Text, textBoxURI.Text, 
                     false, false, checkBoxCallsLimit.Checked,
                     textBoxMaxCalls.Text.Trim().Length == 0 ? 0 : double.Parse(textBoxMaxCalls.Text.Trim()),
                     comboBoxCallsWindow.SelectedIndex, Convert.ToInt32(numericUpDownCallUnits.Value), comboBoxCallsWindow.SelectedIndex != 0 && checkBoxCallRateBursting.Checked,
@@ -79,7 +79,7 @@ namespace TelroVan.UI.Controls.Connection.Stores
                     textBoxMaxKB.Text.Trim().Length == 0 ? 0 : double.Parse(textBoxMaxKB.Text.Trim()),
                     comboBoxKBWindow.SelectedIndex, Convert.ToInt32(numericUpDownKBUnits.Value), comboBoxKBWindow.SelectedIndex != 0 && checkBoxKBRateBursting.Checked,
                     false, 
-                    OAuthSettings: this.OAuthSettings);
+                    oAuth: this.OAuthSettings);
 
                 return _json;
             }

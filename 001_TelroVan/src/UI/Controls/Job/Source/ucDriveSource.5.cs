@@ -1,11 +1,6 @@
-using ZALBEFEN.Data.Xml;
-using ZALBEFEN.DataSync.Core;
-using ZALBEFEN.DataSync.Data;
 using ZALBEFEN.DataSync.Drive;
 using ZALBEFEN.DataSync.Drive.File;
-using ZALBEFEN.DataSync.DZWrapper;
 using TelroVan.UI.Job.Support;
-using TelroVan.UI.Properties;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -18,7 +13,6 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading;
 using System.Windows.Forms;
-using static TelroVan.UI.Job.Support.PickColumnsHelpers;
 namespace TelroVan.UI.Controls.Job.Source
 {
     public partial class ucDriveSource : UserControl

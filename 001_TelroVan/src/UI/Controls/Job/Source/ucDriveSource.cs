@@ -1,10 +1,9 @@
 using ZALBEFEN.DataSync;
 using ZALBEFEN.DataSync.Drive.File;
-using ZALBEFEN.DataSync.Dynamic.MessageParser.CSVFlatFileParser;
+using static ZALBEFEN.DataSync.Dynamic.MessageParser.CSVFlatFileParser;
 using ZALBEFEN.DataSync.Sources;
 using ZALBEFEN.DataSync.Sources.Engines;
 using ZALBEFEN.DataSync.Transformation;
-using ZALBEFEN.Utilities.Core;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -10,8 +10,6 @@ using ZALBEFEN.DataSync.Http;
 using ZALBEFEN.Utilities.Data;
 using ZALBEFEN.DataSync.Sources.Engines;
 using ZALBEFEN.APISpec;
-using TelroVan.Properties;
-using ZALBEFEN.Utilities;
 using TelroVan.UI.Management;
 using ZALBEFEN.DataSync.Transformation;
 using TelroVan.UI.Job.Support;

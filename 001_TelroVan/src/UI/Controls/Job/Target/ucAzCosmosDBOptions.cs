@@ -7,14 +7,11 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using ZALBEFEN.Utilities.Security;
 using ZALBEFEN.DataSync.Targets;
-using TelroVan.Common.Data;
 using TelroVan.Management;
 using ZALBEFEN.DataSync;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ZALBEFEN.DataSync.Client;
 
 namespace TelroVan.UI.Controls.Job.Target
 {
@@ -531,7 +528,7 @@ namespace TelroVan.UI.Controls.Job.Target
                 // The preview is built from the current, unsaved control values.
                 dynamic options = Settings;
                 IBigDataOperation opp = BigDataOperationManager.Get(SelectedConnection, options, CancellationToken.None);
-                string json;
+                dynamic json;
                 opp.BuildPayloadToSend(TargetContainer.SourceTable, options, 0, 100, null, null, CancellationToken.None, true, out json);
                 var frm = new FormPreviewExecute(TargetContainer.SourceTable, json);
                 frm.ShowDialog(this);

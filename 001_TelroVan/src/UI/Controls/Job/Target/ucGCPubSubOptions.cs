@@ -117,7 +117,7 @@ namespace TelroVan.UI.Controls.Job.Target
                     // drop-downs reuse the items already loaded.
                     if (comboBoxQueueName.Items.Count > 0)
                         return;
-                    comboBoxQueueName.Fill(this.SelectedMessagingConnection, Management.Extensions.PubSubEnum.PublishOperation);
+                    comboBoxQueueName.Fill(this.SelectedMessagingConnection, TelroVan.Management.Extensions.PubSubEnum.PublishOperation);
                 }
             }
             catch

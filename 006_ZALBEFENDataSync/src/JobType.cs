@@ -1,0 +1,8 @@
+namespace ZALBEFEN.DataSync
+{
+    public enum JobType
+    {
+        JobReader,
+        JobWriter
+    }
+}
