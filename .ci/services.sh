@@ -36,13 +36,11 @@ fi
 wait_up 5672 RabbitMQ
 
 # moto_server (S3 and SQS)
-if ! up 5050; then
-  if command -v moto_server >/dev/null; then
-    nohup setsid moto_server -H 127.0.0.1 -p 5050 > "$STATE/moto.log" 2>&1 &
-    wait_up 5050 moto_server
-  else
-    echo "services: moto_server is not on this machine" >&2
-  fi
+if up 5050 || command -v moto_server >/dev/null; then
+  up 5050 || nohup setsid moto_server -H 127.0.0.1 -p 5050 > "$STATE/moto.log" 2>&1 &
+  wait_up 5050 moto_server
+else
+  echo "services: moto_server is not on this machine" >&2
 fi
 
 # Azurite Blob storage (3.35 is the last release that runs on Node 20)

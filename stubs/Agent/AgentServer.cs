@@ -383,6 +383,7 @@ namespace Agent
 
         static JObject Json(object o)
         {
+            if (o is JValue v) o = v.Value;
             if (o == null) return null;
             if (o is JObject j) return j;
             if (o is string s) { try { return JObject.Parse(s); } catch { return null; } }

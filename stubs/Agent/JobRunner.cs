@@ -166,9 +166,9 @@ namespace Agent
 
         static JObject Json(object o)
         {
+            if (o is JValue v) o = v.Value;
             if (o == null) return null;
             if (o is JObject j) return j;
-            if (o is JValue v) o = v.Value;
             if (o is string s) { s = s.Trim(); return s.StartsWith("{") ? JObject.Parse(s) : null; }
             return JObject.FromObject(o);
         }
@@ -325,6 +325,7 @@ namespace Agent
                 row.Success = false;
                 row.ErrorMessage = token.IsCancellationRequested ? "Stopped" : ex.Message;
                 log(MessageLevel.Error, "Reader " + r.JobKey + " failed: " + row.ErrorMessage);
+                log(MessageLevel.Debug, ex.ToString());
             }
             finally
             {
@@ -476,6 +477,7 @@ namespace Agent
                 row.Success = false;
                 row.ErrorMessage = token.IsCancellationRequested ? "Stopped" : ex.Message;
                 log(MessageLevel.Error, "Writer " + w.JobKey + " failed: " + row.ErrorMessage);
+                log(MessageLevel.Debug, ex.ToString());
             }
             row.ExecStopTime = DateTime.UtcNow;
             row.CreatedOn = row.ExecStopTime;

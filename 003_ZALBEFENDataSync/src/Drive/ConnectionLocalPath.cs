@@ -40,9 +40,12 @@ namespace ZALBEFEN.DataSync.Drive
             return string.IsNullOrEmpty(container) ? (PathOrContainerToUse ?? "") : container;
         }
 
+        /// <summary>
+        /// Checks the folder when one is set; without one the folder comes with each job.
+        /// </summary>
         public void TryConnection()
         {
-            if (!ContainerExists())
+            if (!string.IsNullOrEmpty(PathOrContainerToUse) && !ContainerExists())
                 throw new DirectoryNotFoundException("Folder not found: " + PathOrContainerToUse);
         }
 

@@ -289,8 +289,8 @@ namespace ZALBEFEN.DataSync.Drive
 
             if (rt.EndsWith("/"))
                 rt = rt.Substring(0, rt.Length - 1);
-            if (returnParentFolder && rt.Contains("/"))
-                rt = rt.Substring(0, rt.LastIndexOf('/'));
+            if (returnParentFolder)
+                rt = rt.Contains("/") ? rt.Substring(0, rt.LastIndexOf('/')) : "";
 
             // With no path left, "." points at the session's starting folder.
             if (rt == "")

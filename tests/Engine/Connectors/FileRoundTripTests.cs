@@ -77,6 +77,28 @@ namespace Tests.Engine.Connectors
         }
 
         [Fact]
+        public void Parquet_DateAndGuidColumnsComeBackAsTheirTypes()
+        {
+            var table = new DataTable();
+            table.Columns.Add("id", typeof(int));
+            table.Columns.Add("at", typeof(DateTime));
+            table.Columns.Add("ref", typeof(Guid));
+            var at = new DateTime(2024, 5, 6, 7, 8, 9, DateTimeKind.Utc);
+            var reference = Guid.NewGuid();
+            table.Rows.Add(1, at, reference);
+            string file = Path.Combine(_folder, "typed.parquet");
+            Directory.CreateDirectory(_folder);
+            new ParquetWriter(LocalPath, new ParquetTargetFile()).Write(table, file);
+
+            var reader = SourceFileManager.Get(LocalPath, new ReaderDriveOptions { DriveFileFormat = "parquet", DriveFileContainer = _folder, DriveFilePattern = "typed.parquet" });
+            DataTable read = reader.PreviewData(0);
+            Assert.Equal(typeof(DateTime), read.Columns["at"].DataType);
+            Assert.Equal(typeof(Guid), read.Columns["ref"].DataType);
+            Assert.Equal(at, read.Rows[0]["at"]);
+            Assert.Equal(reference, read.Rows[0]["ref"]);
+        }
+
+        [Fact]
         public void Upsert_ReplacesRowsByKeyInTheExistingFile()
         {
             RoundTrip(new CSVTargetFile(), "csv", "orders.csv");

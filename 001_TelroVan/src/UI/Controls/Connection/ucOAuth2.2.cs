@@ -46,11 +46,11 @@ namespace TelroVan.UI.Controls.Connection
                 // behaviour stays null unless the refresh token is non-blank.
                 if (textBoxBearerURL.Text.Trim().Length > 0)
                 {
-                    var tokenGenerate = new { grant = textBoxBearerGrant.Text.Trim(), verb = comboBoxBearerVerb.Text.Trim(), authorization = comboBoxBearerAuth.Text.Trim(), query = textBoxParams.Text.Trim(), payload = textBoxPayload.Text.Trim(), uri = textBoxBearerURL.Text.Trim(), queryEnc = checkBoxEncodeQuery.Checked };
+                    var tokenGenerate = new { grant_type = textBoxBearerGrant.Text.Trim(), method = comboBoxBearerVerb.Text.Trim(), authorization = comboBoxBearerAuth.Text.Trim(), query = textBoxParams.Text.Trim(), payload = textBoxPayload.Text.Trim(), uri = textBoxBearerURL.Text.Trim(), query_encode = checkBoxEncodeQuery.Checked };
                     dynamic tokenRefresh = null;
                     if (textBoxRefreshToken.Text.Trim().Length > 0)
                     {
-                        tokenRefresh = new { grant = textBoxRefreshGrant.Text.Trim(), verb = comboBoxRefreshVerb.Text.Trim(), authorization = comboBoxRefreshAuth.Text.Trim(), query = textBoxRefreshQuery.Text.Trim(), payload = textBoxRefreshPayload.Text.Trim(), uri = textBoxRefreshURI.Text.Trim(), queryEnc = checkBoxRefreshEncodeURI.Checked };
+                        tokenRefresh = new { grant_type = textBoxRefreshGrant.Text.Trim(), method = comboBoxRefreshVerb.Text.Trim(), authorization = comboBoxRefreshAuth.Text.Trim(), query = textBoxRefreshQuery.Text.Trim(), payload = textBoxRefreshPayload.Text.Trim(), uri = textBoxRefreshURI.Text.Trim(), query_encode = checkBoxRefreshEncodeURI.Checked };
                     }
                     config.OAuthConfig = new { token_behavior = tokenGenerate, refreshToken_behavior = tokenRefresh };
                 }

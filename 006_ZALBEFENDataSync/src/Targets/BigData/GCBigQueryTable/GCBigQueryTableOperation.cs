@@ -414,7 +414,7 @@ namespace ZALBEFEN.DataSync.Targets.BigData.GCBigQueryTable
             //https://cloud.google.com/bigquery/docs/exporting-data
 
             string tempFolder = System.IO.Path.GetTempPath();
-            var opts_dynamic = new { localpath = tempFolder };
+            var opts_dynamic = new { service = "localpath", localpath = tempFolder };
             var configJson = Newtonsoft.Json.JsonConvert.SerializeObject(opts_dynamic);
 
             var parquetTargetFile = new ZALBEFEN.DataSync.Drive.File.ParquetFile.ParquetTargetFile();
