@@ -56,7 +56,7 @@ namespace TelroVan
                 throw new Exception("Please provide the HTTP Endpoint URI.");
             HttpConnection conn = new HttpConnection(this.ConnectionString);
             HttpOperation oper = new HttpOperation(conn);
-            oper.ExecSend(null, "get", conn.URI, null, null);
+            oper.ExecSend("", "get", conn.URI, null, null);
             // A token obtained or refreshed during the call is kept for the save.
             if (conn.OAuthSettings != null && !string.IsNullOrEmpty(conn.OAuthSettings.BearerToken))
             {

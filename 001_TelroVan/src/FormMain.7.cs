@@ -467,9 +467,9 @@ namespace TelroVan
                     var dynamicFilter = jobReader.JsonData;
                     // A null or empty JsonData skips parsing entirely, because ?.Length > 0 is
                     // false for null. The delete pointer then stays disabled.
-                    if (dynamicFilter?.Length > 0)
+                    if (dynamicFilter?.ToString().Length > 0)
                     {
-                        dynamic fullDynamic = JsonConvert.DeserializeObject(jobReader.JsonData);
+                        dynamic fullDynamic = JsonConvert.DeserializeObject(jobReader.JsonData.ToString());
                         // A property that is absent from the parsed JSON reads as null on the
                         // dynamic object, so this check keeps ToString from failing.
                         if (fullDynamic.DeletedRecordsMethod != null)

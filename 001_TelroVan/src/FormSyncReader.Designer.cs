@@ -345,8 +345,9 @@ namespace TelroVan
             tabControl1.TabPages.Add(tabPagePGPEncyption);
             tabControl1.TabPages.Add(tabPageTarget);
             tabControl1.TabPages.Add(tabPage5);
-            panelConnection.Height = 150;
+            panelConnection.Height = 30;
             splitContainer2.Dock = DockStyle.Fill;
+            splitContainer2.Orientation = Orientation.Horizontal;
             tabPage1.Controls.Add(splitContainer2);
             panelConnection.Dock = DockStyle.Top;
             tabPage1.Controls.Add(panelConnection);

@@ -17,7 +17,7 @@ namespace TelroVan
         // Base of the registration functions; set with the appSettings key "RegistrationBaseUri"
         // (or the environment variable REGISTRATION_BASEURI) to point a run at a stand-in.
         internal static string RegistrationBaseUri { get; set; } = System.Configuration.ConfigurationManager.AppSettings["RegistrationBaseUri"]
-            ?? Environment.GetEnvironmentVariable("REGISTRATION_BASEURI") ?? "https://registration-functions.example/api/";
+            ?? Environment.GetEnvironmentVariable("REGISTRATION_BASEURI") ?? "http://127.0.0.1:9580/api/";
         internal Registration()
         {
 

@@ -259,7 +259,8 @@ namespace Agent
                     if (string.IsNullOrEmpty(r.Guid)) r.Guid = Guid.NewGuid().ToString();
                     var old = Reader(r.Guid);
                     if (old == null && update) old = Store.Readers.FirstOrDefault(p => p.JobKey == r.JobKey);
-                    if (old != null && !update) throw new AgentException(409, "A job with this guid already exists: " + r.Guid);
+                    // A new job that carries a used guid (duplicated or pasted in the manager) gets its own.
+                    if (old != null && !update) { r.Guid = Guid.NewGuid().ToString(); old = null; }
                     if (Store.Readers.Any(p => p != old && string.Equals(p.JobKey, r.JobKey, StringComparison.OrdinalIgnoreCase)))
                         throw new AgentException(409, "A reader with this key already exists: " + r.JobKey);
                     if (old != null)
@@ -281,7 +282,8 @@ namespace Agent
                     if (string.IsNullOrEmpty(w.Guid)) w.Guid = Guid.NewGuid().ToString();
                     var old = Writer(w.Guid);
                     if (old == null && update) old = Store.Writers.FirstOrDefault(p => p.JobKey == w.JobKey);
-                    if (old != null && !update) throw new AgentException(409, "A job with this guid already exists: " + w.Guid);
+                    // A new job that carries a used guid (duplicated or pasted in the manager) gets its own.
+                    if (old != null && !update) { w.Guid = Guid.NewGuid().ToString(); old = null; }
                     if (Store.Writers.Any(p => p != old && string.Equals(p.JobKey, w.JobKey, StringComparison.OrdinalIgnoreCase)))
                         throw new AgentException(409, "A writer with this key already exists: " + w.JobKey);
                     if (old != null)

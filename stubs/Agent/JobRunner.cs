@@ -274,7 +274,7 @@ namespace Agent
                 if (!string.IsNullOrEmpty(stage.StageConnectionString) && conn.Item2 != "MESSAGING")
                     stg = new SQLServerStagingArea(stage.StageConnectionString, stage.StageDatabaseName, r.JobKey, r.UpsertColumns, Strategy(r.SyncStrategy), 1000, false, r.PropagateDelete, resync, false, cdc);
                 else
-                    stg = new InMemoryStagingArea(r.UpsertColumns, false, r.JobKey, resync, cdc);
+                    stg = new InMemoryStagingArea(r.UpsertColumns, true, r.JobKey, resync, cdc);
 
                 ISourceSystem src = BuildSource(conn.Item1, conn.Item2, stg, r, j, pipelineJson, conns, cdc, resync);
                 src.OnOutput += (k, area, level, msg) => log(level, msg);

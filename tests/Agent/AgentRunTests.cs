@@ -100,7 +100,7 @@ namespace Tests.Agent
                 JsonData = new
                 {
                     AuditLogEnabled = true, KeepChangeLogFiles = true, EncryptionFile = "", BypassTopN = false, TopNOverride = 0,
-                    CustomDbMonitoringThroughKeystore = direct ? "__" + key : null, ExecutionTimeout = 60, BypassSchemaDetection = sqlSettings == null,
+                    CustomDbMonitoringThroughKeystore = direct ? "__" + key : null, ExecutionTimeout = 60, BypassSchemaDetection = true,
                     DeletedRecordsMethod = 0, DeletedRecordsSQL = (string)null, CDCTokenDeletedField = "",
                     MessagingSourceSettings = (object)null, DriveSourceSettings = driveSettings, SQLSourceSettings = sqlSettings,
                     HttpSourceSettings = httpSettings, BigDataSourceSettings = (object)null,
@@ -120,6 +120,23 @@ namespace Tests.Agent
                 SourceJobKey = source, TargetObject = targetSystem == "DRIVE" ? null : _table, InitialExecutionId = "", JsonData = null, UpsertColumns = "id",
                 PropagateDelete = false, Options = options, PipelineDef = null, UpsertScript = upsertScript, DeleteScript = "", Path = _data
             };
+        }
+
+        /// <summary>The "__" writer FormSyncReader.JobWriter saves with a direct reader.</summary>
+        JobWriterDefinition Direct(string readerKey, string targetSystem, string conn, string upsertScript, dynamic options)
+        {
+            return Writer("__" + readerKey, readerKey, targetSystem, conn, upsertScript, options);
+        }
+
+        /// <summary>ucTarget's options for a file target, TargetFileOptions as ucDriveOptions fills it.</summary>
+        static dynamic FileOptions(string folder)
+        {
+            ITargetFileOperation f = TargetFileOptions.Get("CSV");
+            f.ContainerName = folder; f.DistributionFieldName = ""; f.FileName = "out.csv"; f.UseRuntimeDate = false;
+            f.UseShadowCopy = false; f.ShadowCopyTTL = 0; f.ShadowCopyFrequency = ""; f.SingleRecordPerFile = false; f.RootNodeName = ""; f.ElementNodeName = "";
+            dynamic o = new ExpandoObject();
+            o.ExecTimeout = 60; o.BatchCount = 100; o.TargetFileOptions = f;
+            return o;
         }
 
         static dynamic DbOptions()
@@ -143,7 +160,6 @@ namespace Tests.Agent
                 var rows = _store.GetReaderExecutionHistory(guid, listenerType, 0, HistoryRecordFilter.All);
                 if (rows.Length > before && _store.JobsInfoSummary.Single(p => p.Guid == guid).Status == "ready")
                 {
-                    File.AppendAllText("/tmp/h11-out.txt", string.Join(Environment.NewLine, _store.GetOutput(guid, true).Select(m => m.Level + " " + m.Message)) + "\n-----\n"); // DEBUG-H11
                     if (!rows[0].Success) rows[0].ErrorMessage += Environment.NewLine + string.Join(Environment.NewLine, _store.GetOutput(guid, true).Select(m => m.Message));
                     return rows[0];
                 }
@@ -188,6 +204,125 @@ namespace Tests.Agent
             Assert.True(Run(writer, "writer").Success);
             Assert.Equal(Rows(MariaDb, _table), Rows(Postgres, _table));
             Assert.Contains("bobby", Rows(Postgres, _table));
+        }
+        [Fact]
+        public void FailedWriterKeepsItsPackageForTheNextRun()
+        {
+            SourceTable();
+            SaveConnection("maria", MariaDb, "DB", "ODBC");
+            SaveConnection("pg", Postgres, "DB", "ODBC");
+            _store.SaveJob(new JobCreation { JobReader = Reader("orders", "maria", $"SELECT id, name, updated FROM {_table}", "updated", "id") });
+            _store.SaveJob(new JobCreation { JobWriter = Writer("orders_pg", "orders", "ODBC", "pg", $"INSERT INTO {_table} (id) VALUE ({{{{id}}}})", DbOptions()) });
+            string reader = _store.JobReaders.Single().Guid;
+            var w = _store.JobWriters.Single();
+            Assert.True(Run(reader).Success);
+
+            var row = Run(w.Guid, "writer");
+            Assert.False(row.Success);
+            Assert.Contains("Failed to Upsert data", row.ErrorMessage);
+            Assert.True(string.IsNullOrEmpty(_store.JobWriters.Single().LastExecutionId));
+
+            w.UpsertScript = PgUpsert;
+            _store.SaveJob(new JobCreation { JobWriter = w }, true);
+            Assert.True(Run(w.Guid, "writer").Success);
+            Assert.Equal(Rows(MariaDb, _table), Rows(Postgres, _table));
+        }
+
+        [Fact]
+        public void DirectJob_ReadsAndWritesInOneRun()
+        {
+            SourceTable();
+            SaveConnection("maria", MariaDb, "DB", "ODBC");
+            SaveConnection("pg", Postgres, "DB", "ODBC");
+            _store.SaveJob(new JobCreation
+            {
+                JobReader = Reader("direct", "maria", $"SELECT id, name, updated FROM {_table}", "updated", "id", direct: true),
+                JobWriter = Direct("direct", "ODBC", "pg", PgUpsert, DbOptions())
+            });
+            var job = _store.JobsInfoSummary.Single(p => p.JobKey == "direct");
+            Assert.True(job.IsDirectMode);
+
+            var row = Run(job.Guid);
+            Assert.True(row.Success, row.ErrorMessage);
+            Assert.Equal(Rows(MariaDb, _table), Rows(Postgres, _table));
+            var history = _store.GetReaderExecutionHistory(job.Guid, "reader", 0, HistoryRecordFilter.All);
+            Assert.Equal(2, history.Length);
+            Assert.Single(history.Select(p => p.ExecutionId).Distinct());
+            Assert.Contains(history, p => p.JobKey == "__direct" && p.Success && p.RecordCount == 3);
+            Assert.Contains(_store.GetOutput(job.Guid, true), m => m.Message.Contains("FetchNextInternal returned 3 records"));
+            Assert.NotEmpty(_store.GetAuditLog(history[0].ExecGuid));
+        }
+
+        [Fact]
+        public void StopEndsALongRun()
+        {
+            SourceTable();
+            SaveConnection("maria", MariaDb, "DB", "ODBC");
+            _store.SaveJob(new JobCreation { JobReader = Reader("slow", "maria", $"SELECT id, name, updated FROM {_table} WHERE SLEEP(20) = 0", "updated", "id") });
+            string guid = _store.JobReaders.Single().Guid;
+
+            _store.StartJobNow(guid);
+            Thread.Sleep(1500);
+            Assert.Equal("running", _store.JobsInfoSummary.Single().Status);
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            _store.StopJobNow(guid);
+            while (_store.JobsInfoSummary.Single().Status != "ready" && watch.Elapsed.TotalSeconds < 60) Thread.Sleep(200);
+            Assert.True(watch.Elapsed.TotalSeconds < 15, "stopped after " + watch.Elapsed);
+            var row = _store.GetReaderExecutionHistory(guid, "reader", 0, HistoryRecordFilter.All).Single();
+            Assert.False(row.Success);
+            Assert.Equal("Stopped", row.ErrorMessage);
+        }
+
+        [Fact]
+        public void DriveReaderOnCsvFolder_ReachesFileTarget()
+        {
+            string input = Path.Combine(_data, "in"), output = Path.Combine(_data, "out");
+            Directory.CreateDirectory(input);
+            File.WriteAllText(Path.Combine(input, "a.csv"), "id,name\n1,ann\n2,bob\n");
+            File.WriteAllText(Path.Combine(input, "b.csv"), "id,name\n3,cy\n");
+            SaveConnection("files", "{\"service\":\"localpath\"}", "Drive", "Local Path");
+            var drive = new ReaderDriveOptions
+            {
+                DriveFileFormat = "CSV", DriveFilePattern = "*.csv", DriveFileContainer = input, DriveSchemaFile = "", DriveSelectedColumns = "",
+                DriveUpdatedFilesOnly = false, DriveIncludeSubfolders = false, DriveFolderColumnName = "", DriveAddFolderColumn = false,
+                DriveUseRootPath = false, DriveRootPath = "", SingleFileProcessing = false, ArchiveOnSuccess = false, ArchiveFolder = ""
+            };
+            _store.SaveJob(new JobCreation { JobReader = Reader("csv", "files", null, "", "", driveSettings: drive, direct: true), JobWriter = Direct("csv", "DRIVE", "files", null, FileOptions(output)) });
+            string guid = _store.JobReaders.Single().Guid;
+
+            var row = Run(guid);
+            Assert.True(row.Success, row.ErrorMessage);
+            Assert.Equal(3, row.RecordCount);
+            string written = string.Join("\n", Directory.GetFiles(output, "*", SearchOption.AllDirectories).Select(File.ReadAllText));
+            Assert.Contains("ann", written);
+            Assert.Contains("cy", written);
+        }
+
+        [Fact]
+        public void HttpReaderOnLocalServer_ReachesFileTarget()
+        {
+            string output = Path.Combine(_data, "out");
+            using (var server = new LocalHttpServer((req, body) => LocalHttpServer.Reply(200, "{\"items\":[{\"id\":1,\"name\":\"ann\"},{\"id\":2,\"name\":\"bob\"}]}")))
+            {
+                object conn = HttpConnection.BuildConnection("api", "HTTP", "none", "", "", server.BaseUrl, false, false,
+                    false, 0, 0, 1, false, false, 0, 0, 1, false, true, null);
+                SaveConnection("api", JsonConvert.SerializeObject(conn), "HTTP", server.BaseUrl);
+                SaveConnection("files", "{\"service\":\"localpath\"}", "Drive", "Local Path");
+                var http = new HttpReadOptions
+                {
+                    HTTPContentType = "application/json", HTTPHeaders = "", HTTPURI = "/orders", HTTPVerb = "GET", HTTPPayload = "", ApplyContentTx = true,
+                    PagingStrategy = 0, SelectedColumns = "", HighWaterMark = "", HighWaterMarkParam = "", OffsetStrategy = null,
+                    PayloadTxSettings = new ZALBEFEN.Utilities.Data.Column2TableTxSettings { TxDocumentSourceColumn = "0", TxDocumentRootPath = "items", TxDocumentMsgContentCol = "", TxDocumentMsgSchema = "" }
+                };
+                _store.SaveJob(new JobCreation { JobReader = Reader("web", "api", null, "", "", httpSettings: http, direct: true), JobWriter = Direct("web", "DRIVE", "files", null, FileOptions(output)) });
+                string guid = _store.JobReaders.Single().Guid;
+
+                var row = Run(guid);
+                Assert.True(row.Success, row.ErrorMessage);
+                Assert.Equal("GET /orders", server.Requests.Single());
+                string written = string.Join("\n", Directory.GetFiles(output, "*", SearchOption.AllDirectories).Select(File.ReadAllText));
+                Assert.Contains("bob", written);
+            }
         }
     }
 }

@@ -49,6 +49,17 @@ namespace Tests.Engine
         }
 
         [Fact]
+        public void GenericBuilderScriptsUnquotedNames()
+        {
+            // Its marks are empty: names stay unquoted (PostgreSQL and other ODBC targets).
+            IScriptBuilder b = Builder(SourceSystemType.Generic);
+            Assert.Contains("INSERT INTO public.orders", b.BuildUpsertCommand("sales", "public", "orders"));
+            Assert.Equal("DELETE FROM public.orders WHERE Id = {{Id}};", b.BuildDeleteCommand("sales", "public", "orders"));
+            Assert.StartsWith("CREATE TABLE public.orders", b.BuildCreateTableDDL("public.orders").Trim());
+            Assert.Equal("DROP TABLE public.orders;", b.BuildDropTableDDL("public.orders"));
+        }
+
+        [Fact]
         public void SqlServerDdlUsesSizesAndStringTreatment()
         {
             IScriptBuilder b = Builder(SourceSystemType.SQLServer);

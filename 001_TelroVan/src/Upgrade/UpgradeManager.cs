@@ -20,7 +20,7 @@ namespace TelroVan.Upgrade
        // Base of the download host; set with the appSettings key "DownloadsBaseUri" (or the
        // environment variable DOWNLOADS_BASEURI) to point a run at a stand-in.
        internal static string DownloadsBaseUri { get; set; } = System.Configuration.ConfigurationManager.AppSettings["DownloadsBaseUri"]
-           ?? Environment.GetEnvironmentVariable("DOWNLOADS_BASEURI") ?? "https://downloads.example/";
+           ?? Environment.GetEnvironmentVariable("DOWNLOADS_BASEURI") ?? "http://127.0.0.1:9580/";
        internal static string _upgradeURI => DownloadsBaseUri + "upgradeds2/";
        internal static string _manifestURI => DownloadsBaseUri + "manifestds2/";
 

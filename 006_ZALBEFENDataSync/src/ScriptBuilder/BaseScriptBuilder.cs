@@ -19,6 +19,8 @@ namespace ZALBEFEN.DataSync.ScriptBuilder
 
         public string OBJECT_MARK_LEFT { get; private protected set; } = null;
         public string OBJECT_MARK_RIGHT { get; private protected set; } = null;
+        // Strips the marks from a name; an empty mark (unquoted dialects) strips nothing.
+        protected string Unmark(string name) => string.IsNullOrEmpty(OBJECT_MARK_LEFT) || string.IsNullOrEmpty(OBJECT_MARK_RIGHT) ? name : name.Replace(OBJECT_MARK_LEFT, "").Replace(OBJECT_MARK_RIGHT, "");
         public string SQL_GET_TABLE_LIST { get; private protected set; } = null;
         public string SQL_GET_DATABASE_LIST { get; private protected set; } = null;
 
@@ -101,7 +103,7 @@ namespace ZALBEFEN.DataSync.ScriptBuilder
         {
             // tableParts is [database, schema, table]. Only the first character of each mark is
             // used for parsing.
-            string[] tableParts = DBUtility.GetNormalizedTableParts(table, true, "", "", (OBJECT_MARK_LEFT ?? "[")[0], (OBJECT_MARK_RIGHT ?? "]")[0]);
+            string[] tableParts = DBUtility.GetNormalizedTableParts(table, OBJECT_MARK_LEFT != "", "", "", ((OBJECT_MARK_LEFT ?? "[") + "\"")[0], ((OBJECT_MARK_RIGHT ?? "]") + "\"")[0]);
 
             string descCmd = dropTableCommand + " " + BuildFullObjectName(tableParts) + ";";
 
@@ -138,7 +140,7 @@ namespace ZALBEFEN.DataSync.ScriptBuilder
 
         public string BuildCreateTableDDL(string table, string colsSql, string extraFieldsSQL, string createTableCommand = "CREATE TABLE" )
         {
-            string[] tableParts = DBUtility.GetNormalizedTableParts(table, true, "", "", (OBJECT_MARK_LEFT ?? "[")[0], (OBJECT_MARK_RIGHT ?? "]")[0]);
+            string[] tableParts = DBUtility.GetNormalizedTableParts(table, OBJECT_MARK_LEFT != "", "", "", ((OBJECT_MARK_LEFT ?? "[") + "\"")[0], ((OBJECT_MARK_RIGHT ?? "]") + "\"")[0]);
             string fullName = BuildFullObjectName(tableParts);
 
             extraFieldsSQL = extraFieldsSQL ?? "";
@@ -153,7 +155,7 @@ namespace ZALBEFEN.DataSync.ScriptBuilder
 
         public string BuildCreateIndexDDL(string table, string indexedColumns)
         {
-            string[] tableParts = DBUtility.GetNormalizedTableParts(table, true, "", "", (OBJECT_MARK_LEFT ?? "[")[0], (OBJECT_MARK_RIGHT ?? "]")[0]);
+            string[] tableParts = DBUtility.GetNormalizedTableParts(table, OBJECT_MARK_LEFT != "", "", "", ((OBJECT_MARK_LEFT ?? "[") + "\"")[0], ((OBJECT_MARK_RIGHT ?? "]") + "\"")[0]);
             string fullName = BuildFullObjectName(tableParts);
 
             // The GUID without dashes adds 32 hex characters, making a 41-character name that is
@@ -170,7 +172,7 @@ namespace ZALBEFEN.DataSync.ScriptBuilder
                 if (c.Trim().Length == 0) continue;
                 // Existing marks are removed before wrapping, so an already delimited name is not
                 // wrapped twice. Empty entries are skipped.
-                idxCols += (idxCols.Length == 0 ? "" : ",") + OBJECT_MARK_LEFT + c.Replace(OBJECT_MARK_LEFT, "").Replace(OBJECT_MARK_RIGHT, "") + OBJECT_MARK_RIGHT;
+                idxCols += (idxCols.Length == 0 ? "" : ",") + OBJECT_MARK_LEFT + Unmark(c) + OBJECT_MARK_RIGHT;
             }
             indexSql = string.Format(indexSql, indexName, idxCols);
             return indexSql;
@@ -189,7 +191,7 @@ namespace ZALBEFEN.DataSync.ScriptBuilder
                 {
                     if (!string.IsNullOrEmpty(key))
                     {
-                        string fieldClean = key.Replace(OBJECT_MARK_LEFT, "").Replace(OBJECT_MARK_RIGHT, "");
+                        string fieldClean = Unmark(key);
                         
                         string field = OBJECT_MARK_LEFT + fieldClean + OBJECT_MARK_RIGHT;
                         if (forceUpperCase) field = field.ToUpper();

@@ -209,8 +209,8 @@ INSERT INTO $object_name$
 
             // Existing quote marks are stripped before the name is wrapped again, so a name passed
             // already quoted is not quoted twice.
-            schemaName = schemaName.Replace(OBJECT_MARK_LEFT, "").Replace(OBJECT_MARK_RIGHT, "");
-            tableName = tableName.Replace(OBJECT_MARK_LEFT, "").Replace(OBJECT_MARK_RIGHT, "");
+            schemaName = Unmark(schemaName);
+            tableName = Unmark(tableName);
             // An empty schema gives only the table name. Otherwise schema and table are wrapped
             // separately, e.g. with marks [ and ] this gives [sales].[orders].
             string object_name = (schemaName.Length > 0 ? OBJECT_MARK_LEFT + schemaName + OBJECT_MARK_RIGHT + "." : "") + OBJECT_MARK_LEFT + tableName + OBJECT_MARK_RIGHT;
@@ -297,8 +297,8 @@ INSERT INTO $object_name$
             if (HasUpsertColumns) 
             {
                 template = SQL_DELETE_TEMPLATE;
-                schemaName = schemaName.Replace(OBJECT_MARK_LEFT, "").Replace(OBJECT_MARK_RIGHT, "");
-                tableName = tableName.Replace(OBJECT_MARK_LEFT, "").Replace(OBJECT_MARK_RIGHT, "");
+                schemaName = Unmark(schemaName);
+                tableName = Unmark(tableName);
                 string object_name = (schemaName.Length > 0 ? OBJECT_MARK_LEFT + schemaName + OBJECT_MARK_RIGHT + "." : "") + OBJECT_MARK_LEFT + tableName +  OBJECT_MARK_RIGHT;
                 string key_clause = GetUpsertKeyCheck(false, null);
                 template = template.Replace("$object_name$", object_name);

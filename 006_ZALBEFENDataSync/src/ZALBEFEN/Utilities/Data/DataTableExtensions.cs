@@ -52,6 +52,19 @@ namespace ZALBEFEN.Utilities.Data
             if (source == null) return;
             if (mode == SchemaMergeMode.RowFilter)
             {
+                // Files read one by one may infer different types for a column (5 and 10.5): both
+                // sides become decimal (numbers) or text so the framework merge keeps every value.
+                var numbers = new[] { typeof(byte), typeof(short), typeof(int), typeof(long), typeof(float), typeof(double), typeof(decimal) };
+                foreach (DataColumn sc in source.Columns.Cast<DataColumn>().ToList())
+                {
+                    DataColumn tc = table.Columns.Find(sc.ColumnName, false);
+                    if (tc != null && tc.DataType != sc.DataType)
+                    {
+                        Type common = numbers.Contains(tc.DataType) && numbers.Contains(sc.DataType) ? typeof(decimal) : typeof(string);
+                        table.ConvertColumnToDataType(common, tc, false);
+                        source.ConvertColumnToDataType(common, sc, false);
+                    }
+                }
                 table.Merge(source, false, missingScheme);
                 return;
             }

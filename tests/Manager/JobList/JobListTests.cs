@@ -1,0 +1,267 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Newtonsoft.Json;
+using TelroVan;
+using Xunit;
+using ZALBEFEN.DataSync;
+using ZALBEFEN.DataSync.Security;
+
+namespace Tests.Manager.JobList
+{
+    /// <summary>
+    /// The job list's own jobs, driven through FormMain's methods (or the dialog they open) and
+    /// checked through DataSyncStore against the agent replacement. The jobs are CSV folder
+    /// readers and a writer of their packages. Without a licence the job toolbar is closed, so
+    /// each path begins behind that gate.
+    /// </summary>
+    public class JobListTests : IDisposable
+    {
+        const BindingFlags All = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        readonly global::Agent.AgentServer _agent;
+        readonly DataSyncStore _store;
+        readonly string _data;
+        readonly FormMain _main;
+        readonly string _orders, _stock, _writer;
+
+        public JobListTests()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            string url = "http://127.0.0.1:" + port + "/";
+            _data = Path.Combine(Path.GetTempPath(), "joblist-" + Guid.NewGuid().ToString("N"));
+            string csv = Path.Combine(_data, "in");
+            Directory.CreateDirectory(csv);
+            File.WriteAllText(Path.Combine(csv, "orders.csv"), "id,name,qty\n1,apple,3\n2,pear,5\n");
+            _agent = new global::Agent.AgentServer(url, Path.Combine(_data, "agent"), null);
+            _agent.Start();
+            _store = new DataSyncStore(url);
+
+            byte[] salt = Encryption.GenerateSalt(16);
+            string cs = JsonConvert.SerializeObject(new { service = "localpath", localpath = csv });
+            _store.SaveConnectionString("csvfolder", JsonConvert.SerializeObject(Tuple.Create(salt, Encryption.Encrypt(cs, salt, null), "DRIVE", "Local Path")));
+            var jd = new { AuditLogEnabled = true, DriveSourceSettings = new { DriveFileFormat = "csv", DriveFilePattern = "*.csv", DriveFileContainer = csv } };
+            string sync = Path.Combine(_data, "sync");
+            _store.SaveJob(new JobCreation { JobReader = new JobReaderDefinition { JobKey = "csv_orders", Tags = "Sales", Active = true, ConnectionString = "csvfolder", CronSchedule = "", Path = sync, UpsertColumns = "id", JsonData = jd } });
+            _store.SaveJob(new JobCreation { JobReader = new JobReaderDefinition { JobKey = "csv_stock", Tags = "stock", Active = true, ConnectionString = "csvfolder", CronSchedule = "", Path = sync, UpsertColumns = "id", JsonData = jd } });
+            _store.SaveJob(new JobCreation { JobWriter = new JobWriterDefinition { JobKey = "csv_orders_out", SourceJobKey = "csv_orders", Active = true, TargetSystem = "drive", ConnectionString = "csvfolder", TargetObject = "orders_out", CronSchedule = "", Path = sync, UpsertColumns = "id", Options = new { TargetFileOptions = new { SystemType = "csv", ContainerName = Path.Combine(_data, "out"), FileName = "orders.csv" } } } });
+            var jobs = _store.JobsInfoSummary;
+            _orders = jobs.Single(p => p.JobKey == "csv_orders").Guid;
+            _stock = jobs.Single(p => p.JobKey == "csv_stock").Guid;
+            _writer = jobs.Single(p => p.JobKey == "csv_orders_out").Guid;
+
+            _main = new FormMain(true);
+            AssertGateClosed();
+            Set("_syncStore", _store);
+            Call("RefreshJobs", null, false);
+        }
+
+        public void Dispose()
+        {
+            foreach (var f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose();
+            _main.Dispose();
+            _agent.Stop();
+            try { Directory.Delete(_data, true); } catch { }
+        }
+
+        #region helpers
+
+        object Get(string name) { return typeof(FormMain).GetField(name, All).GetValue(_main); }
+        void Set(string name, object value) { typeof(FormMain).GetField(name, All).SetValue(_main, value); }
+        object Call(string name, params object[] args) { return typeof(FormMain).GetMethod(name, All).Invoke(_main, args); }
+        ListView Jobs { get { return (ListView)Get("listViewJobs"); } }
+        static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, All).GetValue(o); }
+
+        /// <summary>
+        /// A running agent with no licence: FormMain keeps the job toolbar closed.
+        /// </summary>
+        void AssertGateClosed()
+        {
+            var tile = new ucAgent { Store = _store, AgentURL = _store.GetType().Name };
+            tile.RunningStatus = true;
+            typeof(FormMain).GetProperty("SelectedAgent", All).SetValue(_main, tile);
+            Call("RefreshMenuStatus");
+            Assert.False(((ToolStrip)Get("toolStripJobs")).Enabled);
+            Assert.False(tile.IsLicenseActive);
+            tile.StopRefreshThread();
+            typeof(FormMain).GetProperty("SelectedAgent", All).SetValue(_main, null);
+        }
+
+        void Select(params string[] guids)
+        {
+            foreach (ListViewItem i in Jobs.Items) i.Selected = guids.Contains(i.Name);
+            ((Label)Get("labelSelectedGuid")).Text = guids[0];
+        }
+
+        /// <summary>Runs <paramref name="onDialog"/> on the dialog of type T once the action opens it.</summary>
+        static void WithDialog<T>(Action open, Action<T> onDialog) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var f = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (f == null || !f.Visible) return;
+                timer.Stop();
+                onDialog(f);
+            };
+            timer.Start();
+            open();
+            timer.Dispose();
+        }
+
+        SyncStatus[] WaitForHistory(string guid, string type, int count)
+        {
+            SyncStatus[] rows = new SyncStatus[0];
+            for (int i = 0; i < 150 && (rows.Length < count || _store.JobsInfoSummary.Single(p => p.Guid == guid).Status != "ready"); i++)
+            {
+                Thread.Sleep(200);
+                rows = _store.GetReaderExecutionHistory(guid, type, 0, HistoryRecordFilter.All);
+            }
+            Assert.True(rows.Length >= count, "no run of " + guid);
+            return rows;
+        }
+
+        #endregion
+
+        [Fact]
+        public void FilterSortAndGroupByTag()
+        {
+            Assert.Equal(new[] { "csv_orders", "csv_orders_out", "csv_stock" }, Jobs.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(p => p));
+            Assert.Equal("sales", Jobs.Items[_orders].Group.Name);
+            Assert.Equal("stock", Jobs.Items[_stock].Group.Name);
+            Assert.Equal("(general)", Jobs.Items[_writer].Group.Name);
+
+            Call("listViewJobs_ColumnClick", Jobs, new ColumnClickEventArgs(0));
+            Call("listViewJobs_ColumnClick", Jobs, new ColumnClickEventArgs(0));
+            Jobs.Sort();
+            Assert.Equal("csv_stock", Jobs.Items[0].Text);
+
+            Set("_allJobs", new System.Collections.Generic.List<string>());
+            Jobs.Items.Clear();
+            Call("RefreshJobs", "sales", false);
+            Assert.Equal(new[] { "csv_orders" }, Jobs.Items.Cast<ListViewItem>().Select(i => i.Text));
+        }
+
+        [Fact]
+        public void RunNow_ThenPropertiesStatsAndOutput()
+        {
+            Select(_orders);
+            Call("RunJob", false, false);
+            var row = WaitForHistory(_orders, "reader", 1)[0];
+            Assert.True(row.Success, row.ErrorMessage);
+            Assert.Equal(2, row.RecordCount);
+
+            Call("listViewJobs_ItemSelectionChanged", null, null);
+            var props = (BindingSource)Get("bindingSource");
+            Assert.NotNull(props.DataSource);
+            Assert.NotNull(((BindingSource)Get("bindingSourceStats")).DataSource);
+
+            Call("debugOutputToolStripMenuItem_Click", _main, EventArgs.Empty);
+            Assert.Contains("Reader csv_orders done: 2 read", ((RichTextBox)Get("textBoxOutput")).Text);
+        }
+
+        [Fact]
+        public void DisableThenEnable()
+        {
+            Select(_orders, _stock);
+            Call("DisableJob");
+            Assert.All(_store.JobsInfoSummary.Where(p => p.JobType == JobType.JobReader), p => Assert.False(p.Active));
+            Call("EnableJob");
+            Assert.True(_store.GetJobInfo(_stock).Active);
+        }
+
+        [Fact]
+        public void Delete_AfterConfirmation()
+        {
+            Select(_stock);
+            WithDialog<Form>(() => Call("DeleteJob"), f => f.DialogResult = DialogResult.Yes);
+            Assert.DoesNotContain(_store.JobsInfoSummary, p => p.Guid == _stock);
+        }
+
+        [Fact]
+        public void SendTestRecord_RunsOneRecord()
+        {
+            Select(_orders);
+            WithDialog<TelroVan.UI.Job.Support.FormSendTestRecord>(() => Call("sendTestDataToolStripMenuItem_Click", _main, EventArgs.Empty), f => f.DialogResult = DialogResult.OK);
+            var row = WaitForHistory(_orders, "reader", 1)[0];
+            Assert.Equal(1, row.RecordCount);
+            Assert.Contains(_store.GetOutput(_orders, true), m => m.Message.Contains("(test run)"));
+        }
+
+        [Fact]
+        public void EditPointers_SetsTheReadPointer()
+        {
+            Select(_orders);
+            typeof(FormMain).GetProperty("SelectedAgent", All).SetValue(_main, new ucAgent());
+            WithDialog<FormEditPointers>(() => Call("EditPointers"), f =>
+            {
+                Field<CheckBox>(f, "checkBoxRead").Checked = true;
+                Field<TextBox>(f, "textBoxRead").Text = "2024-05-06T07:08:09";
+                f.DialogResult = DialogResult.OK;
+            });
+            Assert.Equal("2024-05-06T07:08:09", _store.GetJobInfo(_orders).JobReader.LastTsPointer);
+        }
+
+        [Fact]
+        public void ReplayOneExecution_AppliesThatPackageAgain()
+        {
+            Select(_orders);
+            Call("RunJob", false, false);
+            string execId = WaitForHistory(_orders, "reader", 1)[0].ExecutionId;
+
+            Select(_writer);
+            WithDialog<FormReplay>(() => Call("RunJob", true, true), f =>
+            {
+                Field<RadioButton>(f, "radioButtonReplayOne").Checked = true;
+                var list = Field<ListView>(f, "listViewExecutions");
+                Assert.Empty(list.Items); // the writer has not run yet
+                f.DialogResult = DialogResult.Cancel;
+            });
+            Call("RunJob", false, false);
+            WaitForHistory(_writer, "writer", 1);
+
+            WithDialog<FormReplay>(() => Call("RunJob", true, true), f =>
+            {
+                Field<RadioButton>(f, "radioButtonReplayOne").Checked = true;
+                Field<ListView>(f, "listViewExecutions").Items[0].Selected = true;
+                f.GetType().GetMethod("buttonOK_Click", All).Invoke(f, new object[] { f, EventArgs.Empty });
+            });
+            var rows = WaitForHistory(_writer, "writer", 2);
+            Assert.Equal(execId, rows[0].ExecutionId);
+            Assert.True(rows[0].Success, rows[0].ErrorMessage);
+        }
+
+        [Fact]
+        public void History_ShowsRunsAndTheAuditLog()
+        {
+            Select(_orders);
+            Call("RunJob", false, false);
+            WaitForHistory(_orders, "reader", 1);
+
+            Call("ShowHistory");
+            var f = Application.OpenForms.OfType<FormExecHistory>().Single();
+            Application.DoEvents();
+            var history = Field<ListView>(f, "listViewHistory");
+            Assert.Equal(1, history.Items.Count);
+            history.Items[0].Selected = true;
+            Application.DoEvents();
+            Assert.Contains(Field<ListView>(f, "listViewAuditLog").Items.Cast<ListViewItem>(), i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(s => s.Text.Contains("Reader csv_orders done")));
+        }
+
+        [Fact]
+        public void Monitor_OpensOnTheSelectedJob()
+        {
+            Select(_orders);
+            Call("MonitorJobs");
+            var f = Application.OpenForms.OfType<TelroVan.UI.FormJobMonitor>().Single();
+            Assert.Contains("csv_orders", f.Text);
+        }
+    }
+}
