@@ -55,7 +55,7 @@ namespace TelroVan
                         this.textBoxURI.Text = _spec.uri;
                         // The null check must come first: negating a missing dynamic member
                         // throws. When the flag is absent, the test button stays enabled.
-                        if (_spec.canTestConnection != null && !_spec.canTestConnection)
+                        if (_spec.canTestConnection != null && !(bool)_spec.canTestConnection)
                             this.buttonConnect.Enabled = false;
                         // The help link and the limits are read from the spec argument itself, not
                         // from CurrentServiceSpec.

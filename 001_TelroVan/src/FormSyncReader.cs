@@ -153,7 +153,7 @@ namespace TelroVan {
                                                     "Every month on the last day of the month, at noon",
                                                     "Every month on the last Friday, at noon" };
 
-        public string[] cronValue = new string[] { "0 * * ? * *",
+        public static string[] cronValue = new string[] { "0 * * ? * *",
 
                                             "0 */5 * ? * *",
 

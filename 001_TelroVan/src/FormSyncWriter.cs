@@ -79,7 +79,7 @@ namespace TelroVan
             InitializeComponent();
             _target = new ucTarget(isUpdate, syncStore, null) { Dock = DockStyle.Fill };
             _target.SetConnectionTypes(ConnectionTypeFilter.All);
-            _syncFolder = new ucSyncFolder(syncStore) { Dock = DockStyle.Top };
+            _syncFolder = new ucSyncFolder(syncStore) { Dock = DockStyle.Top, Height = 90 };
             _errorHandling = new ucTargetErrorHandling() { Dock = DockStyle.Bottom };
             Controls.Add(_target);
             _target.BringToFront();
@@ -88,7 +88,7 @@ namespace TelroVan
             panelTop.SendToBack();
             panelBottom.SendToBack();
             comboBoxCron.Items.Add("Manual");
-            using (FormSyncReader reader = new FormSyncReader()) comboBoxCron.Items.AddRange(reader.cronValue);
+            comboBoxCron.Items.AddRange(FormSyncReader.cronValue);
             comboBoxCron.SelectedIndex = 0;
             try
             {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using TelroVan;
@@ -117,6 +118,22 @@ namespace Tests.Manager.Connections
         }
 
         [Fact]
+        public void BigDataDialogSavesCosmosConnectionTheEngineCanRead()
+        {
+            var f = new TelroVan.UI.Connection.FormBigDataConnection(null, _store, false, "CosmosDB");
+            ((TextBox)Field(f, "textBoxConnectionName")).Text = "cosmos";
+            var page = f.MyControls["azcosmosdb"];
+            ((TextBox)Field(page, "textBoxConnectionString")).Text = "AccountEndpoint=https://127.0.0.1:8081/;AccountKey=a2V5;";
+            ((TextBox)Field(page, "textBoxDatabase")).Text = "db";
+            ((TextBox)Field(page, "textBoxContainer")).Text = "items";
+            ClickOK(f);
+
+            Assert.Equal("BIGDATA", Saved("cosmos").ConnectionType);
+            var conn = ZALBEFEN.DataSync.Targets.BigData.BigDataConnectionManager.Get(_store.ResolveConnectionString("cosmos"));
+            Assert.IsType<ZALBEFEN.DataSync.Targets.BigData.AzCosmosDBTarget.AzCosmosDBConnection>(conn);
+        }
+
+        [Fact]
         public void HttpDialogSavesConnectionTheEngineCanRead()
         {
             var f = new FormHttpEndpoint(true, null, _store, false);
@@ -132,6 +149,94 @@ namespace Tests.Manager.Connections
             Assert.Equal("basic", conn.AuthMode);
             Assert.Equal("user", conn.KeyName);
             Assert.Equal("pwd", conn.Secret);
+        }
+
+        /// <summary>Token endpoint granting "fresh" for the client credentials, and a resource that wants it.</summary>
+        static HttpListener OAuthServer(out string baseUrl)
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            baseUrl = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
+            l.Stop();
+            var http = new HttpListener();
+            http.Prefixes.Add(baseUrl);
+            http.Start();
+            new Thread(() =>
+            {
+                while (http.IsListening)
+                {
+                    HttpListenerContext ctx;
+                    try { ctx = http.GetContext(); } catch { return; }
+                    string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+                    string reply = "{}";
+                    if (ctx.Request.Url.AbsolutePath == "/token" && body.Contains("grant_type=client_credentials") && body.Contains("client_id=cid") && body.Contains("client_secret=csecret"))
+                        reply = "{\"access_token\":\"fresh\",\"token_type\":\"bearer\"}";
+                    else if (ctx.Request.Url.AbsolutePath == "/items" && ctx.Request.Headers["Authorization"] == "Bearer fresh")
+                        reply = "[{\"id\":1}]";
+                    else
+                        ctx.Response.StatusCode = 401;
+                    byte[] b = System.Text.Encoding.UTF8.GetBytes(reply);
+                    ctx.Response.OutputStream.Write(b, 0, b.Length);
+                    ctx.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            return http;
+        }
+
+        [Fact]
+        public void HttpDialogTestRenewsClientCredentialsTokenAndSavesIt()
+        {
+            string url;
+            using (HttpListener server = OAuthServer(out url))
+            {
+                var f = new FormHttpEndpoint(true, null, _store, false);
+                ((TextBox)Field(f, "textBoxConnectionName")).Text = "oauth-api";
+                ((TextBox)Field(f, "textBoxURI")).Text = url + "items";
+                ((ComboBox)Field(f, "comboBoxAuthMode")).SelectedIndex = 3;
+                ((TextBox)Field(f, "textBoxParamKey")).Text = "stale";
+                SetProperty(f, "OAuthSettings", new ZALBEFEN.DataSync.Http.OAuth.OAuthSettings
+                {
+                    OAuthTokenURL = url + "token", Client_Param = "client_id", Client_Value = "cid", ClientSecret = "csecret", BearerToken = "stale",
+                    OAuthConfig = JObject.Parse("{\"token_behavior\":{\"grant_type\":\"client_credentials\",\"method\":\"POST\",\"payload\":\"grant_type={grant_type}&client_id={client_id}&client_secret={client_secret}\"}}")
+                });
+
+                // The dialog's own test: the stale token is refused, a new one is fetched and kept.
+                f.GetType().GetMethod("TestConnection", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, null);
+                Assert.Equal("fresh", ((TextBox)Field(f, "textBoxParamKey")).Text);
+                ClickOK(f);
+
+                var conn = new ZALBEFEN.DataSync.Http.HttpConnection(_store.ResolveConnectionString("oauth-api"));
+                Assert.Equal("bearer", conn.AuthMode);
+                Assert.Equal("fresh", conn.OAuthSettings.BearerToken);
+            }
+        }
+
+        [Fact]
+        public void HttpDialogTakesAuthenticationFromCatalogSpec()
+        {
+            var spec = JObject.Parse("{\"name\":\"Items\",\"servers\":[{\"uri\":\"http://127.0.0.1:1/items\",\"canTestConnection\":false,\"auth\":{\"mode\":\"apikey\",\"userId\":\"api_key\"}}]}");
+            var f = new FormHttpEndpoint(true, null, _store, false, spec);
+
+            Assert.Equal("http://127.0.0.1:1/items", ((TextBox)Field(f, "textBoxURI")).Text);
+            Assert.Equal(1, ((ComboBox)Field(f, "comboBoxAuthMode")).SelectedIndex);
+            Assert.Equal("api_key", ((TextBox)Field(f, "textBoxParamName")).Text);
+            Assert.False(((Button)Field(f, "buttonConnect")).Enabled);
+        }
+
+        [Fact]
+        public void OAuth2PageSavesTokenBehaviourUnderTheNamesTheEngineReads()
+        {
+            var page = new TelroVan.UI.Controls.Connection.ucOAuth2();
+            ((TextBox)Field(page, "textBoxBearerURL")).Text = "http://127.0.0.1:1/token";
+            ((TextBox)Field(page, "textBoxBearerGrant")).Text = "client_credentials";
+            ((ComboBox)Field(page, "comboBoxBearerVerb")).Text = "GET";
+            ((CheckBox)Field(page, "checkBoxEncodeQuery")).Checked = true;
+            var settings = (ZALBEFEN.DataSync.Http.OAuth.OAuthSettings)page.GetType().GetProperty("OAuthSettings", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+
+            var behavior = ZALBEFEN.DataSync.Http.OAuth.OAuthRefreshInfo.Build(settings).token_behavior;
+            Assert.Equal("client_credentials", behavior.grant_type);
+            Assert.Equal("GET", behavior.method);
+            Assert.True(behavior.query_encode);
         }
     }
 }

@@ -249,7 +249,7 @@ namespace TelroVan.UI.Job
             linkLabelUpsertHeaders.Text = "Upsert Headers";
             linkLabelUpsertHeaders.AutoSize = true;
             labelUpsertHeaders.Name = "labelUpsertHeaders";
-            labelUpsertHeaders.Text = "Upsert Headers";
+            labelUpsertHeaders.Text = "";
             labelUpsertHeaders.AutoSize = true;
             textBoxPayload.Name = "textBoxPayload";
             textBoxPayload.Width = 250;
@@ -455,6 +455,7 @@ namespace TelroVan.UI.Job
             linkLabelSetInitialValues.LinkClicked += linkLabelSetInitialValues_LinkClicked;
             buttonBuildHTTP.Click += buttonBuildHTTP_Click;
             pictureBoxFunction.Click += pictureBoxFunction_Click;
+            Load += FormNewQuickReader_Load;
             linkLabelUpsertHeaders.LinkClicked += linkLabelUpsertHeaders_LinkClicked;
             linkLabelBody.LinkClicked += linkLabelBody_LinkClicked;
             toolStripButtonRefresh.Click += toolStripButtonRefresh_Click;

@@ -5,7 +5,7 @@ namespace ZALBEFEN.Utilities.Data
 {
     /// <summary>
     /// Guesses the type of a text value (as read from a flat file): the narrowest integer, then
-    /// float or double, then bool and date. Text that is none of these is not converted.
+    /// double, then bool and date. Text that is none of these is not converted.
     /// </summary>
     public class StringConverter
     {
@@ -22,13 +22,8 @@ namespace ZALBEFEN.Utilities.Data
             if (short.TryParse(s, NumberStyles.Integer, Culture, out short sh)) { result = sh; return true; }
             if (int.TryParse(s, NumberStyles.Integer, Culture, out int i)) { result = i; return true; }
             if (long.TryParse(s, NumberStyles.Integer, Culture, out long l)) { result = l; return true; }
-            if (double.TryParse(s, NumberStyles.Float, Culture, out double d))
-            {
-                float f = (float)d;
-                if (!float.IsInfinity(f) && ((double)f).ToString("R", Culture) == d.ToString("R", Culture)) result = f;
-                else result = d;
-                return true;
-            }
+            // Decimals are double: the CSV parser widens short, int and long columns to double.
+            if (double.TryParse(s, NumberStyles.Float, Culture, out double d)) { result = d; return true; }
             if (bool.TryParse(s, out bool b)) { result = b; return true; }
             if (DateTime.TryParse(s, Culture, DateTimeStyles.None, out DateTime dt)) { result = dt; return true; }
             return false;
