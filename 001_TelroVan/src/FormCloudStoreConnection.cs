@@ -131,7 +131,7 @@ namespace TelroVan
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
         }
 
@@ -151,7 +151,7 @@ namespace TelroVan
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
             finally
             {

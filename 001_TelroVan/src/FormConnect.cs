@@ -134,7 +134,7 @@ namespace TelroVan
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
             finally
             {
@@ -155,7 +155,7 @@ namespace TelroVan
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
         }
 

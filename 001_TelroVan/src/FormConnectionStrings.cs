@@ -39,7 +39,7 @@ namespace TelroVan
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
             finally
             {
@@ -107,7 +107,7 @@ namespace TelroVan
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
         }
 
@@ -126,7 +126,7 @@ namespace TelroVan
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
         }
 
@@ -156,7 +156,7 @@ namespace TelroVan
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
         }
 

@@ -41,7 +41,7 @@ namespace TelroVan
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
             finally
             {
@@ -90,7 +90,7 @@ namespace TelroVan
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
             finally
             {
@@ -139,7 +139,7 @@ namespace TelroVan
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
         }
 
@@ -259,7 +259,7 @@ namespace TelroVan
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
         }
 
@@ -280,7 +280,7 @@ namespace TelroVan
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
         }
     }

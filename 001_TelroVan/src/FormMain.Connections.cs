@@ -49,7 +49,7 @@ namespace TelroVan
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
         }
 
@@ -67,7 +67,7 @@ namespace TelroVan
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
         }
 

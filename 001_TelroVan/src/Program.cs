@@ -15,7 +15,12 @@ namespace TelroVan
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             bool bypass = new DataZenSyncSettings().Settings.BypassUpgradeChecks;
-            Application.Run(new FormMain(bypass));
+            FormMain form = new FormMain(bypass);
+            // Mono raises Load while it creates a visible form's handle, before it records the UI
+            // thread, so Invoke from the agent refresh started in Load would run on the worker:
+            // create the handle first.
+            IntPtr handle = form.Handle;
+            Application.Run(form);
         }
     }
 }

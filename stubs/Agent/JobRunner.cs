@@ -16,6 +16,9 @@ using ZALBEFEN.DataSync.Http;
 using ZALBEFEN.DataSync.Sources;
 using ZALBEFEN.DataSync.Sources.Engines;
 using ZALBEFEN.DataSync.Sources.Engines.CDC;
+using ZALBEFEN.DataSync.Sources.Messaging;
+using ZALBEFEN.DataSync.Sources.Messaging.Storage;
+using ZALBEFEN.DataSync.Targets.Messaging;
 using ZALBEFEN.Utilities.Data;
 using ZALBEFEN.DataSync.SyncFile;
 using ZALBEFEN.DataSync.Targets;
@@ -24,13 +27,17 @@ namespace Agent
 {
     /// <summary>
     /// Runs jobs through the engine: on startnow, on their cron schedule (Quartz, seconds first;
-    /// "" means manual), and stops them on stopprocessing. One run per job at a time.
+    /// "" means manual), and stops them on stopprocessing. One run per job at a time. An active
+    /// queue consumer keeps a listener on its queue and runs when the listener holds a batch.
     /// </summary>
     public class JobRunner
     {
         readonly AgentServer _agent;
         readonly ConcurrentDictionary<string, CancellationTokenSource> _runs = new ConcurrentDictionary<string, CancellationTokenSource>();
         readonly ConcurrentDictionary<string, DateTimeOffset?> _nextFire = new ConcurrentDictionary<string, DateTimeOffset?>();
+        // Consumer guid and settings (an edit starts a new listener) to its queue listener.
+        readonly ConcurrentDictionary<string, IMessagingReadOperation> _consumers = new ConcurrentDictionary<string, IMessagingReadOperation>();
+        readonly ConcurrentDictionary<string, DateTime> _consumerRetry = new ConcurrentDictionary<string, DateTime>();
         Timer _timer;
 
         public JobRunner(AgentServer agent)
@@ -57,6 +64,7 @@ namespace Agent
         {
             _timer?.Dispose();
             foreach (var c in _runs.Values) c.Cancel();
+            lock (_consumers) foreach (var k in _consumers.Keys.ToList()) StopConsumer(k);
         }
 
         public bool IsRunning(string guid) { return _runs.ContainsKey(guid); }
@@ -66,6 +74,7 @@ namespace Agent
         /// </summary>
         void Tick()
         {
+            Consumers();
             if (!_agent.Running) return;
             List<Tuple<string, string, bool>> jobs;
             lock (Store.Lock)
@@ -92,6 +101,63 @@ namespace Agent
                     Store.AddOutput(j.Item1, null, MessageLevel.Error, "Invalid schedule '" + j.Item2 + "': " + ex.Message, false);
                 }
             }
+        }
+
+        /// <summary>
+        /// Keeps a listener (the engine's read operation for the connection's service) on the
+        /// queue of each active consumer while the agent runs; it fills the job's BatchDataQueue,
+        /// and a run starts once that holds a batch (MessagingBatchCount messages, or fewer after
+        /// MessagingFlushTTL seconds). Inactive, deleted or edited consumers lose their listener.
+        /// </summary>
+        void Consumers()
+        {
+            if (!Monitor.TryEnter(_consumers)) return;
+            try
+            {
+                var active = new List<Tuple<JobReaderDefinition, string>>();
+                lock (Store.Lock)
+                    if (_agent.Running)
+                        foreach (var r in Store.Readers.Where(p => p.Active && _agent.SourceType(p) == "MESSAGING"))
+                            active.Add(Tuple.Create(r, r.ConnectionString + JsonConvert.SerializeObject(r.JsonData)));
+                foreach (var k in _consumers.Keys.Where(k => !active.Any(p => p.Item1.Guid + "|" + p.Item2 == k)).ToList())
+                    StopConsumer(k);
+                foreach (var a in active)
+                {
+                    var r = a.Item1;
+                    string key = r.Guid + "|" + a.Item2;
+                    IMessagingReadOperation c;
+                    if (_consumers.TryGetValue(key, out c) && !c.ReinitializeConnection)
+                    {
+                        if (c.ReadyToProcess && !IsRunning(r.Guid)) Start(r.Guid, new RunOptions());
+                        continue;
+                    }
+                    if (c != null) StopConsumer(key);
+                    DateTime retry;
+                    if (_consumerRetry.TryGetValue(key, out retry) && retry > DateTime.UtcNow) continue;
+                    try
+                    {
+                        IMessagingReadOperation op = MessagingReadOperationManager.Get(MessagingConnectionManager.Get(_agent.ResolveConnection(r.ConnectionString).Item1),
+                            (MessagingOptions)MessagingOptions.GetFromJsonData(Json(r.JsonData) ?? new JObject()));
+                        op.StartRead(new BatchDataQueue(r.JobKey), new CancellationTokenSource());
+                        _consumers[key] = op;
+                        _consumerRetry.TryRemove(key, out _);
+                        Store.AddOutput(r.Guid, null, MessageLevel.Info, "Consumer " + r.JobKey + " listening", false);
+                    }
+                    catch (Exception ex)
+                    {
+                        _consumerRetry[key] = DateTime.UtcNow.AddSeconds(30);
+                        Store.AddOutput(r.Guid, null, MessageLevel.Error, "Consumer " + r.JobKey + " cannot listen: " + ex.Message, false);
+                    }
+                }
+            }
+            finally { Monitor.Exit(_consumers); }
+        }
+
+        void StopConsumer(string key)
+        {
+            IMessagingReadOperation c;
+            if (_consumers.TryRemove(key, out c))
+                try { c.StopRead(); } catch { }
         }
 
         /// <summary>
@@ -362,7 +428,8 @@ namespace Agent
                 case "BIGDATA":
                     return new BigDataSource(cs, BigDataReadOptions.GetFromJsonData(j), stg, r.TimestampCol, new ScriptExecOptions { JobKey = r.JobKey, Guid = r.Guid }, conns, pipelineJson, timeout > 0 ? timeout : 300);
                 case "MESSAGING":
-                    throw new Exception("Messaging consumers are not run by the agent replacement.");
+                    // Consumes what the job's listener has put in its BatchDataQueue.
+                    return new MessagingSource(stg, (MessagingOptions)MessagingOptions.GetFromJsonData(j), new BatchDataQueue(r.JobKey), pipelineJson, conns);
                 default:
                     {
                         string delSql = (string)j["DeletedRecordsSQL"];

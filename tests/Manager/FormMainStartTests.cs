@@ -17,6 +17,7 @@ namespace Tests.Manager
     /// catalog: the agent's tile appears with its status, the licence gates stay closed without a
     /// licence, and the catalog menu lists the catalog's add-on.
     /// </summary>
+    [Collection("SpecStoreBaseUri")] // both set AllComponents.BaseUri
     public class FormMainStartTests : IDisposable
     {
         readonly string _home = Path.Combine(Path.GetTempPath(), "formmain-" + Guid.NewGuid().ToString("N"));
@@ -63,12 +64,14 @@ namespace Tests.Manager
                 AllComponents.BaseUri = specStore.BaseUrl + "/httpdefinitions";
                 FormConnectAgent.RegisterAgent(new DataZenSyncSettings(), url, null);
 
-                var form = new FormMain();
+                // As Program.Main starts it: the handle first, then shown (Load runs).
+                var form = new FormMain(false);
                 try
                 {
+                    IntPtr handle = form.Handle;
                     form.Show();
                     Panel agents = Field<Panel>(form, "panelAgents");
-                    Assert.True(PumpUntil(() => agents.Controls.OfType<ucAgent>().Any(a => a.IsReady)), "no agent tile " + agents.Controls.Count + " " + new DataZenSyncSettings().SettingsFile + " " + string.Join(",", new DataZenSyncSettings().Settings.SyncAgents ?? new System.Collections.Generic.List<string>()) + " " + string.Join(",", agents.Controls.OfType<ucAgent>().Select(a => a.IsReady + a.AgentURL + a.IsHandleCreated + Field<Label>(a, "labelStatus").Text + Application.OpenForms.Count + ((System.Threading.Thread)a.GetType().GetField("RefreshStatusThread", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(a)).IsAlive)));
+                    Assert.True(PumpUntil(() => agents.Controls.OfType<ucAgent>().Any(a => a.IsReady)), "no agent tile");
                     ucAgent tile = agents.Controls.OfType<ucAgent>().Single();
                     Assert.Equal(url, tile.AgentURL);
                     Assert.True(tile.RunningStatus);

@@ -5,6 +5,7 @@ using ZALBEFEN.APISpec;
 
 namespace Tests.Engine.Http
 {
+    [Collection("SpecStoreBaseUri")] // both set AllComponents.BaseUri
     public class ApiSpecTests
     {
         private const string OpenApi = @"{

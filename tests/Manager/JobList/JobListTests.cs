@@ -1,4 +1,5 @@
 using System;
+using System.Data.Odbc;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -28,6 +29,10 @@ namespace Tests.Manager.JobList
         readonly string _data;
         readonly FormMain _main;
         readonly string _orders, _stock, _writer;
+        string _table;
+
+        static string Env(string name, string dflt) { return Environment.GetEnvironmentVariable(name) ?? dflt; }
+        static readonly string MariaDb = $"Driver={{{Env("MARIADB_ODBC_DRIVER", "MariaDB Unicode")}}};Server={Env("MARIADB_HOST", "127.0.0.1")};Port={Env("MARIADB_PORT", "3306")};Database={Env("MARIADB_DATABASE", "telrovan_test")};Uid={Env("MARIADB_USER", "telrovan")};Pwd={Env("MARIADB_PASSWORD", "telrovan")};";
 
         public JobListTests()
         {
@@ -47,7 +52,7 @@ namespace Tests.Manager.JobList
             byte[] salt = Encryption.GenerateSalt(16);
             string cs = JsonConvert.SerializeObject(new { service = "localpath", localpath = csv });
             _store.SaveConnectionString("csvfolder", JsonConvert.SerializeObject(Tuple.Create(salt, Encryption.Encrypt(cs, salt, null), "DRIVE", "Local Path")));
-            var jd = new { AuditLogEnabled = true, DriveSourceSettings = new { DriveFileFormat = "csv", DriveFilePattern = "*.csv", DriveFileContainer = csv } };
+            var jd = new { AuditLogEnabled = true, DriveSourceSettings = new { DriveFileFormat = "csv", DriveFilePattern = "*.csv", DriveFileContainer = csv, ExtendedOptions = new { ColumnDelimiters = ",", HasHeaderRow = true } } }; // as ucDriveSource saves CSV options
             string sync = Path.Combine(_data, "sync");
             _store.SaveJob(new JobCreation { JobReader = new JobReaderDefinition { JobKey = "csv_orders", Tags = "Sales", Active = true, ConnectionString = "csvfolder", CronSchedule = "", Path = sync, UpsertColumns = "id", JsonData = jd } });
             _store.SaveJob(new JobCreation { JobReader = new JobReaderDefinition { JobKey = "csv_stock", Tags = "stock", Active = true, ConnectionString = "csvfolder", CronSchedule = "", Path = sync, UpsertColumns = "id", JsonData = jd } });
@@ -69,6 +74,7 @@ namespace Tests.Manager.JobList
             foreach (var f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose();
             _main.Dispose();
             _agent.Stop();
+            if (_table != null) try { Sql("DROP TABLE IF EXISTS " + _table); } catch { }
             try { Directory.Delete(_data, true); } catch { }
         }
 
@@ -129,6 +135,26 @@ namespace Tests.Manager.JobList
             return rows;
         }
 
+        static void Sql(string sql)
+        {
+            using (var c = new OdbcConnection(MariaDb)) { c.Open(); new OdbcCommand(sql, c).ExecuteNonQuery(); }
+        }
+
+        /// <summary>A MariaDB reader on a new 3-row table (timestamp column "updated"), as FormSyncReader saves it.</summary>
+        string DbReader(string where = "")
+        {
+            _table = "joblist_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Sql($"CREATE TABLE {_table} (id INT PRIMARY KEY, name VARCHAR(50), updated DATETIME)");
+            Sql($"INSERT INTO {_table} VALUES (1, 'ann', '2024-01-01 10:00:00'), (2, 'bob', '2024-01-02 10:00:00'), (3, 'cy', '2024-01-03 10:00:00')");
+            byte[] salt = Encryption.GenerateSalt(16);
+            _store.SaveConnectionString("maria", JsonConvert.SerializeObject(Tuple.Create(salt, Encryption.Encrypt(MariaDb, salt, null), "DB", "ODBC")));
+            _store.SaveJob(new JobCreation { JobReader = new JobReaderDefinition { JobKey = "db_orders", Active = true, ConnectionString = "maria", CronSchedule = "", Path = Path.Combine(_data, "sync"), SqlRead = $"SELECT id, name, updated FROM {_table}{where}", SyncStrategy = "Full", TimestampCol = "updated", UpsertColumns = "id", JsonData = new { AuditLogEnabled = true } } });
+            Call("RefreshJobs", null, false);
+            return _store.JobsInfoSummary.Single(p => p.JobKey == "db_orders").Guid;
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) { return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x))); }
+
         #endregion
 
         [Fact]
@@ -188,13 +214,68 @@ namespace Tests.Manager.JobList
         }
 
         [Fact]
-        public void SendTestRecord_RunsOneRecord()
+        public void SendTestRecord_RunsOneRecordOfADbReader()
+        {
+            string db = DbReader();
+            Select(_orders);
+            Assert.False(((dynamic)typeof(FormMain).GetProperty("SelectedJobOptions", All).GetValue(_main)).CanSendTestRecord); // DB readers only
+            Select(db);
+            Assert.True(((dynamic)typeof(FormMain).GetProperty("SelectedJobOptions", All).GetValue(_main)).CanSendTestRecord);
+            WithDialog<TelroVan.UI.Job.Support.FormSendTestRecord>(() => Call("sendTestDataToolStripMenuItem_Click", _main, EventArgs.Empty), f => f.DialogResult = DialogResult.OK);
+            var row = WaitForHistory(db, "reader", 1)[0];
+            Assert.True(row.Success, row.ErrorMessage);
+            Assert.Equal(1, row.RecordCount);
+            Assert.Contains(_store.GetOutput(db, true), m => m.Message.Contains("(test run)"));
+            Assert.Null(_store.GetJobInfo(db).JobReader.LastTsPointer);
+        }
+
+        [Fact]
+        public void Reinitialize_ReadsAllRowsAgainAfterConfirmation()
+        {
+            string db = DbReader();
+            Select(db);
+            Call("RunJob", false, false);
+            Assert.Equal(3, WaitForHistory(db, "reader", 1)[0].RecordCount);
+            Assert.StartsWith("2024-01-03", _store.GetJobInfo(db).JobReader.LastTsPointer);
+            Call("RunJob", false, false);
+            Assert.Equal(0, WaitForHistory(db, "reader", 2)[0].RecordCount); // delta: nothing new
+
+            WithDialog<Form>(() => Call("RunJob", true, false), f => f.DialogResult = DialogResult.Yes);
+            var row = WaitForHistory(db, "reader", 3)[0];
+            Assert.True(row.Success, row.ErrorMessage);
+            Assert.Equal(3, row.RecordCount);
+            Assert.Contains(_store.GetOutput(db, false), m => m.Message.Contains("(resync)"));
+        }
+
+        [Fact]
+        public void Stop_EndsARunningJobAfterConfirmation()
+        {
+            string db = DbReader(" WHERE SLEEP(20) = 0");
+            Select(db);
+            Call("RunJob", false, false);
+            for (int i = 0; i < 50 && _store.JobsInfoSummary.Single(p => p.Guid == db).Status != "running"; i++) Thread.Sleep(100);
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            WithDialog<Form>(() => Call("StopJob"), f => f.DialogResult = DialogResult.Yes);
+            var row = WaitForHistory(db, "reader", 1)[0];
+            Assert.True(watch.Elapsed.TotalSeconds < 15, "stopped after " + watch.Elapsed);
+            Assert.False(row.Success);
+            Assert.Equal("Stopped", row.ErrorMessage);
+        }
+
+        [Fact]
+        public void ExportLog_WritesTheOutputPane()
         {
             Select(_orders);
-            WithDialog<TelroVan.UI.Job.Support.FormSendTestRecord>(() => Call("sendTestDataToolStripMenuItem_Click", _main, EventArgs.Empty), f => f.DialogResult = DialogResult.OK);
-            Assert.True(WaitForHistory(_orders, "reader", 1)[0].Success);
-            Assert.Contains(_store.GetOutput(_orders, true), m => m.Message.Contains("(test run)"));
-            Assert.Null(_store.GetJobInfo(_orders).JobReader.LastTsPointer);
+            Call("RunJob", false, false);
+            WaitForHistory(_orders, "reader", 1);
+            Call("listViewJobs_ItemSelectionChanged", null, null);
+            Call("UpdateOutputDisplayUISize");
+            Call("debugOutputToolStripMenuItem_Click", _main, EventArgs.Empty);
+
+            string file = Path.Combine(_data, "log.txt");
+            ((SaveFileDialog)Get("saveFileDialogExport")).FileName = file;
+            WithDialog<Form>(() => Call("toolStripButtonExportLog_Click", _main, EventArgs.Empty), f => Descendants(f).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick());
+            Assert.Contains("Reader csv_orders done: 2 read", File.ReadAllText(file));
         }
 
         [Fact]
@@ -211,7 +292,7 @@ namespace Tests.Manager.JobList
             Assert.Equal("2024-05-06T07:08:09", _store.GetJobInfo(_orders).JobReader.LastTsPointer);
         }
 
-        [Fact(Skip = "The writer's first run adds no history row here within 30 s; not yet found why (see the H12 report).")]
+        [Fact]
         public void ReplayOneExecution_AppliesThatPackageAgain()
         {
             Select(_orders);
@@ -238,6 +319,8 @@ namespace Tests.Manager.JobList
             var rows = WaitForHistory(_writer, "writer", 2);
             Assert.Equal(execId, rows[0].ExecutionId);
             Assert.True(rows[0].Success, rows[0].ErrorMessage);
+            Assert.Equal(2, rows[0].RecordCount);
+            Assert.Contains("2\tpear\t5", File.ReadAllText(Path.Combine(_data, "out", "orders.csv")));
         }
 
         [Fact]
@@ -264,6 +347,16 @@ namespace Tests.Manager.JobList
             Call("MonitorJobs");
             var f = Application.OpenForms.OfType<TelroVan.UI.FormJobMonitor>().Single();
             Assert.Equal("csv_orders", Field<Label>(f, "labelName").Text);
+
+            Action<string> click = name => f.GetType().GetMethod(name, All).Invoke(f, new object[] { f, EventArgs.Empty });
+            click("runJobNowDeltaSyncToolStripMenuItem_Click");
+            Assert.True(WaitForHistory(_orders, "reader", 1)[0].Success);
+            f.GetType().GetMethod("UpdateOutputWindow", All).Invoke(f, new object[] { _orders });
+            Assert.Contains("Reader csv_orders done: 2 read", Field<RichTextBox>(f, "textBoxOutput").Text);
+            click("toolStripButtonDisable_Click");
+            Assert.False(_store.GetJobInfo(_orders).Active);
+            click("toolStripButtonEnable_Click");
+            Assert.True(_store.GetJobInfo(_orders).Active);
         }
     }
 }

@@ -76,7 +76,7 @@ namespace TelroVan.UI.Controls.Connection
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
             finally
             {
@@ -269,7 +269,7 @@ namespace TelroVan.UI.Controls.Connection
             }
             catch (Exception ex)
             {
-                AlravioExceptionHandling.DisplayException(this, ex);
+                EnzoExceptionHandling.DisplayException(this, ex);
             }
             finally
             {
