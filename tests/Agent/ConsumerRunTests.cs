@@ -73,7 +73,7 @@ namespace Tests.Agent
         public void ActiveConsumerCarriesAMessageToItsPackageAndFileTarget()
         {
             string sync = Path.Combine(_data, "sync"), output = Path.Combine(_data, "out");
-            SaveConnection("rabbit", "{\"service\":\"rabbitmq\",\"hostName\":\"" + _rabbit.HostName + "\",\"exchange\":\"\",\"exchangeType\":\"direct\",\"queueName\":\"" + _queue + "\",\"userId\":\"guest\",\"password\":\"guest\"}", "Messaging", "RabbitMQ");
+            SaveConnection("rabbit", "{\"service\":\"rabbitmq\",\"hostName\":\"" + _rabbit.HostName + "\",\"exchange\":\"\",\"exchangeType\":\"direct\",\"queueName\":\"" + _queue + "_default\",\"userId\":\"guest\",\"password\":\"guest\"}", "Messaging", "RabbitMQ");
             SaveConnection("files", "{\"service\":\"localpath\"}", "Drive", "Local Path");
             Publish(null);
 
@@ -81,7 +81,7 @@ namespace Tests.Agent
             {
                 MessageProcessing = MessageProcessingOption.MessageToDataSet, MessagingBatchEnabled = false, MessagingBatchCount = 1, MessagingFlushTTL = 0,
                 MessagingSampleMsg = "", MessagingContentColumn = "", RootPath = "", MessagingColumns = "", IncludeHeaders = false, IncludeMetadata = false,
-                HeaderFields = "", MetadataFields = "", QueueNameOverride = "", MessagingGroupName = null, PartitionKeys = null
+                HeaderFields = "", MetadataFields = "", QueueNameOverride = _queue /* the queue picked in the editor */, MessagingGroupName = null, PartitionKeys = null
             };
             var reader = new JobReaderDefinition
             {

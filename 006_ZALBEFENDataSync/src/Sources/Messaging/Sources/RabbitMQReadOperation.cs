@@ -70,6 +70,7 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
                 string password = ((RabbitMQConnection)_connection).Password;
                 string hostname = ((RabbitMQConnection)_connection).HostName;
                 string queueName = ((RabbitMQConnection)_connection).QueueName;
+                if (!string.IsNullOrEmpty(Options.QueueNameOverride)) { queueName = Options.QueueNameOverride; }
 
                 if (string.IsNullOrEmpty(hostname) || string.IsNullOrEmpty(queueName)) { throw new Exception("Hostname and/or queue name is not defined."); }
 
