@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TelroVan.Controls.Connection.Messaging;
 using ZALBEFEN.DataSync;
-using ZALBEFEN.DataSync.Security;
 using ZALBEFEN.DataSync.Targets.Messaging;
 
 namespace TelroVan
@@ -16,17 +15,21 @@ namespace TelroVan
     /// (IMessagingControl) supplies the settings; the form adds the "service" the engine selects
     /// the connection type by, tests it and saves it encrypted under the friendly name.
     /// </summary>
-    public class FormMessagingConnection : Form
+    public class FormMessagingConnection : FormConnectionBase
     {
         public Dictionary<string, IMessagingControl> MyControls = new Dictionary<string, IMessagingControl>();
 
-        private DataSyncStore _syncStore = null;
         private IMessagingControl _currentControl = null;
 
         public FormMessagingConnection(string connectionName = null, DataSyncStore syncStore = null, bool viewOnly = false, string engine = "")
+            : base("Messaging", "Connection to the messaging platform successful.")
         {
-            InitializeComponent();
-
+            this.Name = "FormMessagingConnection";
+            this.Text = "Messaging Connection";
+            this.MinimumSize = new System.Drawing.Size(600, 425);
+            this.labelInfo.Text = "Configure a connection to a messaging platform";
+            this.label2.Text = "Messaging Platform:";
+            this.comboBoxService.SelectedIndexChanged += new EventHandler(this.comboBoxService_SelectedIndexChanged);
             _syncStore = syncStore;
 
             foreach (Type type in Management.Extensions.GetDataZenObjectsByInterface(typeof(IMessagingControl)))
@@ -63,16 +66,11 @@ namespace TelroVan
             }
         }
 
-        internal string ConnectionName
-        {
-            get { return textBoxConnectionName.Text; }
-        }
-
         /// <summary>
         /// The control's JSON with "service" set to the control's InternalName. Setting it selects
         /// the control named by "service" and hands it the JSON.
         /// </summary>
-        internal string ConnectionString
+        internal override string ConnectionString
         {
             get
             {
@@ -93,10 +91,9 @@ namespace TelroVan
             }
         }
 
-        private void ValidateInput()
+        protected override void ValidateInput()
         {
-            if (textBoxConnectionName.Text.Trim().Length == 0)
-                throw new Exception("Please provide a friendly name for this connection.");
+            base.ValidateInput();
 
             if (_currentControl == null)
                 throw new Exception("Please select a Messaging Platform before proceeding.");
@@ -118,203 +115,15 @@ namespace TelroVan
             }
         }
 
-        private void buttonOK_Click(object sender, EventArgs e)
-        {
-            try
-            {
-                ValidateInput();
-                SaveConnection();
-                this.DialogResult = DialogResult.OK;
-                Close();
-            }
-            catch (Exception ex)
-            {
-                EnzoExceptionHandling.DisplayException(this, ex);
-            }
-        }
-
-        private void buttonCancel_Click(object sender, EventArgs e)
-        {
-            this.DialogResult = DialogResult.Cancel;
-            Close();
-        }
-
-        private void buttonConnect_Click(object sender, EventArgs e)
-        {
-            try
-            {
-                Cursor.Current = Cursors.WaitCursor;
-                TryConnect();
-                MessageBox.Show(this, "Connection to the messaging platform successful.", "Success", MessageBoxButtons.OK);
-            }
-            catch (Exception ex)
-            {
-                EnzoExceptionHandling.DisplayException(this, ex);
-            }
-            finally
-            {
-                Cursor.Current = Cursors.Default;
-            }
-        }
-
         /// <summary>
         /// Tests the values currently in the form through the engine; throws when the platform
         /// cannot be reached or refuses the credentials.
         /// </summary>
-        internal void TryConnect()
+        internal override void TryConnect()
         {
             ValidateInput();
             IMessagingConnection conn = MessagingConnectionManager.Get(ConnectionString);
             conn.TryConnection();
         }
-
-        internal void SaveConnection()
-        {
-            _syncStore.SaveConnectionString(ConnectionName, ConnectionStore);
-        }
-
-        /// <summary>
-        /// Salt, encrypted connection string, connection type and platform name, as the agent
-        /// stores them.
-        /// </summary>
-        private string ConnectionStore
-        {
-            get
-            {
-                byte[] salt = Encryption.GenerateSalt(16);
-                byte[] encrypted = Encryption.Encrypt(ConnectionString, salt, null);
-                var item = new Tuple<byte[], byte[], string, string>(salt, encrypted, "Messaging", comboBoxService.Text);
-                return JsonConvert.SerializeObject(item);
-            }
-        }
-
-        private System.ComponentModel.IContainer components = null;
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-                components.Dispose();
-            base.Dispose(disposing);
-        }
-
-        private void InitializeComponent()
-        {
-            this.labelInfo = new Label();
-            this.panelConnectionName = new Panel();
-            this.textBoxConnectionName = new TextBox();
-            this.label5 = new Label();
-            this.panelServiceType = new Panel();
-            this.comboBoxService = new ComboBox();
-            this.label2 = new Label();
-            this.panelControl = new Panel();
-            this.panelBottom = new Panel();
-            this.buttonConnect = new Button();
-            this.buttonOK = new Button();
-            this.buttonCancel = new Button();
-            this.panelConnectionName.SuspendLayout();
-            this.panelServiceType.SuspendLayout();
-            this.panelBottom.SuspendLayout();
-            this.SuspendLayout();
-            // labelInfo
-            this.labelInfo.AutoSize = true;
-            this.labelInfo.Dock = DockStyle.Top;
-            this.labelInfo.Padding = new Padding(8, 5, 0, 5);
-            this.labelInfo.Name = "labelInfo";
-            this.labelInfo.Text = "Configure a connection to a messaging platform";
-            // panelConnectionName
-            this.panelConnectionName.Controls.Add(this.textBoxConnectionName);
-            this.panelConnectionName.Controls.Add(this.label5);
-            this.panelConnectionName.Dock = DockStyle.Top;
-            this.panelConnectionName.Name = "panelConnectionName";
-            this.panelConnectionName.Size = new System.Drawing.Size(584, 36);
-            this.label5.AutoSize = true;
-            this.label5.Location = new System.Drawing.Point(10, 12);
-            this.label5.Name = "label5";
-            this.label5.Text = "Friendly Name:";
-            this.textBoxConnectionName.Location = new System.Drawing.Point(131, 9);
-            this.textBoxConnectionName.Name = "textBoxConnectionName";
-            this.textBoxConnectionName.Size = new System.Drawing.Size(160, 20);
-            this.textBoxConnectionName.TabIndex = 0;
-            // panelServiceType
-            this.panelServiceType.Controls.Add(this.comboBoxService);
-            this.panelServiceType.Controls.Add(this.label2);
-            this.panelServiceType.Dock = DockStyle.Top;
-            this.panelServiceType.Name = "panelServiceType";
-            this.panelServiceType.Size = new System.Drawing.Size(584, 36);
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(10, 12);
-            this.label2.Name = "label2";
-            this.label2.Text = "Messaging Platform:";
-            this.comboBoxService.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.comboBoxService.Location = new System.Drawing.Point(131, 9);
-            this.comboBoxService.Name = "comboBoxService";
-            this.comboBoxService.Size = new System.Drawing.Size(220, 21);
-            this.comboBoxService.TabIndex = 1;
-            this.comboBoxService.SelectedIndexChanged += new EventHandler(this.comboBoxService_SelectedIndexChanged);
-            // panelControl
-            this.panelControl.Dock = DockStyle.Fill;
-            this.panelControl.Name = "panelControl";
-            // panelBottom
-            this.panelBottom.Controls.Add(this.buttonConnect);
-            this.panelBottom.Controls.Add(this.buttonOK);
-            this.panelBottom.Controls.Add(this.buttonCancel);
-            this.panelBottom.Dock = DockStyle.Bottom;
-            this.panelBottom.Name = "panelBottom";
-            this.panelBottom.Size = new System.Drawing.Size(584, 42);
-            this.buttonConnect.Location = new System.Drawing.Point(12, 7);
-            this.buttonConnect.Name = "buttonConnect";
-            this.buttonConnect.Size = new System.Drawing.Size(110, 29);
-            this.buttonConnect.Text = "Test Connection";
-            this.buttonConnect.Click += new EventHandler(this.buttonConnect_Click);
-            this.buttonOK.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.buttonOK.Location = new System.Drawing.Point(416, 7);
-            this.buttonOK.Name = "buttonOK";
-            this.buttonOK.Size = new System.Drawing.Size(75, 29);
-            this.buttonOK.Text = "OK";
-            this.buttonOK.Click += new EventHandler(this.buttonOK_Click);
-            this.buttonCancel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.buttonCancel.DialogResult = DialogResult.Cancel;
-            this.buttonCancel.Location = new System.Drawing.Point(497, 7);
-            this.buttonCancel.Name = "buttonCancel";
-            this.buttonCancel.Size = new System.Drawing.Size(75, 29);
-            this.buttonCancel.Text = "Cancel";
-            this.buttonCancel.Click += new EventHandler(this.buttonCancel_Click);
-            // FormMessagingConnection
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(584, 461);
-            this.Controls.Add(this.panelControl);
-            this.Controls.Add(this.panelServiceType);
-            this.Controls.Add(this.panelConnectionName);
-            this.Controls.Add(this.labelInfo);
-            this.Controls.Add(this.panelBottom);
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.MinimumSize = new System.Drawing.Size(600, 425);
-            this.Name = "FormMessagingConnection";
-            this.ShowIcon = false;
-            this.StartPosition = FormStartPosition.CenterScreen;
-            this.Text = "Messaging Connection";
-            this.panelConnectionName.ResumeLayout(false);
-            this.panelConnectionName.PerformLayout();
-            this.panelServiceType.ResumeLayout(false);
-            this.panelServiceType.PerformLayout();
-            this.panelBottom.ResumeLayout(false);
-            this.ResumeLayout(false);
-            this.PerformLayout();
-        }
-
-        internal Label labelInfo;
-        private Panel panelConnectionName;
-        private TextBox textBoxConnectionName;
-        private Label label5;
-        private Panel panelServiceType;
-        private ComboBox comboBoxService;
-        private Label label2;
-        private Panel panelControl;
-        private Panel panelBottom;
-        internal Button buttonConnect;
-        internal Button buttonOK;
-        private Button buttonCancel;
     }
 }
