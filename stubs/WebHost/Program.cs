@@ -1,7 +1,8 @@
 // Stand-in for the vendor web hosts that the manager and the engine name (the spec store's catalog,
 // OAuth presets and specs; the download host's upgrade manifests; the licence registration
 // functions), so a run or test calls this machine instead. It is a static file server: GET and
-// HEAD serve the file under the site folder that matches the request path; every other method is
+// HEAD serve the file under the site folder that matches the request path (for a folder, its
+// index.json, so an API's base address answers too); every other method is
 // refused with 403, so the registration calls (POST /api/...) never register or accept a key.
 //
 //   WebHost.exe --url http://127.0.0.1:9580/ [--site <folder>]     (site defaults to ./site beside the exe)
@@ -75,6 +76,7 @@ namespace WebHost
                 }
                 string relative = Uri.UnescapeDataString(ctx.Request.Url.AbsolutePath).TrimStart('/').Replace('/', Path.DirectorySeparatorChar);
                 string file = Path.GetFullPath(Path.Combine(site, relative));
+                if (Directory.Exists(file)) file = Path.Combine(file, "index.json");
                 if (!file.StartsWith(site + Path.DirectorySeparatorChar) || !File.Exists(file))
                 {
                     Reply(res, 404, "text/plain", Encoding.UTF8.GetBytes("Not found"), method);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Dynamic;
 using System.IO;
 using System.Linq;
@@ -58,31 +59,27 @@ namespace Tests.Agent
         }
 
         /// <summary>Publishes to the queue (declared as the consumer declares it) and returns the messages it then holds.</summary>
-        uint Publish(string body)
+        uint Publish(string body, IDictionary<string, object> headers = null)
         {
             using (var c = _rabbit.CreateConnection())
             using (var m = c.CreateModel())
             {
                 m.QueueDeclare(_queue, false, false, false, null);
-                if (body != null) m.BasicPublish("", _queue, null, Encoding.UTF8.GetBytes(body));
+                var props = m.CreateBasicProperties();
+                props.Headers = headers;
+                if (body != null) m.BasicPublish("", _queue, props, Encoding.UTF8.GetBytes(body));
                 return m.QueueDeclarePassive(_queue).MessageCount;
             }
         }
 
-        [Fact]
-        public void ActiveConsumerCarriesAMessageToItsPackageAndFileTarget()
+        /// <summary>Saves the consumer (to a CSV file target) with these options and returns its guid.</summary>
+        string SaveConsumer(MessagingOptions options)
         {
             string sync = Path.Combine(_data, "sync"), output = Path.Combine(_data, "out");
             SaveConnection("rabbit", "{\"service\":\"rabbitmq\",\"hostName\":\"" + _rabbit.HostName + "\",\"exchange\":\"\",\"exchangeType\":\"direct\",\"queueName\":\"" + _queue + "_default\",\"userId\":\"guest\",\"password\":\"guest\"}", "Messaging", "RabbitMQ");
             SaveConnection("files", "{\"service\":\"localpath\"}", "Drive", "Local Path");
             Publish(null);
 
-            var options = new MessagingOptions
-            {
-                MessageProcessing = MessageProcessingOption.MessageToDataSet, MessagingBatchEnabled = false, MessagingBatchCount = 1, MessagingFlushTTL = 0,
-                MessagingSampleMsg = "", MessagingContentColumn = "", RootPath = "", MessagingColumns = "", IncludeHeaders = false, IncludeMetadata = false,
-                HeaderFields = "", MetadataFields = "", QueueNameOverride = _queue /* the queue picked in the editor */, MessagingGroupName = null, PartitionKeys = null
-            };
             var reader = new JobReaderDefinition
             {
                 Active = true, CreatedOn = DateTime.UtcNow, ConnectionString = "rabbit", CronSchedule = "", Initialize = false, JobKey = _key, Path = sync,
@@ -100,9 +97,23 @@ namespace Tests.Agent
                 TargetObject = null, InitialExecutionId = "", JsonData = null, UpsertColumns = "", PropagateDelete = false, Options = o, UpsertScript = null, DeleteScript = "", Path = sync
             };
             _store.SaveJob(new JobCreation { JobReader = reader, JobWriter = writer });
-            string guid = _store.JobReaders.Single().Guid;
+            return _store.JobReaders.Single().Guid;
+        }
 
-            Publish("{\"id\":7,\"name\":\"ann\"}");
+        MessagingOptions Options(MessageProcessingOption processing, bool includeHeaders)
+        {
+            return new MessagingOptions
+            {
+                MessageProcessing = processing, MessagingBatchEnabled = false, MessagingBatchCount = 1, MessagingFlushTTL = 0,
+                MessagingSampleMsg = "", MessagingContentColumn = "", RootPath = "", MessagingColumns = "", IncludeHeaders = includeHeaders, IncludeMetadata = false,
+                HeaderFields = "", MetadataFields = "", QueueNameOverride = _queue /* the queue picked in the editor */, MessagingGroupName = null, PartitionKeys = null
+            };
+        }
+
+        /// <summary>Waits for the consumer's run and returns what its file target wrote.</summary>
+        string RunWritten(string guid)
+        {
+            string sync = Path.Combine(_data, "sync"), output = Path.Combine(_data, "out");
             SyncStatus row = null;
             for (int i = 0; i < 150 && row == null; i++)
             {
@@ -114,8 +125,15 @@ namespace Tests.Agent
             Assert.True(row.RecordCount == 1, string.Join(Environment.NewLine, _store.GetOutput(guid, true).Select(m => m.Message)));
             Assert.True(File.Exists(row.PackageFile));
             Assert.StartsWith(sync, row.PackageFile);
-            string written = string.Join("\n", Directory.GetFiles(output, "*", SearchOption.AllDirectories).Select(File.ReadAllText));
-            Assert.Contains("ann", written);
+            return string.Join("\n", Directory.GetFiles(output, "*", SearchOption.AllDirectories).Select(File.ReadAllText));
+        }
+
+        [Fact]
+        public void ActiveConsumerCarriesAMessageToItsPackageAndFileTarget()
+        {
+            string guid = SaveConsumer(Options(MessageProcessingOption.MessageToDataSet, false));
+            Publish("{\"id\":7,\"name\":\"ann\"}");
+            Assert.Contains("ann", RunWritten(guid));
 
             // An inactive consumer leaves its queue alone.
             _store.SetActive(guid, false);
@@ -123,6 +141,16 @@ namespace Tests.Agent
             Publish("{\"id\":8,\"name\":\"bob\"}");
             Thread.Sleep(2500);
             Assert.Equal(1u, Publish(null));
+        }
+
+        [Fact]
+        public void PayloadToDataSetConsumerParsesThePayloadAndKeepsItsHeader()
+        {
+            string guid = SaveConsumer(Options(MessageProcessingOption.PayloadToDataSet, true));
+            Publish("{\"orderId\":\"A-1\"}", new Dictionary<string, object> { { "tenant", "acme" } });
+            string[] lines = RunWritten(guid).Split('\n');
+            Assert.Equal("orderId\t__hdr_tenant", lines[0].Trim());
+            Assert.Equal("A-1\tacme", lines[1].Trim());
         }
     }
 }

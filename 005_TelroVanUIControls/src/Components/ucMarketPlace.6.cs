@@ -62,8 +62,8 @@ namespace TelroVan.UI.Controls.Components
                             }
                         }
 
-                        ctrlParameters.RefreshUI();
                         panelParameters.Controls.Add(ctrlParameters);
+                        ctrlParameters.RefreshUI();
                         splitContainerSettings.Panel1Collapsed = false;
 
                     }

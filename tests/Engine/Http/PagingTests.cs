@@ -82,6 +82,22 @@ namespace Tests.Engine.Http
         }
 
         [Fact]
+        public void Link_StopsOnANullNextBesideTheData()
+        {
+            LocalHttpServer server = null;
+            using (server = new LocalHttpServer((req, body) =>
+            {
+                int from = Arg(req, "from", 0);
+                string next = from + 2 < 5 ? "\"" + server.BaseUrl + "/items?from=" + (from + 2) + "\"" : "null";
+                return LocalHttpServer.Reply(200, "{\"items\":" + Items(from, 2) + ",\"next\":" + next + "}");
+            }))
+            {
+                Assert.Equal(5, Run(server, HttpPagingStrategy.SimpleLink, new HttpSimpleLinkStrategy { URLPagePath = "next" }));
+                Assert.Equal(new[] { "GET /items", "GET /items?from=2", "GET /items?from=4" }, server.Requests.ToArray());
+            }
+        }
+
+        [Fact]
         public void Token_SendsEachBookmarkToTheLastPage()
         {
             using (var server = new LocalHttpServer((req, body) =>

@@ -10,6 +10,12 @@ using Newtonsoft.Json.Linq;
 using TelroVan;
 using Xunit;
 using ZALBEFEN.DataSync;
+using ZALBEFEN.DataSync.Targets.Messaging;
+using ZALBEFEN.DataSync.Targets.Messaging.AzureBus;
+using ZALBEFEN.DataSync.Targets.Messaging.AzureEventHub;
+using ZALBEFEN.DataSync.Targets.Messaging.GooglePubSub;
+using ZALBEFEN.DataSync.Targets.Messaging.Kafka;
+using ZALBEFEN.DataSync.Targets.Messaging.MSMQ;
 
 namespace Tests.Manager.Connections
 {
@@ -94,6 +100,64 @@ namespace Tests.Manager.Connections
             Assert.Equal("orders", (string)json["queueName"]);
         }
 
+        /// <summary>
+        /// Saves the platform's page, its boxes filled as given, through the dialog's OK and reads
+        /// it back as the engine selects it by "service".
+        /// </summary>
+        T SaveMessagingPage<T>(string platform, string service, params (string box, string text)[] boxes)
+        {
+            var f = new FormMessagingConnection(null, _store, false, platform);
+            ((TextBox)Field(f, "textBoxConnectionName")).Text = service;
+            foreach (var b in boxes)
+                ((TextBox)Field(f.MyControls[service], b.box)).Text = b.text;
+            ClickOK(f);
+            Assert.Equal("MESSAGING", Saved(service).ConnectionType);
+            return Assert.IsType<T>(MessagingConnectionManager.Get(_store.ResolveConnectionString(service)));
+        }
+
+        [Fact]
+        public void MessagingDialogSavesKafkaTheEngineCanRead()
+        {
+            var conn = SaveMessagingPage<KafkaConnection>("Kafka", "kafka", ("textBoxServers", "127.0.0.1:9092"), ("textBoxTopicName", "orders"));
+            Assert.Equal("127.0.0.1:9092", conn.Servers);
+            Assert.Equal("orders", conn.TopicName);
+            Assert.Equal(60, conn.MessageTimeoutSec);
+        }
+
+        [Fact]
+        public void MessagingDialogSavesEventHubTheEngineCanRead()
+        {
+            var conn = SaveMessagingPage<AzEventHubConnection>("Azure Event Hub", "azeventhub", ("textBoxConnectionString", "Endpoint=sb://127.0.0.1/;SharedAccessKeyName=k;SharedAccessKey=a2V5"), ("textBoxEventHubName", "orders"));
+            Assert.Equal("orders", conn.EventHubName);
+            Assert.Equal("$Default", conn.ConsumerGroupName);
+            Assert.Equal(3, conn.MaxRetries);
+        }
+
+        [Fact]
+        public void MessagingDialogSavesServiceBusTheEngineCanRead()
+        {
+            var conn = SaveMessagingPage<AzBusConnection>("Azure Service Bus", "azbus", ("textBoxConnectionString", "Endpoint=sb://127.0.0.1/;SharedAccessKeyName=k;SharedAccessKey=a2V5"), ("textBoxQueueName", "orders"));
+            Assert.Equal("orders", conn.QueueNameToUse(null));
+            Assert.StartsWith("Endpoint=sb://127.0.0.1/", conn.ConnectionString);
+        }
+
+        [Fact]
+        public void MessagingDialogSavesPubSubTheEngineCanRead()
+        {
+            var conn = SaveMessagingPage<GCPubSubConnection>("Google Pub/Sub", "gcpubsub", ("textBoxServiceEndpoint", "127.0.0.1:8085"), ("textBoxProjectId", "p1"), ("textBoxTopicName", "orders"), ("textBoxJson", "{}"));
+            Assert.Equal("127.0.0.1:8085", conn.ServiceEndpoint);
+            Assert.Equal("p1", conn.ProjectId);
+            Assert.Equal("orders", conn.TopicName);
+        }
+
+        [Fact]
+        public void MessagingDialogSavesMSMQTheEngineCanRead()
+        {
+            var conn = SaveMessagingPage<MSMQConnection>("MSMQ", "msmq", ("textBoxQueue", @".\private$\orders"));
+            Assert.Equal(@".\private$\orders", conn.GetQueueName(null));
+            Assert.Equal("XML", conn.DefaultFormatter);
+        }
+
         [Fact]
         public void MessagingDialogRefusesMissingPassword()
         {
@@ -115,6 +179,19 @@ namespace Tests.Manager.Connections
             Assert.Equal("DRIVE", Saved("s3").ConnectionType);
             var conn = ZALBEFEN.DataSync.Drive.DriveManager.Get(_store.ResolveConnectionString("s3"), System.Threading.CancellationToken.None);
             Assert.Equal("awss3", conn.StoreInternalName);
+        }
+
+        [Fact]
+        public void CloudStoreDialogSavesLocalFolderTheEngineCanRead()
+        {
+            var f = new FormCloudStoreConnection(null, _store, false, "Local");
+            ((TextBox)Field(f, "textBoxConnectionName")).Text = "local";
+            ((TextBox)Field(f.MyControls["localpath"], "textBoxLocalPath")).Text = _data;
+            ClickOK(f);
+
+            var conn = ZALBEFEN.DataSync.Drive.DriveManager.Get(_store.ResolveConnectionString("local"), System.Threading.CancellationToken.None);
+            Assert.Equal("localpath", conn.StoreInternalName);
+            Assert.True(conn.ContainerExists());
         }
 
         [Fact]

@@ -370,7 +370,8 @@ namespace ZALBEFEN.DataSync.Sources.Engines
                                         if (parts.Length > 0)
                                             nextTokenValue = parts[parts.Length - 1];
                                         jsonToken = messageParser.ToDataTable(lastResponse, containerObjectName);
-                                        isNullNext = jsonToken == null || jsonToken.Rows.Count == 0 || jsonToken.Columns.Count == 0 || jsonToken.Rows[0][0] == DBNull.Value;
+                                        string nextCol = nextTokenValue.RemoveSurrounding('[', ']').RemoveSurrounding('\'').RemoveSurrounding('\"');
+                                        isNullNext = jsonToken == null || jsonToken.Rows.Count == 0 || !jsonToken.Columns.Contains(nextCol) || string.IsNullOrEmpty(jsonToken.Rows[0][nextCol].ToString());
                                     }
 
                                     if (isNullNext)

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Threading;
 using System.Xml.Schema;
 using ZALBEFEN.DataSync.Connections;
+using ZALBEFEN.DataSync.Dynamic.DataColumnParser;
 using ZALBEFEN.DataSync.Sources.Messaging;
 using ZALBEFEN.DataSync.Sources.Messaging.Storage;
 using ZALBEFEN.DataSync.Transformation;
@@ -125,6 +126,19 @@ namespace ZALBEFEN.DataSync.Sources.Engines
                     foreach (MessagePayload data in message.Messages)
                     {
                         DataTable mTable = data.GetDataTable(MessagingOptions);
+                        // "Payload to DataSet": the payload (first column) is parsed as the editor
+                        // parses it; the header and metadata columns go onto every parsed row.
+                        if (MessagingOptions.MessageProcessing == MessageProcessingOption.PayloadToDataSet)
+                        {
+                            DataTable parsed = new DataColumnParser().ToDataTable(mTable, mTable.Columns[0].ColumnName, MessagingOptions.RootPath, -1, MessagingOptions.MessagingContentColumn, null);
+                            foreach (DataColumn col in mTable.Columns)
+                                if ((col.ColumnName.StartsWith(MessagePayload.PayloadHeaderPrefix) || col.ColumnName.StartsWith(MessagePayload.PayloadMetadataPrefix)) && !parsed.Columns.Contains(col.ColumnName))
+                                {
+                                    DataColumn pc = parsed.Columns.Add(col.ColumnName, col.DataType);
+                                    foreach (DataRow r in parsed.Rows) r[pc] = mTable.Rows[0][col];
+                                }
+                            mTable = parsed;
+                        }
 
                         dataTable.Merge2(mTable, MissingSchemaAction.Add, SchemaMergeMode.CaseInsensitive);
                     }                    

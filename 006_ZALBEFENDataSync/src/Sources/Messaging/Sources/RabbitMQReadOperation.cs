@@ -212,7 +212,7 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
 
             if (properties.Headers != null)
             {
-                foreach (KeyValuePair<string, object> header in properties.Headers) { message.Headers.Add(header.Key, header.Value); }
+                foreach (KeyValuePair<string, object> header in properties.Headers) { message.Headers.Add(header.Key, header.Value is byte[] ? System.Text.Encoding.UTF8.GetString((byte[])header.Value) : header.Value); }
             }
 
 

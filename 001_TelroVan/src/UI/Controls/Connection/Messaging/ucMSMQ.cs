@@ -49,10 +49,10 @@ namespace TelroVan.UI.Controls.Connection.Messaging
                     rootQueueName = textBoxQueue.Text,
                     queueName = textBoxQueue.Text,
                     defaultLabel = textBoxLabel.Text,
-                    private_queue = false,
-                    transactional = false,
-                    authCode = "",
-                    authSchemeCode = "",
+                    isPrivate = false,
+                    useAuthentication = false,
+                    userId = "",
+                    password = "",
                     formatter = (comboBoxFormatter.SelectedIndex == 0) ? "XML" : "BINARY"
                 });
             }

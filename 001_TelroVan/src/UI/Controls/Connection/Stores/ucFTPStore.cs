@@ -154,8 +154,11 @@ namespace TelroVan.UI.Controls.Connection.Stores
 
                 Cursor.Current = Cursors.WaitCursor;
 
-                // The connection string already includes the folder typed in the combo box.
-                ZALBEFEN.DataSync.Drive.IDriveConnection conn = DriveManager.Get(ConnectionString, CancellationToken.None);
+                // The connection is made on the site alone, because ConnectionString's uri already
+                // ends with the folder typed in the combo box, which is passed below.
+                dynamic site = JsonConvert.DeserializeObject(ConnectionString);
+                site.uri = textBoxURI.Text.Trim();
+                ZALBEFEN.DataSync.Drive.IDriveConnection conn = DriveManager.Get(JsonConvert.SerializeObject(site), CancellationToken.None);
 
                 if (!conn.ContainerExists(comboBoxContainer.Text))
                 {

@@ -47,7 +47,7 @@ namespace TelroVan.UI.Controls.Job.Source
                         else if (connObj.service?.ToString().ToLower() == "ftp")
                         {
                             this.labelPath.Text = "FTP URI:";
-                            this.comboBoxPath.Text = connObj.ftpuri?.ToString();
+                            this.comboBoxPath.Text = connObj.uri?.ToString();
                             this.comboBoxPath.Enabled = false;
                         }
                         else

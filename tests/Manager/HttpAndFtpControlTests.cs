@@ -1,0 +1,105 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using TelroVan.UI.Controls.Components;
+using TelroVan.UI.Controls.Connection.Stores;
+using TelroVan.UI.Controls.Job.Source;
+using Tests.Engine.Connectors;
+using Xunit;
+using ZALBEFEN.APISpec;
+using ZALBEFEN.DataSync;
+using ZALBEFEN.DataSync.Drive;
+
+namespace Tests.Manager
+{
+    /// <summary>The marketplace's parameter grid and the FTP source and store controls, shown as the user sees them.</summary>
+    public class HttpAndFtpControlTests
+    {
+        static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        static Form Shown(Control c)
+        {
+            var f = new Form { Width = 1200, Height = 800 };
+            c.Dock = DockStyle.Fill;
+            f.Controls.Add(c);
+            f.Show();
+            return f;
+        }
+
+        static ucFTPStore FtpStore(string folder)
+        {
+            var s = new ucFTPStore();
+            ((TextBox)Field(s, "textBoxURI")).Text = Services.FtpUri;
+            ((ComboBox)Field(s, "comboBoxContainer")).Text = folder;
+            ((TextBox)Field(s, "textBoxUserId")).Text = Services.FtpUser;
+            ((TextBox)Field(s, "textBoxPassword")).Text = Services.FtpPassword;
+            ((CheckBox)Field(s, "checkBoxPassive")).Checked = true;
+            return s;
+        }
+
+        [Fact]
+        public void MarketPlaceListsARequiredQueryParameterAndPutsItInTheUrl()
+        {
+            var m = new ucMarketPlace(null, null);
+            using (Shown(m))
+            {
+                m.SelectedComponent = new ucComponent();
+                var call = HTTPSourceDisplay.Load(JObject.Parse("{\"key\":\"events\",\"serviceSettings\":{\"uri\":\"http://127.0.0.1:1/events\",\"verb\":\"GET\",\"parameters\":[{\"name\":\"since\",\"in\":\"query\",\"required\":true,\"schema\":{\"type\":\"string\"}}]}}"));
+                var requests = (ComboBox)Field(m, "comboBoxGetRequest");
+                requests.Items.Add(call);
+                requests.SelectedIndex = 0;
+
+                var grid = (DataGridView)Field(((Panel)Field(m, "panelParameters")).Controls[0], "dataGridViewResult");
+                Assert.Equal("since", grid[0, 0].Value);
+                Assert.Equal(new[] { "Parameter 'since' is required" }, m.ValidateParameters(false));
+                grid[3, 0].Value = "2024-01-01";
+                Assert.Equal("http://127.0.0.1:1/events?since=2024-01-01", m.GetURIToUse(m.ExecOptionsToUse));
+            }
+        }
+
+        [Fact]
+        public void FtpSourceShowsTheConnectionsUri()
+        {
+            var source = new ucDriveSource { SyncStore = new DataSyncStore("http://127.0.0.1:1/") };
+            using (Shown(source))
+            {
+                source.ConnectionString = FtpStore("in").ConnectionString;
+                Assert.Equal(Services.FtpUri + "in", ((ComboBox)Field(source, "comboBoxPath")).Text);
+            }
+        }
+
+        [Fact]
+        public void FtpCreateIfNeededMakesTheTypedFolderOnce()
+        {
+            string folder = Services.Unique("mk");
+            var store = FtpStore(folder);
+            using (Shown(store))
+            {
+                string text = null;
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == "MessageBoxForm");
+                    if (box == null) return;
+                    text = (string)Field(box, "msgbox_text");
+                    box.Close();
+                };
+                timer.Start();
+                try { store.GetType().GetMethod("linkLabelCreateIfNeeded_LinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(store, new object[] { store, null }); }
+                finally { timer.Stop(); }
+
+                Assert.Equal("The folder was successfully created", text);
+                var root = (ConnectionFTP)DriveManager.Get(JsonConvert.SerializeObject(new { service = "ftp", uri = Services.FtpUri, userId = Services.FtpUser, password = Services.FtpPassword, passive = true, ignoreSSLErrors = false }), CancellationToken.None);
+                Assert.True(root.ContainerExists(folder));
+                Assert.Empty(root.GetContainers(null, folder));
+            }
+        }
+    }
+}
