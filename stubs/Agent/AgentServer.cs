@@ -144,7 +144,7 @@ namespace Agent
                 case "GET /jobs":
                     lock (Store.Lock)
                     {
-                        if (q["type"] == "reader") return Store.Readers;
+                        if (q["type"] == "reader") return Store.Readers.Select(Typed).ToArray();
                         if (q["type"] == "writer") return Store.Writers;
                     }
                     throw BadRequest("type must be reader or writer");
@@ -361,7 +361,7 @@ namespace Agent
                 list.Add(new JobInfoPackage
                 {
                     Guid = r.Guid, Active = r.Active, JobType = JobType.JobReader, IsDirectMode = w != null,
-                    JobReader = r, JobWriter = w, LastStatus = LastRow(r.Guid), DirectLastStatus = LastRow(w?.Guid)
+                    JobReader = Typed(r), JobWriter = w, LastStatus = LastRow(r.Guid), DirectLastStatus = LastRow(w?.Guid)
                 });
             }
             foreach (var w in Store.Writers.Where(p => guid == null || p.Guid == guid))
@@ -381,6 +381,13 @@ namespace Agent
             var c = Connection(r.ConnectionString);
             if (c != null) return (c.ConnectionType ?? "DB").ToUpper();
             return string.Equals(r.SourceType, "http", StringComparison.OrdinalIgnoreCase) ? "HTTP" : "DB";
+        }
+
+        /// <summary>The reader with its kind as the manager reads SourceType: "http", "db", "drive", ...</summary>
+        JobReaderDefinition Typed(JobReaderDefinition r)
+        {
+            r.SourceType = SourceType(r).ToLower();
+            return r;
         }
 
         static JObject Json(object o)

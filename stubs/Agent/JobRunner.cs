@@ -346,7 +346,7 @@ namespace Agent
                 src.OnOutput += (k, area, level, msg) => log(level, msg);
                 if (opts.TestRun) src.MaxFetchCount = 1;
                 int topN = Flag(j, "BypassTopN") ? 0 : Int(j, "TopNOverride", 0);
-                var results = src.Start(topN, resync ? null : r.LastTsPointer, token) ?? new FetchResult[0];
+                var results = src.Start(topN, resync || opts.TestRun ? null : r.LastTsPointer, token) ?? new FetchResult[0];
                 token.ThrowIfCancellationRequested();
 
                 string execId = src.ExecutionId ?? DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString();
@@ -359,7 +359,7 @@ namespace Agent
                 package = stg.FinalizeStaging(execId, true, true, fileOut, (string)j["EncryptionFile"], src.ExtractDetailedSourceSchema(), src.SourceObject);
                 if (package != null) log(MessageLevel.Info, "Package " + Path.GetFileName(package) + " written");
                 if (package != null && drive && keepPackage)
-                    new TargetSyncDrives(folder, cts, r.Guid).UploadFile(package, Path.GetFileName(package));
+                    new TargetSyncDrives(folder, cts, r.Guid).UploadFile(Path.GetFileName(package), package);
 
                 row.RecordCount = results.Sum(p => p.Count);
                 row.RecordsAvailable = stg.UpsertCount;
@@ -379,10 +379,11 @@ namespace Agent
                 // ExecutionId.
                 if (w != null && w.Active && package != null)
                 {
-                    directRow = ApplyPackage(w, package, execId, execGuid, resync, opts.Recreate, log, token);
+                    bool goOn;
+                    directRow = Apply(w, package, execId, execGuid, resync, opts.Recreate, log, token, out goOn);
                     row.RecordsDirectWritten = directRow.RecordCount - directRow.DeleteCount;
                     row.RecordsDirectDeleted = directRow.DeleteCount;
-                    if (directRow.Success && !opts.TestRun)
+                    if (goOn && !opts.TestRun)
                         lock (Store.Lock) w.LastExecutionId = execId;
                 }
             }
@@ -407,6 +408,21 @@ namespace Agent
                 }
                 Store.AddHistory(row);
                 if (directRow != null) Store.AddHistory(directRow);
+                if (!opts.TestRun) Trigger(j, row.Success && (directRow == null || directRow.Success));
+            }
+        }
+
+        /// <summary>
+        /// Starts the jobs that the reader's enabled triggers (ucTriggers; the HTTP reader editor saves them as
+        /// Triggers) name for the outcome of its run: eventId 0 on success, 1 on failure, 2 on either.
+        /// </summary>
+        void Trigger(JObject j, bool success)
+        {
+            if (!Flag(j, "JobTriggersEnabled") && !Flag(j, "TriggersEnabled")) return;
+            foreach (var t in (j["JobTriggers"] ?? j["Triggers"] ?? new JArray()).OfType<JObject>())
+            {
+                int e = Int(t, "eventId", 0);
+                if (e == 2 || e == (success ? 0 : 1)) Start((string)t["guid"], new RunOptions());
             }
         }
 
@@ -422,7 +438,10 @@ namespace Agent
                         var hs = j["HttpSourceSettings"] ?? j["WebSourceSettings"] ?? j["HTTPSettings"];
                         var opts = HttpReadOptions.GetFromJsonData(new JObject { ["HttpSourceSettings"] = hs });
                         var so = new ScriptExecOptions { JobKey = r.JobKey, Guid = r.Guid };
-                        var src = new HttpEndpointSource(cs, stg, opts, r.UpsertColumns, timeout, r.PropagateDelete, pipelineJson, null, null, so, conns);
+                        // The parameter rows come from the parameter's SQL on its connection, as the editor's preview gets them.
+                        var dp = j["DynamicParameter"] is JObject d ? d.ToObject<DynamicParameter>() : null;
+                        var dt = dp == null ? null : DBUtility.GetDataTableFromSQL(_agent.ResolveConnection(dp.connection).Item1, dp.data, false);
+                        var src = new HttpEndpointSource(cs, stg, opts, r.UpsertColumns, timeout, r.PropagateDelete, pipelineJson, dt, dp, so, conns);
                         return src;
                     }
                 case "BIGDATA":
@@ -480,9 +499,10 @@ namespace Agent
                     string last = string.IsNullOrEmpty(w.LastExecutionId) && string.IsNullOrEmpty(w.InitialExecutionId) ? "0" : w.LastExecutionId;
                     string file = drives.GetNextPackage(w.SourceJobKey, w.InitialExecutionId, last, out execId);
                     if (file == null || execId == null) break;
-                    var row = ApplyPackage(w, file, execId, execGuid, opts.Resync && first, opts.Recreate && first, log, token);
+                    bool goOn;
+                    var row = Apply(w, file, execId, execGuid, opts.Resync && first, opts.Recreate && first, log, token, out goOn);
                     Store.AddHistory(Finish(w, row));
-                    if (!row.Success) break;
+                    if (!goOn) break;
                     lock (Store.Lock) w.LastExecutionId = execId;
                     Store.SaveJobs();
                     first = false;
@@ -500,6 +520,40 @@ namespace Agent
         SyncStatus Finish(JobWriterDefinition w, SyncStatus row)
         {
             lock (Store.Lock) w.LastRunTime = row.ExecStopTime;
+            return row;
+        }
+
+        /// <summary>
+        /// Applies a package with the writer's ErrorHandling (ucTargetErrorHandling): a failed apply is retried
+        /// RetryCount times, RetryTTLSeconds apart (doubling each time when exponential); a package that still fails
+        /// stops the writer (FailWithError), or is moved to DeadLetterQueuePath (DLQAndContinue) or deleted
+        /// (IgnoreAndContinue), and the writer goes on past it.
+        /// </summary>
+        SyncStatus Apply(JobWriterDefinition w, string file, string execId, string execGuid, bool resync, bool recreate, Action<MessageLevel, string> log, CancellationToken token, out bool goOn)
+        {
+            var eh = Json(w.Options)?["ErrorHandling"] is JObject e ? e.ToObject<BriteVio.Common.WriterFailureHandlingOptions>() : new BriteVio.Common.WriterFailureHandlingOptions();
+            var row = ApplyPackage(w, file, execId, execGuid, resync, recreate, log, token);
+            for (int n = 1; !row.Success && n <= eh.RetryCount && !token.IsCancellationRequested; n++)
+            {
+                int delay = eh.RetryExponential ? eh.RetryTTLSeconds << (n - 1) : eh.RetryTTLSeconds;
+                log(MessageLevel.Warning, $"Writer {w.JobKey}: retry {n} of {eh.RetryCount} in {delay} s");
+                if (token.WaitHandle.WaitOne(delay * 1000)) break;
+                row = ApplyPackage(w, file, execId, execGuid, resync, recreate, log, token);
+            }
+            goOn = row.Success;
+            if (goOn || token.IsCancellationRequested || eh.ActionOnFail == BriteVio.Common.ActionOnFail.FailWithError) return row;
+            if (eh.ActionOnFail == BriteVio.Common.ActionOnFail.DLQAndContinue)
+            {
+                Directory.CreateDirectory(eh.DeadLetterQueuePath);
+                File.Move(file, Path.Combine(eh.DeadLetterQueuePath, Path.GetFileName(file)));
+                log(MessageLevel.Warning, "Writer " + w.JobKey + ": " + Path.GetFileName(file) + " moved to " + eh.DeadLetterQueuePath);
+            }
+            else
+            {
+                File.Delete(file);
+                log(MessageLevel.Warning, "Writer " + w.JobKey + ": " + Path.GetFileName(file) + " deleted");
+            }
+            goOn = true;
             return row;
         }
 

@@ -84,6 +84,17 @@ namespace Tests.Agent
         }
 
         [Fact]
+        public void HttpReaderComesBackAsHttp()
+        {
+            // FormNewHTTPReader's name check compares the readers whose SourceType is "http".
+            var store = new DataSyncStore(_url, 5, Token);
+            byte[] salt = Encryption.GenerateSalt(16);
+            store.SaveConnectionString("api", JsonConvert.SerializeObject(Tuple.Create(salt, Encryption.Encrypt("{}", salt, null), "HTTP", "http://127.0.0.1/")));
+            store.SaveJob(new JobCreation { JobReader = new JobReaderDefinition { JobKey = "web", Active = true, ConnectionString = "api", CronSchedule = "", Path = _data } });
+            Assert.Equal("http", store.JobReaders.Single().SourceType);
+        }
+
+        [Fact]
         public void ScheduledReaderRunsAndRecordsItsFailure()
         {
             var store = new DataSyncStore(_url, 5, Token);

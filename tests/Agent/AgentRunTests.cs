@@ -91,7 +91,7 @@ namespace Tests.Agent
         }
 
         /// <summary>A reader as FormSyncReader.Job builds it (strategy Full).</summary>
-        JobReaderDefinition Reader(string key, string conn, string sql, string tsCol, string upsert, object sqlSettings = null, object driveSettings = null, object httpSettings = null, bool direct = false)
+        JobReaderDefinition Reader(string key, string conn, string sql, string tsCol, string upsert, object sqlSettings = null, object driveSettings = null, object httpSettings = null, bool direct = false, object[] triggers = null, object dynamicParameter = null)
         {
             return new JobReaderDefinition
             {
@@ -104,7 +104,7 @@ namespace Tests.Agent
                     DeletedRecordsMethod = 0, DeletedRecordsSQL = (string)null, CDCTokenDeletedField = "",
                     MessagingSourceSettings = (object)null, DriveSourceSettings = driveSettings, SQLSourceSettings = sqlSettings,
                     HttpSourceSettings = httpSettings, BigDataSourceSettings = (object)null,
-                    JobTriggers = new object[0], JobTriggersEnabled = false, CDCSettings = (object)null, DynamicParameter = (object)null
+                    JobTriggers = triggers ?? new object[0], JobTriggersEnabled = triggers != null, CDCSettings = (object)null, DynamicParameter = dynamicParameter
                 }
             };
         }
@@ -150,10 +150,16 @@ namespace Tests.Agent
         string PgUpsert { get { return $"INSERT INTO {_table} (id, name, updated) VALUES ({{{{id}}}}, '{{{{name}}}}', '{{{{updated}}}}') ON CONFLICT (id) DO UPDATE SET name = EXCLUDED.name, updated = EXCLUDED.updated"; } }
 
         /// <summary>Starts the job and waits until its run has added a history row.</summary>
-        SyncStatus Run(string guid, string listenerType = "reader", int seconds = 60)
+        SyncStatus Run(string guid, string listenerType = "reader", int seconds = 60, bool testRun = false)
         {
             int before = _store.GetReaderExecutionHistory(guid, listenerType, 0, HistoryRecordFilter.All).Length;
-            _store.StartJobNow(guid);
+            _store.StartJobNow(guid, false, isTestRun: testRun);
+            return Wait(guid, listenerType, before, seconds);
+        }
+
+        /// <summary>Waits until the job is ready with more than <paramref name="before"/> history rows; returns the newest.</summary>
+        SyncStatus Wait(string guid, string listenerType, int before, int seconds = 60)
+        {
             for (int i = 0; i < seconds * 5; i++)
             {
                 Thread.Sleep(200);
@@ -285,7 +291,8 @@ namespace Tests.Agent
             {
                 DriveFileFormat = "CSV", DriveFilePattern = "*.csv", DriveFileContainer = input, DriveSchemaFile = "", DriveSelectedColumns = "",
                 DriveUpdatedFilesOnly = false, DriveIncludeSubfolders = false, DriveFolderColumnName = "", DriveAddFolderColumn = false,
-                DriveUseRootPath = false, DriveRootPath = "", SingleFileProcessing = false, ArchiveOnSuccess = false, ArchiveFolder = ""
+                DriveUseRootPath = false, DriveRootPath = "", SingleFileProcessing = false, ArchiveOnSuccess = false, ArchiveFolder = "",
+                ExtendedOptions = new ZALBEFEN.DataSync.Dynamic.MessageParser.CSVFlatFileParser.CSVOptions { ColumnDelimiters = ",", HasHeaderRow = true, FieldWidths = "", CommentTokens = new[] { "" }, QuotedIdentifier = false }
             };
             _store.SaveJob(new JobCreation { JobReader = Reader("csv", "files", null, "", "", driveSettings: drive, direct: true), JobWriter = Direct("csv", "DRIVE", "files", null, FileOptions(output)) });
             string guid = _store.JobReaders.Single().Guid;
@@ -294,8 +301,10 @@ namespace Tests.Agent
             Assert.True(row.Success, row.ErrorMessage);
             Assert.Equal(3, row.RecordCount);
             string written = string.Join("\n", Directory.GetFiles(output, "*", SearchOption.AllDirectories).Select(File.ReadAllText));
-            Assert.Contains("ann", written);
-            Assert.Contains("cy", written);
+            // Two columns, as the comma and the header row split them (the file target writes tabs).
+            Assert.Equal("id\tname", written.Split('\n')[0].TrimEnd('\r'));
+            Assert.Contains("1\tann", written);
+            Assert.Contains("3\tcy", written);
         }
 
         [Fact]
@@ -322,6 +331,142 @@ namespace Tests.Agent
                 Assert.Equal("GET /orders", server.Requests.Single());
                 string written = string.Join("\n", Directory.GetFiles(output, "*", SearchOption.AllDirectories).Select(File.ReadAllText));
                 Assert.Contains("bob", written);
+            }
+        }
+
+        [Fact]
+        public void ReaderWithSyncFolderOnS3_FeedsItsWriter()
+        {
+            Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL_S3", Tests.Engine.Connectors.Services.MotoUrl);
+            string bucket = Tests.Engine.Connectors.Services.Unique("agentsync");
+            string s3 = JsonConvert.SerializeObject(new { service = "awss3", bucket, accessKey = "test", accessSecret = "test", region = "us-east-1" });
+            DriveManager.Get(s3, CancellationToken.None).CreateContainerIfNotExists(bucket);
+            SourceTable();
+            SaveConnection("maria", MariaDb, "DB", "ODBC");
+            SaveConnection("pg", Postgres, "DB", "ODBC");
+            SaveConnection("s3", s3, "Drive", "AWS S3");
+            // As ucSyncFolder saves a sync folder on a drive.
+            string path = JsonConvert.SerializeObject(new { ConnectionString = "s3", SubFolder = bucket, PathType = "drive" });
+            var r = Reader("orders", "maria", $"SELECT id, name, updated FROM {_table}", "updated", "id");
+            var w = Writer("orders_pg", "orders", "ODBC", "pg", PgUpsert, DbOptions());
+            r.Path = w.Path = path;
+            _store.SaveJob(new JobCreation { JobReader = r });
+            _store.SaveJob(new JobCreation { JobWriter = w });
+
+            var row = Run(_store.JobReaders.Single().Guid);
+            Assert.True(row.Success, row.ErrorMessage);
+            row = Run(_store.JobWriters.Single().Guid, "writer");
+            Assert.True(row.Success, row.ErrorMessage);
+            Assert.Equal(Rows(MariaDb, _table), Rows(Postgres, _table));
+        }
+
+        [Fact]
+        public void HttpReaderWithDynamicParameters_CallsOncePerParameterRow()
+        {
+            string output = Path.Combine(_data, "out");
+            using (var server = new LocalHttpServer((req, body) => LocalHttpServer.Reply(200, "{\"items\":[{\"id\":" + req.Url.Segments.Last() + "}]}")))
+            {
+                object conn = HttpConnection.BuildConnection("api", "HTTP", "none", "", "", server.BaseUrl, false, false,
+                    false, 0, 0, 1, false, false, 0, 0, 1, false, true, null);
+                SaveConnection("api", JsonConvert.SerializeObject(conn), "HTTP", server.BaseUrl);
+                SaveConnection("maria", MariaDb, "DB", "ODBC");
+                SaveConnection("files", "{\"service\":\"localpath\"}", "Drive", "Local Path");
+                var http = new HttpReadOptions
+                {
+                    HTTPContentType = "application/json", HTTPHeaders = "", HTTPURI = "/orders/{{@param.id}}", HTTPVerb = "GET", HTTPPayload = "", ApplyContentTx = true,
+                    PagingStrategy = 0, SelectedColumns = "", HighWaterMark = "", HighWaterMarkParam = "", OffsetStrategy = null,
+                    PayloadTxSettings = new ZALBEFEN.Utilities.Data.Column2TableTxSettings { TxDocumentSourceColumn = "0", TxDocumentRootPath = "items", TxDocumentMsgContentCol = "", TxDocumentMsgSchema = "" }
+                };
+                // As FormParameters gives it.
+                var param = new ZALBEFEN.DataSync.Sources.Engines.DynamicParameter { name = "parameters", connection = "maria", data = "SELECT 1 AS id UNION SELECT 2", maxDop = 1 };
+                _store.SaveJob(new JobCreation { JobReader = Reader("web", "api", null, "", "", httpSettings: http, direct: true, dynamicParameter: param), JobWriter = Direct("web", "DRIVE", "files", null, FileOptions(output)) });
+
+                var row = Run(_store.JobReaders.Single().Guid);
+                Assert.True(row.Success, row.ErrorMessage);
+                Assert.Equal(new[] { "GET /orders/1", "GET /orders/2" }, server.Requests.OrderBy(p => p));
+                Assert.Equal(2, row.RecordCount);
+            }
+        }
+
+        [Fact]
+        public void ReaderTriggerStartsItsWriterOnSuccess()
+        {
+            SourceTable();
+            SaveConnection("maria", MariaDb, "DB", "ODBC");
+            SaveConnection("pg", Postgres, "DB", "ODBC");
+            _store.SaveJob(new JobCreation { JobWriter = Writer("orders_pg", "orders", "ODBC", "pg", PgUpsert, DbOptions()) });
+            string writer = _store.JobWriters.Single().Guid;
+            // As ucTriggers keeps a trigger: the job and the event (0 On Success).
+            var trigger = new { guid = writer, jobKey = "orders_pg", eventId = 0, eventName = "On Success" };
+            _store.SaveJob(new JobCreation { JobReader = Reader("orders", "maria", $"SELECT id, name, updated FROM {_table}", "updated", "id", triggers: new object[] { trigger }) });
+
+            Assert.True(Run(_store.JobReaders.Single().Guid).Success);
+            var row = Wait(writer, "writer", 0);
+            Assert.True(row.Success, row.ErrorMessage);
+            Assert.Equal(Rows(MariaDb, _table), Rows(Postgres, _table));
+        }
+
+        [Fact]
+        public void FailingWriterRetriesThenMovesThePackageToTheDeadLetterPath()
+        {
+            SourceTable();
+            SaveConnection("maria", MariaDb, "DB", "ODBC");
+            SaveConnection("pg", Postgres, "DB", "ODBC");
+            string dlq = Path.Combine(_data, "dlq");
+            _store.SaveJob(new JobCreation { JobReader = Reader("orders", "maria", $"SELECT id, name, updated FROM {_table}", "updated", "id") });
+            var w = Writer("orders_pg", "orders", "ODBC", "pg", $"INSERT INTO {_table} (id) VALUE ({{{{id}}}})", DbOptions());
+            // As ucTargetErrorHandling gives it: one retry a second later, then the change log to the DLQ.
+            w.Options.ErrorHandling = new BriteVio.Common.WriterFailureHandlingOptions { ActionOnFail = BriteVio.Common.ActionOnFail.DLQAndContinue, RetryCount = 1, RetryTTLSeconds = 1, DeadLetterQueuePath = dlq };
+            _store.SaveJob(new JobCreation { JobWriter = w });
+            var package = Run(_store.JobReaders.Single().Guid).PackageFile;
+            string writer = _store.JobWriters.Single().Guid;
+
+            Assert.False(Run(writer, "writer").Success);
+            Assert.Contains(_store.GetOutput(writer, true), m => m.Message.Contains("retry 1 of 1"));
+            Assert.False(File.Exists(package));
+            Assert.True(File.Exists(Path.Combine(dlq, Path.GetFileName(package))));
+            Assert.False(string.IsNullOrEmpty(_store.JobWriters.Single().LastExecutionId));
+        }
+
+        [Fact]
+        public void SendTestRecordAfterAFullRun_SendsOneAndKeepsThePointer()
+        {
+            SourceTable();
+            SaveConnection("maria", MariaDb, "DB", "ODBC");
+            _store.SaveJob(new JobCreation { JobReader = Reader("orders", "maria", $"SELECT id, name, updated FROM {_table}", "updated", "id") });
+            string reader = _store.JobReaders.Single().Guid;
+            Assert.Equal(3, Run(reader).RecordCount);
+
+            // As FormMain's Send Test Record calls it.
+            var row = Run(reader, testRun: true);
+            Assert.True(row.Success, row.ErrorMessage);
+            Assert.Equal(1, row.RecordCount);
+            Assert.StartsWith("2024-01-03", _store.JobReaders.Single().LastTsPointer);
+        }
+
+        [Fact]
+        public void HttpWriter_JoinsBaseUrlAndUriWithOneSlash()
+        {
+            SourceTable();
+            SaveConnection("maria", MariaDb, "DB", "ODBC");
+            using (var server = new LocalHttpServer((req, body) => LocalHttpServer.Reply(200, "{}")))
+            {
+                object conn = HttpConnection.BuildConnection("sink", "HTTP", "none", "", "", server.BaseUrl + "/", false, false,
+                    false, 0, 0, 1, false, false, 0, 0, 1, false, true, null);
+                SaveConnection("sink", JsonConvert.SerializeObject(conn), "HTTP", server.BaseUrl);
+                var send = new ZALBEFEN.DataSync.Targets.HttpOptions { HTTPURI = "/sink", HTTPVerb = "POST", HTTPContentType = "application/json", HTTPHeaders = "" };
+                dynamic o = new ExpandoObject();
+                o.ExecTimeout = 60; o.BatchCount = 100; o.HttpUpsertSettings = send; o.HttpDeleteSettings = send;
+                _store.SaveJob(new JobCreation
+                {
+                    JobReader = Reader("orders", "maria", $"SELECT id, name, updated FROM {_table}", "updated", "id", direct: true),
+                    JobWriter = Direct("orders", "HTTP", "sink", "{\"id\":{{id}}}", o)
+                });
+
+                var row = Run(_store.JobReaders.Single().Guid);
+                Assert.True(row.Success, row.ErrorMessage);
+                Assert.NotEmpty(server.Requests);
+                Assert.All(server.Requests, p => Assert.Equal("POST /sink", p));
             }
         }
     }

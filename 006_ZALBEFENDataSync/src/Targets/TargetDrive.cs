@@ -142,9 +142,9 @@ string defaultDB, string targetTableName, DataTable sourceSchema, TargetCustomOp
                         }
                         else
                         {
-                            // A slash is added only when neither side has one, so ".../api" and
-                            // "items" give ".../api/items".
-                            url = url + (url.EndsWith("/") || remoteOptions.HTTPURI.StartsWith("/") ? "" : "/") + remoteOptions.HTTPURI;
+                            // The two sides are joined with one slash, so ".../api/" and "/items"
+                            // give ".../api/items".
+                            url = url.TrimEnd('/') + "/" + remoteOptions.HTTPURI.TrimStart('/');
                         }
 
                         //replace tokens embedded in url (like RESTful)
@@ -283,7 +283,7 @@ string defaultDB, string targetTableName, DataTable sourceSchema, TargetCustomOp
                         }
                         else
                         {
-                            url = url + (url.EndsWith("/") || remoteOptions.HTTPURI.StartsWith("/") ? "" : "/") + remoteOptions.HTTPURI;
+                            url = url.TrimEnd('/') + "/" + remoteOptions.HTTPURI.TrimStart('/');
                         }
 
                         //replace tokens embedded in url (like RESTful)
