@@ -27,8 +27,11 @@ namespace TelroVan
             try
             {
                 SourceSystemType systemType = SqlBuilderManager.GuessSystemFromConnection(connectionString);
-                IScriptBuilder builder = new SqlBuilderManager(systemType, columns, upsertColumns?.Split(',').Where(p => p.Length > 0).ToArray()).ScriptBuilder;
-                textBoxDDL.Text = builder.BuildCreateTableDDL(targetTable);
+                string[] keys = upsertColumns?.Split(',').Where(p => p.Length > 0).ToArray();
+                IScriptBuilder builder = new SqlBuilderManager(systemType, columns, keys).ScriptBuilder;
+                // The upsert columns are the table's key, so an upsert matches rows already written.
+                string keySQL = keys?.Length > 0 ? "PRIMARY KEY (" + string.Join(", ", keys.Select(k => builder.OBJECT_MARK_LEFT + k + builder.OBJECT_MARK_RIGHT)) + ")" : "";
+                textBoxDDL.Text = builder.BuildCreateTableDDL(targetTable, null, keySQL);
             }
             catch (Exception ex)
             {

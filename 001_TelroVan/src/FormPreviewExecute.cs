@@ -28,13 +28,14 @@ namespace TelroVan
         private string _connectionString;
 
         /// <summary>
-        /// Payload preview: the source rows and the payload built from them.
+        /// Payload preview: the source rows and the payload built from them (text, a list of
+        /// documents one a line, or anything else such as a DataTable as JSON).
         /// </summary>
-        public FormPreviewExecute(DataTable sourceTable, string payload)
+        public FormPreviewExecute(DataTable sourceTable, object payload)
         {
             InitializeComponent();
             dataGridViewSource.DataSource = sourceTable;
-            textBoxScript.Text = payload;
+            textBoxScript.Text = payload == null || payload is string ? (string)payload : payload is IEnumerable<string> ? string.Join(Environment.NewLine, (IEnumerable<string>)payload) : Newtonsoft.Json.JsonConvert.SerializeObject(payload, Newtonsoft.Json.Formatting.Indented);
             buttonExecute.Visible = false;
         }
 

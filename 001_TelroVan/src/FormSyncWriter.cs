@@ -78,7 +78,7 @@ namespace TelroVan
             _isUpdate = isUpdate;
             InitializeComponent();
             _target = new ucTarget(isUpdate, syncStore, null) { Dock = DockStyle.Fill };
-            _target.SetConnectionTypes(ConnectionTypeFilter.All);
+            _target.SetConnectionTypes(ConnectionTypeFilter.DB | ConnectionTypeFilter.HTTP | ConnectionTypeFilter.Messaging | ConnectionTypeFilter.Drive | ConnectionTypeFilter.BigData);
             _syncFolder = new ucSyncFolder(syncStore) { Dock = DockStyle.Top, Height = 90 };
             _errorHandling = new ucTargetErrorHandling() { Dock = DockStyle.Bottom };
             Controls.Add(_target);

@@ -50,6 +50,21 @@ namespace Tests.Engine.Connectors
         }
 
         [Fact]
+        public void S3_FileWriterWritesIntoAFolderOfTheBucket()
+        {
+            string bucket = Services.Unique("h3bucket");
+            string cs = JsonConvert.SerializeObject(new { service = "awss3", bucket, accessKey = "test", accessSecret = "test", region = "us-east-1" });
+            IDriveConnection s3 = DriveManager.Get(cs, CancellationToken.None);
+            s3.CreateContainerIfNotExists(bucket);
+
+            var target = new ZALBEFEN.DataSync.Drive.File.CSV.CSVTargetFile { ContainerName = bucket, FileName = "exports/orders.csv" };
+            var writer = ZALBEFEN.DataSync.Drive.File.TargetFileManager.Get(cs, target, CancellationToken.None);
+            Assert.Equal(3, writer.WriteData(FileRoundTripTests.Orders(), "id", false));
+            foreach (var status in writer.FileState.Values) writer.FinalizeWrite(status, CancellationToken.None);
+            Assert.True(s3.FileExists("exports/orders.csv", bucket));
+        }
+
+        [Fact]
         public void Sqs_SendAndReceive()
         {
             string queue = Services.Unique("h3sqs");

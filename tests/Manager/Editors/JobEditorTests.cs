@@ -10,6 +10,9 @@ using TelroVan;
 using Xunit;
 using ZALBEFEN.DataSync;
 using ZALBEFEN.DataSync.Security;
+using ZALBEFEN.DataSync.Targets.BigData;
+using ZALBEFEN.DataSync.Targets.BigData.GCBigQueryTable;
+using ZALBEFEN.Utilities.Data;
 
 namespace Tests.Manager.Editors
 {
@@ -22,6 +25,9 @@ namespace Tests.Manager.Editors
         readonly global::Agent.AgentServer _agent;
         readonly string _data;
         readonly DataSyncStore _store;
+
+        static string Env(string name, string dflt) { return Environment.GetEnvironmentVariable(name) ?? dflt; }
+        static readonly string MariaDb = $"Driver={{{Env("MARIADB_ODBC_DRIVER", "MariaDB Unicode")}}};Server={Env("MARIADB_HOST", "127.0.0.1")};Port={Env("MARIADB_PORT", "3306")};Database={Env("MARIADB_DATABASE", "telrovan_test")};Uid={Env("MARIADB_USER", "telrovan")};Pwd={Env("MARIADB_PASSWORD", "telrovan")};";
 
         public JobEditorTests()
         {
@@ -94,16 +100,18 @@ namespace Tests.Manager.Editors
             return Assert.ThrowsAny<Exception>(() => Call(f, "ValidateSettings")).Message;
         }
 
-        // The text of the message box the action shows (Mono's box keeps it in msgbox_text); the box is closed.
-        static string BoxShownBy(Action action)
+        // The text of the message box the action shows (Mono's box keeps it in msgbox_text), or of
+        // the field of another dialog expected instead; the box or dialog is closed.
+        static string BoxShownBy(Action action, string form = "MessageBoxForm", string field = "msgbox_text")
         {
             string text = null;
             var timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
-                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == "MessageBoxForm");
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == form || x.GetType().Name == "MessageBoxForm");
                 if (box == null) return;
-                text = (string)Field(box, "msgbox_text");
+                var v = Field(box, box.GetType().Name == form ? field : "msgbox_text");
+                text = v as string ?? ((Control)v).Text;
                 box.Close();
             };
             timer.Start();
@@ -196,13 +204,74 @@ namespace Tests.Manager.Editors
             Assert.Equal("Please enter a name for this job.", BoxShownBy(() => Call(f, "buttonOK_Click", f, EventArgs.Empty)));
             Assert.Empty(_store.JobWriters);
             ((TextBox)Field(f, "textBoxJobKey")).Text = "csvjob_writer";
-            Call(f, "buttonOK_Click", f, EventArgs.Empty);
+            // A writer needs a target: "(no target)" is not offered.
+            Assert.Equal("Please select a connection to the target system", BoxShownBy(() => Call(f, "buttonOK_Click", f, EventArgs.Empty)));
+            var target = Field(f, "_target");
+            PickConnection(Field(target, "_connection"), "csv");
+            ((TextBox)Field(Field(target, "CurrentDriveControl"), "textBoxTargetDriveFileName")).Text = "out.csv";
+            Assert.Null(BoxShownBy(() => Call(f, "buttonOK_Click", f, EventArgs.Empty)));
             Assert.Equal(DialogResult.OK, f.DialogResult);
 
             var saved = _store.JobWriters.Single();
             Assert.Equal("csvjob_writer", saved.JobKey);
             Assert.Equal("csvjob", saved.SourceJobKey);
             Assert.Equal(Path.Combine(_data, "sync"), saved.Path);
+            Assert.Equal("csv", saved.ConnectionString);
+            Assert.Equal("out.csv", (string)saved.Options.TargetFileOptions.FileName);
+            Assert.Equal(",", (string)saved.Options.TargetFileOptions.ExtendedOptions.ColumnDelimiters);
+
+            // The saved drive writer opens for editing with its settings.
+            var edit = new FormSyncWriter(_store, saved, false);
+            Assert.Equal("out.csv", ((TextBox)Field(Field(Field(edit, "_target"), "CurrentDriveControl"), "textBoxTargetDriveFileName")).Text);
+        }
+
+        // The column mapping as the BigQuery target hosts it, on the BigQuery stand-in, with source rows.
+        TelroVan.UI.Controls.Job.ucColumnMapping BigQueryMapping()
+        {
+            var options = BigDataOptionsManager.GetEmpty(GCBigQueryTableConnection.ServiceKey);
+            var table = Tests.Engine.Connectors.FileRoundTripTests.Orders();
+            var m = new TelroVan.UI.Controls.Job.ucColumnMapping
+            {
+                CurrentConnection = GCBigQueryTableConnection.GetConnectionObject(Path.Combine(_data, "bq"), "proj", "sales", "orders", "{}"),
+                GetSettingsCallback = () => options,
+                SourceTable = table,
+                SchemaTable = SourceColumn.Build(table.Clone())
+            };
+            new Form { Controls = { m } }.Show();
+            return m;
+        }
+
+        [Fact]
+        public void ColumnMappingAddsAllSourceColumns()
+        {
+            var m = BigQueryMapping();
+            Call(m, "toolStripButtonAddAllFromSource_Click", m, EventArgs.Empty);
+            Assert.Equal(new[] { "id", "name", "amount" }, ((ListView)Field(m, "listViewHeaders")).Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+        }
+
+        [Fact]
+        public void BigDataPreviewShowsPayload()
+        {
+            var m = BigQueryMapping();
+            string shown = BoxShownBy(() => Call(m, "toolStripButtonPreview_Click", m, EventArgs.Empty), "FormPreviewExecute", "textBoxScript");
+            Assert.Contains("\"name\": \"gamma\"", shown);
+        }
+
+        [Fact]
+        public void BuildDDLKeysTheTableOnUpsertColumns()
+        {
+            string table = "ddl_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var source = new System.Data.DataTable();
+            source.Columns.Add("id", typeof(int));
+            source.Columns.Add("name", typeof(string));
+            var f = new FormBuildDDL(MariaDb, table, SourceColumn.Build(source), "id", null, "job");
+            try
+            {
+                Assert.Equal("The script ran successfully.", BoxShownBy(() => Call(f, "buttonExecute_Click", f, EventArgs.Empty)));
+                DBUtility.ExecuteSQL(MariaDb, $"INSERT INTO {table} (id, name) VALUES (1, 'a')", 10);
+                Assert.ThrowsAny<Exception>(() => DBUtility.ExecuteSQL(MariaDb, $"INSERT INTO {table} (id, name) VALUES (1, 'b')", 10));
+            }
+            finally { try { DBUtility.ExecuteSQL(MariaDb, "DROP TABLE IF EXISTS " + table, 10); } catch { } }
         }
 
         [Fact]

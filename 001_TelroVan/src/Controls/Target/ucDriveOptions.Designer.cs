@@ -79,6 +79,8 @@ namespace TelroVan.Controls.Target
             panelUpsertNotRecommended = new System.Windows.Forms.Panel();
             pictureBox4 = new System.Windows.Forms.PictureBox();
             label48 = new System.Windows.Forms.Label();
+            numericUpDownExecTimeoutDrive = new System.Windows.Forms.NumericUpDown();
+            numericUpDownBatchCount = new System.Windows.Forms.NumericUpDown();
             SuspendLayout();
             numericUpDownTargetDriveShadowTime.Name = "numericUpDownTargetDriveShadowTime";
             label38.Name = "label38";
@@ -215,11 +217,15 @@ namespace TelroVan.Controls.Target
             pictureBox4.Size = new System.Drawing.Size(16, 16);
             label48.Name = "label48";
             label48.AutoSize = true;
+            numericUpDownExecTimeoutDrive.Name = "numericUpDownExecTimeoutDrive";
+            numericUpDownExecTimeoutDrive.Maximum = 86400;
+            numericUpDownBatchCount.Name = "numericUpDownBatchCount";
+            numericUpDownBatchCount.Maximum = 1000;
             label35.Text = "Format"; labelContainer.Text = "Container"; label36.Text = "File Name"; label29.Text = "Date Field"; label38.Text = "Keep shadow copies for"; label3.Text = "Root Node"; label4.Text = "Element Node"; label11.Text = "Compression"; label48.Text = "Key columns are not recommended for file targets.";
             checkBoxTargetDriveUseField.Text = "Bucketize by date field"; checkBoxTargetDriveKeepShadow.Text = "Keep shadow copy"; checkBoxSingleItem.Text = "One record per file";
             comboBoxTargetDriveFormat.DropDownStyle = ComboBoxStyle.DropDownList; comboBoxTargetDriveFormat.Items.AddRange(new object[] { "CSV", "JSON", "XML", "Parquet" });
             comboBoxTargetDriveShadowTimeframe.DropDownStyle = ComboBoxStyle.DropDownList; comboBoxTargetDriveShadowTimeframe.Items.AddRange(new object[] { "Hours", "Days", "Minutes" });
-            comboBoxColumnDelimiter.Items.AddRange(new object[] { ",", ";", "|", "\t" }); comboBoxDateTimeFormat.Items.AddRange(new object[] { "", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-ddTHH:mm:ss.fffZ", "o" });
+            comboBoxColumnDelimiter.Items.AddRange(new object[] { ",", ";", "|", "\t" }); comboBoxColumnDelimiter.SelectedIndex = 0; comboBoxDateTimeFormat.Items.AddRange(new object[] { "", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-ddTHH:mm:ss.fffZ", "o" });
             comboBoxParquetCompression.DropDownStyle = ComboBoxStyle.DropDownList; comboBoxParquetCompression.Items.AddRange(new object[] { "Snappy", "Gzip", "None" });
             numericUpDownTargetDriveShadowTime.Maximum = 100000;
             panelHeader.Visible = false; panelBucketizationHelp.Visible = false; panelHelpCache.Visible = false; panelDateIdentifier.Visible = false; panelUpsertNotRecommended.Visible = false;
@@ -260,6 +266,10 @@ namespace TelroVan.Controls.Target
             flow_panelTop.Controls.Add(comboBoxTargetDriveShadowTimeframe);
             flow_panelTop.Controls.Add(label38);
             flow_panelTop.Controls.Add(pictureBoxHelpCache);
+            flow_panelTop.Controls.Add(new Label() { Text = "Timeout (sec):", AutoSize = true });
+            flow_panelTop.Controls.Add(numericUpDownExecTimeoutDrive);
+            flow_panelTop.Controls.Add(new Label() { Text = "Batch Count:", AutoSize = true });
+            flow_panelTop.Controls.Add(numericUpDownBatchCount);
             panelTop.Controls.Add(flow_panelTop);
             FlowLayoutPanel flow_panelBucketizationHelp = new FlowLayoutPanel() { Dock = DockStyle.Top, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Padding = new Padding(3) };
             flow_panelBucketizationHelp.Controls.Add(labelContent1);

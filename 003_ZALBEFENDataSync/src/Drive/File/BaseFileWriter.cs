@@ -267,7 +267,7 @@ namespace ZALBEFEN.DataSync.Drive.File
                         else
                         {
                             // File does not exist - we will create one...
-                            var newFileName = (name + "-" + Guid.NewGuid().ToString().Replace("-", "")).Replace(@"\", "__") + ".tmp";
+                            var newFileName = (name + "-" + Guid.NewGuid().ToString().Replace("-", "")).Replace(@"\", "__").Replace("/", "__") + ".tmp";
 
                             var tmpFile = System.IO.Path.GetTempPath() + "\\" + newFileName;
 

@@ -181,8 +181,8 @@ namespace TelroVan.UI.Controls.Job
             try
             {
                 // Exact (non-prefix) search from the first row. Subitems are included, so a row
-                // whose target text matches is also returned.
-                ListViewItem item = listViewHeaders.FindItemWithText(sourceField, true, 0, false);
+                // whose target text matches is also returned. An empty list is not searched.
+                ListViewItem item = listViewHeaders.Items.Count == 0 ? null : listViewHeaders.FindItemWithText(sourceField, true, 0, false);
                 string newText = targetField;
 
                 if (item == null)
