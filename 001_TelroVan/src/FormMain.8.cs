@@ -350,7 +350,8 @@ namespace TelroVan
             try
             {
                 UI.Management.v2.FormNewFromTemplate dlg = new UI.Management.v2.FormNewFromTemplate(_syncStore);
-                dlg.ShowDialog(this);
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                    new UI.Job.FormNewHTTPReader(_syncStore, dlg).Show();
             }
             catch (Exception ex)
             {
@@ -363,7 +364,8 @@ namespace TelroVan
             try
             {
                 UI.Management.v2.FormNewFromTemplate dlg = new UI.Management.v2.FormNewFromTemplate(_syncStore);
-                dlg.ShowDialog(this);
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                    new UI.Job.FormNewHTTPReader(_syncStore, dlg).Show();
             }
             catch (Exception ex)
             {

@@ -237,22 +237,7 @@ namespace TelroVan.UI.Job
                 _httpTemplateForm.JobKeyName = this.textBoxJobKey.Text;
 
                 if (_httpTemplateForm.ShowDialog(this) == DialogResult.OK)
-                {
-                    this.Settings = _httpTemplateForm.LastSettings;
-
-                    // The connection is switched only when the template returned a different,
-                    // non-empty connection string.
-                    if (!string.IsNullOrEmpty(_httpTemplateForm.LastSelectedConnectionString) && _httpTemplateForm.LastSelectedConnectionString != this._connection.ConnectionString)
-                            this._connection.ConnectionString = _httpTemplateForm.LastSelectedConnectionString;
-
-                    this.SetDataResult(_httpTemplateForm.LastSourceTable, _httpTemplateForm.LastKnownResponsePayload);
-                    // A new source table invalidates the transformation preview, so both are
-                    // cleared before columns are refreshed.
-                    this.PipelineTable = null;
-                    this.dataGridViewTxPreview.DataSource = null;
-                    this.RefreshHighwaterMarkColumns();
-                    this.RefreshParametersColumns(true);
-                }
+                    ApplyHTTPTemplate();
             }
             catch (System.Exception ee)
             {
@@ -263,6 +248,27 @@ namespace TelroVan.UI.Job
                 this.toolStripStatusLabelSourceStatus.Text = "Ready";
                 this.toolStripStatusLabelSourceTotalCount.Text = "Total Count: " + (this.SourceTable == null ? "0" : this.SourceTable.Rows.Count.ToString());
             }
+        }
+
+        /// <summary>
+        /// Takes the template form's chosen settings, connection and preview.
+        /// </summary>
+        void ApplyHTTPTemplate()
+        {
+            this.Settings = _httpTemplateForm.LastSettings;
+
+            // The connection is switched only when the template returned a different,
+            // non-empty connection string.
+            if (!string.IsNullOrEmpty(_httpTemplateForm.LastSelectedConnectionString) && _httpTemplateForm.LastSelectedConnectionString != this._connection.ConnectionString)
+                    this._connection.ConnectionString = _httpTemplateForm.LastSelectedConnectionString;
+
+            this.SetDataResult(_httpTemplateForm.LastSourceTable, _httpTemplateForm.LastKnownResponsePayload);
+            // A new source table invalidates the transformation preview, so both are
+            // cleared before columns are refreshed.
+            this.PipelineTable = null;
+            this.dataGridViewTxPreview.DataSource = null;
+            this.RefreshHighwaterMarkColumns();
+            this.RefreshParametersColumns(true);
         }
 
         private void pictureBoxFunction_Click(object sender, EventArgs e)

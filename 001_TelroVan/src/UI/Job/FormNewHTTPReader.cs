@@ -339,6 +339,14 @@ namespace TelroVan.UI.Job
 
             ApplyLicense();
         }
+        /// <summary>
+        /// A new reader from a template form already closed with OK, applied as Build HTTP applies it.
+        /// </summary>
+        public FormNewHTTPReader(DataSyncStore syncStore, TelroVan.UI.Management.v2.FormNewFromTemplate template) : this(syncStore)
+        {
+            _httpTemplateForm = template;
+            ApplyHTTPTemplate();
+        }
         void SetDataResult(DataTable sourceTable, string lastPayload)
         {
             SourceTable = sourceTable;
