@@ -322,12 +322,13 @@ namespace TelroVan
                 {
                     try
                     {
-                        // This sits in finally, so tags are sorted and stats refreshed even after
-                        // the early return for a null summary.
+                        // This sits in finally, so tags are sorted, the filter options filled and
+                        // stats refreshed even after the early return for a null summary.
                         _jobTags = _jobTags.OrderBy(x => x).ToList();
 
                         this.Invoke((Action)(() =>
                         {
+                            RefreshFilterOptions();
                         }));
                     }
                     catch { }

@@ -285,6 +285,9 @@ namespace TelroVan
                 // Binding happens only after every row is built, so a failure earlier leaves
                 // nothing bound.
                 bindingSource.DataSource = kv;
+                // Mono's grid rebinds only when its own DataSource is set anew.
+                dgvProperties.DataSource = null;
+                dgvProperties.DataSource = bindingSource;
                 // This assumes the bound data produced at least two columns. The name column stays
                 // in place when scrolling sideways, and the value column takes the remaining
                 // width.

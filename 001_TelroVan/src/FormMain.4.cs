@@ -94,6 +94,9 @@ namespace TelroVan
                     // The grid binds to the dictionary entries, giving Key and Value columns.
                     // Columns 0 and 1 below depend on that.
                     bindingSourceStats.DataSource = statsList; 
+                    // Mono's grid rebinds only when its own DataSource is set anew.
+                    dgvLastStats.DataSource = null;
+                    dgvLastStats.DataSource = bindingSourceStats;
 
                     // The label column stays frozen while the value column takes the remaining
                     // width.
@@ -244,7 +247,7 @@ namespace TelroVan
                                         }));
                                     } else
                                     {
-                                        // The control is built and its status refreshed on the
+                                        // The control is built and its configuration read on the
                                         // worker thread. Only adding it to the panel is marshaled
                                         // to the UI thread.
                                         ucAgent control = new ucAgent();
@@ -254,17 +257,17 @@ namespace TelroVan
                                         control.OnStartProcessing += UcAgent_OnStartProcessing;
                                         control.OnStopProcessing += UcAgent_OnStopProcessing;
                                         control.OnUnregisterAgent += UcAgent_OnUnregisterAgent;
-                                        control.RefreshStatus();
+                                        bool reachable = control.UpdateConfigurationStatus();
 
                                         this.Invoke((Action)(() =>
                                         {
                                             // do this in main thread
-                                            control.Dock = DockStyle.Fill;
+                                            control.Dock = DockStyle.Top; // Mono's flow layout gives Fill-docked tiles no width
                                             panelAgents.Controls.Add(control);
                                             _syncAgents.Add(agentUri, control);
 
                                             //If the agent is reachable but not configured yet, open agent settings too
-                                            if (control.IsReady && !control.IsConfigured && !control.HasError )
+                                            if (reachable && !control.IsConfigured)
                                             {
                                                 // The dialog is modal inside Invoke, so the worker
                                                 // waits here until it closes.
@@ -349,6 +352,11 @@ namespace TelroVan
                             // - clear the job screen
                             _allJobs = new List<string>();
                             _syncStore = null;
+                            SelectedAgent = null;
+                            toolStripStatusLabelConnected.Text = "Not Connected";
+                            this.agentSettingsToolStripMenuItem.Enabled = false;
+                            this.centralConnectionStringsToolStripMenuItem.Enabled = false;
+                            this.newConnectionToolStripMenuItem.Enabled = false;
                             richTextBoxFullOutput.Text = "";
                             LastOutputMessageAll = null;
                             RefreshMenuStatus();

@@ -325,14 +325,14 @@ namespace TelroVan
             {
                 if (this.SelectedAgent != null)
                 {
-                    FormUpgradeEnzoDS frm = new FormUpgradeEnzoDS(this.SelectedAgent.AgentURL);
+                    FormUpgradeEnzoDS frm = new FormUpgradeEnzoDS(this.SelectedAgent.AgentURL, this.SelectedAgent.Store.Token);
                     frm.ShowDialog(this);
                     // The wait cursor is set only after the modal upgrade dialog closes. It covers
                     // the re-check of UpgradeAvailable, and the finally block always restores it.
                     Cursor.Current = Cursors.WaitCursor;
                     try
                     {
-                        var upgrade = new UpgradeAlravioDSManager(this.SelectedAgent.AgentURL);
+                        var upgrade = new UpgradeAlravioDSManager(this.SelectedAgent.AgentURL, this.SelectedAgent.Store.Token);
                         // An upgrade may have been applied in the dialog, so the toolbar button's
                         // visibility is refreshed afterwards. If this check fails, the button
                         // keeps its previous visibility.
@@ -352,12 +352,12 @@ namespace TelroVan
         {
             try
             {
-                FormUpgradeEnzoDS frm = new FormUpgradeEnzoDS(this.SelectedAgent.AgentURL);
+                FormUpgradeEnzoDS frm = new FormUpgradeEnzoDS(this.SelectedAgent.AgentURL, this.SelectedAgent.Store.Token);
                 frm.ShowDialog(this);
                 Cursor.Current = Cursors.WaitCursor;
                 try
                 {
-                    var upgrade = new UpgradeAlravioDSManager(this.SelectedAgent.AgentURL);
+                    var upgrade = new UpgradeAlravioDSManager(this.SelectedAgent.AgentURL, this.SelectedAgent.Store.Token);
                     this.toolStripButtonUpgrade.Visible = upgrade.UpgradeAvailable;
                 }
                 catch { }

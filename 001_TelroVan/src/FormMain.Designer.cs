@@ -28,7 +28,7 @@ namespace TelroVan
             this.dgvProperties = new DataGridView();
             this.PropertyName = new DataGridViewTextBoxColumn();
             this.PropertyValue = new DataGridViewTextBoxColumn();
-            this.panelAgents = new Panel();
+            this.panelAgents = new FlowLayoutPanel() { FlowDirection = FlowDirection.TopDown, WrapContents = false };
             this.imageList = new ImageList(this.components);
             this.imageList2 = new ImageList(this.components);
             this.labelSelectedGuid = new Label();
@@ -49,6 +49,7 @@ namespace TelroVan
             this.toolStripSeparator2 = new ToolStripSeparator();
             this.helpToolStripMenuItem = new ToolStripMenuItem();
             this.aboutToolStripMenuItem = new ToolStripMenuItem();
+            this.registerDataZenToolStripMenuItem = new ToolStripMenuItem();
             this.panelErrorMessage = new Panel();
             this.labelErrorMessage = new Label();
             this.unregisterSelectedAgentToolStripMenuItem = new ToolStripMenuItem();
@@ -445,7 +446,7 @@ namespace TelroVan
             //
             // helpToolStripMenuItem
             //
-            this.helpToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.checkForUpgradesToolStripMenuItem, this.checkForDataSyncUpgradesToolStripMenuItem, this.toolStripMenuItem9, this.applyJobPackLicenseToolStripMenuItem, this.toolStripMenuItem14, this.aboutToolStripMenuItem });
+            this.helpToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.checkForUpgradesToolStripMenuItem, this.checkForDataSyncUpgradesToolStripMenuItem, this.toolStripMenuItem9, this.applyJobPackLicenseToolStripMenuItem, this.toolStripMenuItem14, this.registerDataZenToolStripMenuItem, this.aboutToolStripMenuItem });
             this.checkForUpgradesToolStripMenuItem.Name = "checkForUpgradesToolStripMenuItem";
             this.checkForUpgradesToolStripMenuItem.Text = "Check for Manager &Upgrades...";
             this.checkForUpgradesToolStripMenuItem.Click += new EventHandler(this.checkForUpgradesToolStripMenuItem_Click);
@@ -455,6 +456,9 @@ namespace TelroVan
             this.applyJobPackLicenseToolStripMenuItem.Name = "applyJobPackLicenseToolStripMenuItem";
             this.applyJobPackLicenseToolStripMenuItem.Text = "Apply &Job Pack License...";
             this.applyJobPackLicenseToolStripMenuItem.Click += new EventHandler(this.applyJobPackLicenseToolStripMenuItem_Click);
+            this.registerDataZenToolStripMenuItem.Name = "registerDataZenToolStripMenuItem";
+            this.registerDataZenToolStripMenuItem.Text = "&Register...";
+            this.registerDataZenToolStripMenuItem.Click += new EventHandler(this.registerDataZenToolStripMenuItem_Click);
             this.aboutToolStripMenuItem.Name = "aboutToolStripMenuItem";
             this.aboutToolStripMenuItem.Text = "&About...";
             this.aboutToolStripMenuItem.Click += new EventHandler(this.aboutToolStripMenuItem_Click);

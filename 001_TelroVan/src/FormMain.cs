@@ -56,6 +56,7 @@ namespace TelroVan
         private ToolStripSeparator toolStripSeparator2;
         private ToolStripMenuItem helpToolStripMenuItem;
         private ToolStripMenuItem aboutToolStripMenuItem;
+        private ToolStripMenuItem registerDataZenToolStripMenuItem;
         private Panel panelErrorMessage;
         private Label labelErrorMessage;
         private ToolStripMenuItem unregisterSelectedAgentToolStripMenuItem;

@@ -18,12 +18,14 @@ namespace TelroVan
         private Button buttonClose;
 
         private string _agentUrl;
+        private string _token;
         private UpgradeAlravioDSManager _upgrade;
 
-        public FormUpgradeEnzoDS(string agentUrl)
+        public FormUpgradeEnzoDS(string agentUrl, string token = null)
         {
             InitializeComponent();
             _agentUrl = agentUrl;
+            _token = token;
         }
 
         private void InitializeComponent()
@@ -75,11 +77,11 @@ namespace TelroVan
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                _upgrade = new UpgradeAlravioDSManager(_agentUrl);
+                _upgrade = new UpgradeAlravioDSManager(_agentUrl, _token);
                 bool available = _upgrade.UpgradeAvailable;
                 string current = _upgrade._version == null ? "unknown" : _upgrade._version.Major + "." + _upgrade._version.Minor + "." + _upgrade._version.Build + "." + _upgrade._version.Revision;
                 labelStatus.Text = "Agent " + _agentUrl + " version: " + current + Environment.NewLine
-                    + (available ? "An upgrade is available." : "The agent is up to date.");
+                    + (available ? "An upgrade is available." : _upgrade._version == null ? "The agent's version could not be read." : "The agent is up to date.");
                 if (available)
                     textBoxDescription.Text = _upgrade.CummulativeDescription;
                 buttonUpgrade.Enabled = available;

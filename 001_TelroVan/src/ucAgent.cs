@@ -467,17 +467,19 @@ namespace TelroVan
 
         /// <summary>
         /// Asks the agent for its status now and updates IsConfigured from its stage settings;
-        /// an unreachable agent leaves it as it was.
+        /// an unreachable agent leaves it as it was. Returns whether the agent answered.
         /// </summary>
-        public void UpdateConfigurationStatus()
+        public bool UpdateConfigurationStatus()
         {
             try
             {
                 var status = Store.GetAgentStatus();
                 if (status.Status != null)
                     _isConfigured = (status.Status.StageDatabaseServer?.Length > 0);
+                return status.Status != null;
             }
             catch { }
+            return false;
         }
 
 

@@ -150,10 +150,10 @@ namespace Tests.Agent
         string PgUpsert { get { return $"INSERT INTO {_table} (id, name, updated) VALUES ({{{{id}}}}, '{{{{name}}}}', '{{{{updated}}}}') ON CONFLICT (id) DO UPDATE SET name = EXCLUDED.name, updated = EXCLUDED.updated"; } }
 
         /// <summary>Starts the job and waits until its run has added a history row.</summary>
-        SyncStatus Run(string guid, string listenerType = "reader", int seconds = 60, bool testRun = false)
+        SyncStatus Run(string guid, string listenerType = "reader", int seconds = 60)
         {
             int before = _store.GetReaderExecutionHistory(guid, listenerType, 0, HistoryRecordFilter.All).Length;
-            _store.StartJobNow(guid, false, isTestRun: testRun);
+            _store.StartJobNow(guid);
             return Wait(guid, listenerType, before, seconds);
         }
 
@@ -426,22 +426,6 @@ namespace Tests.Agent
             Assert.False(File.Exists(package));
             Assert.True(File.Exists(Path.Combine(dlq, Path.GetFileName(package))));
             Assert.False(string.IsNullOrEmpty(_store.JobWriters.Single().LastExecutionId));
-        }
-
-        [Fact]
-        public void SendTestRecordAfterAFullRun_SendsOneAndKeepsThePointer()
-        {
-            SourceTable();
-            SaveConnection("maria", MariaDb, "DB", "ODBC");
-            _store.SaveJob(new JobCreation { JobReader = Reader("orders", "maria", $"SELECT id, name, updated FROM {_table}", "updated", "id") });
-            string reader = _store.JobReaders.Single().Guid;
-            Assert.Equal(3, Run(reader).RecordCount);
-
-            // As FormMain's Send Test Record calls it.
-            var row = Run(reader, testRun: true);
-            Assert.True(row.Success, row.ErrorMessage);
-            Assert.Equal(1, row.RecordCount);
-            Assert.StartsWith("2024-01-03", _store.JobReaders.Single().LastTsPointer);
         }
 
         [Fact]

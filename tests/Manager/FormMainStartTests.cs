@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -9,6 +11,7 @@ using TelroVan;
 using Tests.Engine.Http;
 using Xunit;
 using ZALBEFEN.APISpec;
+using ZALBEFEN.DataSync;
 
 namespace Tests.Manager
 {
@@ -23,9 +26,13 @@ namespace Tests.Manager
         readonly string _home = Path.Combine(Path.GetTempPath(), "formmain-" + Guid.NewGuid().ToString("N"));
         readonly string _oldDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
         readonly string _oldBaseUri = AllComponents.BaseUri;
+        readonly List<global::Agent.AgentServer> _agents = new List<global::Agent.AgentServer>();
+        FormMain _form;
 
         public void Dispose()
         {
+            if (_form != null) { _form.Close(); _form.Dispose(); }
+            foreach (var a in _agents) a.Stop();
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _oldDataHome);
             AllComponents.BaseUri = _oldBaseUri;
             try { Directory.Delete(_home, true); } catch { }
@@ -44,6 +51,63 @@ namespace Tests.Manager
                 if (done()) return true;
             }
             return false;
+        }
+
+        /// <summary>An agent replacement on a free port, registered in this test's settings.</summary>
+        string RegisterAgent(string name)
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
+            l.Stop();
+            var agent = new global::Agent.AgentServer(url, Path.Combine(_home, name), null);
+            agent.Start();
+            _agents.Add(agent);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _home);
+            FormConnectAgent.RegisterAgent(new DataZenSyncSettings(), url, null);
+            return url;
+        }
+
+        /// <summary>FormMain (offline) started as Program.Main starts it: the handle first, then shown.</summary>
+        FormMain StartForm()
+        {
+            _form = new FormMain(true);
+            IntPtr handle = _form.Handle;
+            _form.Show();
+            return _form;
+        }
+
+        ucAgent[] ReadyTiles(int count)
+        {
+            Panel agents = Field<Panel>(_form, "panelAgents");
+            Assert.True(PumpUntil(() => agents.Controls.OfType<ucAgent>().Count(a => a.IsReady) == count), "agent tiles not ready");
+            return agents.Controls.OfType<ucAgent>().ToArray();
+        }
+
+        static void Call(object o, string name, params object[] args)
+        {
+            o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
+        }
+
+        /// <summary>Runs <paramref name="open"/> and answers Yes to the first dialog it opens that <paramref name="which"/> picks.</summary>
+        static Form AnswerDialog(Func<Form, bool> which, Action open)
+        {
+            Form seen = null;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && which(x));
+                    if (f == null) return;
+                    timer.Stop();
+                    seen = f;
+                    f.DialogResult = DialogResult.Yes;
+                };
+                timer.Start();
+                open();
+                PumpUntil(() => seen != null);
+            }
+            return seen;
         }
 
         [Fact]
@@ -99,6 +163,44 @@ namespace Tests.Manager
                     agent.Stop();
                 }
             }
+        }
+
+        [Fact]
+        public void ThreeAgents_GiveTilesOneUnderAnother_EachTakingClicks()
+        {
+            for (int i = 0; i < 3; i++) RegisterAgent("agent" + i);
+            StartForm();
+            ucAgent[] tiles = ReadyTiles(3);
+            Assert.Equal(3, tiles.Select(t => t.Top).Distinct().Count());
+            Assert.All(tiles, t => Assert.Same(t, Field<Panel>(_form, "panelAgents").GetChildAtPoint(new Point(t.Left + t.Width / 2, t.Top + t.Height / 2))));
+        }
+
+        [Fact]
+        public void UnconfiguredAgent_OpensAgentSettingsAtStart()
+        {
+            new DataSyncStore(RegisterAgent("agent")).SaveStageConfig(new EnzoDSSettings { StageDatabaseServer = "" });
+            Assert.NotNull(AnswerDialog(f => f is FormAgentSettings, () => StartForm()));
+        }
+
+        [Fact]
+        public void UnregisterSelectedAgent_LeavesNoAgentSelected()
+        {
+            RegisterAgent("agent");
+            StartForm();
+            Call(_form, "UcAgent_Click", ReadyTiles(1)[0], EventArgs.Empty);
+            Assert.NotNull(AnswerDialog(f => f != _form, () => Call(_form, "unregisterSelectedAgentToolStripMenuItem_Click", _form, EventArgs.Empty)));
+            Assert.Null(typeof(FormMain).GetProperty("SelectedAgent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_form));
+            Assert.Equal("Not Connected", Field<ToolStripStatusLabel>(_form, "toolStripStatusLabelConnected").Text);
+            Assert.False(Field<ToolStripMenuItem>(_form, "agentSettingsToolStripMenuItem").Enabled);
+        }
+
+        [Fact]
+        public void HelpRegister_OpensTheRegisterDialog()
+        {
+            RegisterAgent("agent");
+            StartForm();
+            ToolStripItem register = Field<ToolStripMenuItem>(_form, "helpToolStripMenuItem").DropDownItems["registerDataZenToolStripMenuItem"];
+            Assert.NotNull(AnswerDialog(f => f is FormRegister, () => register.PerformClick()));
         }
     }
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Windows.Forms;
 using Tests.Engine.Http;
 using Xunit;
 
@@ -8,7 +11,7 @@ namespace Tests.Manager
 {
     /// <summary>
     /// The manager's start-up upgrade check (UpgradeManager) against a download host on this
-    /// machine, set through its DownloadsBaseUri setting.
+    /// machine, set through its DownloadsBaseUri setting, and the agent upgrade dialog.
     /// </summary>
     public class UpgradeCheckTests
     {
@@ -54,6 +57,43 @@ namespace Tests.Manager
             int major = typeof(TelroVan.FormMain).Assembly.GetName().Version.Major;
             string path;
             Assert.False((bool)Check(Manifest(major, "Current"), "UpgradeAvailable", out path));
+        }
+
+        [Fact]
+        public void AgentUpgradeDialog_SaysWhenTheAgentCannotBeRead()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
+            l.Stop(); // nothing answers there
+            using (var dialog = new TelroVan.FormUpgradeEnzoDS(url))
+            {
+                dialog.GetType().GetMethod("FormUpgradeEnzoDS_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+                string status = ((Label)dialog.GetType().GetField("labelStatus", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text;
+                Assert.Contains("could not be read", status);
+                Assert.DoesNotContain("up to date", status);
+            }
+        }
+
+        [Fact]
+        public void AgentUpgradeDialog_ReadsTheVersionOfAKeyedAgent()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
+            l.Stop();
+            var agent = new global::Agent.AgentServer(url, System.IO.Path.Combine(System.IO.Path.GetTempPath(), "upgrade-" + Guid.NewGuid().ToString("N")), "k3y");
+            agent.Start();
+            try
+            {
+                using (var dialog = new TelroVan.FormUpgradeEnzoDS(url, "k3y"))
+                {
+                    dialog.GetType().GetMethod("FormUpgradeEnzoDS_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+                    string status = ((Label)dialog.GetType().GetField("labelStatus", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text;
+                    Assert.DoesNotContain("version: unknown", status);
+                }
+            }
+            finally { agent.Stop(); }
         }
     }
 }

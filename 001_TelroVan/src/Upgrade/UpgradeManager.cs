@@ -229,10 +229,13 @@ namespace TelroVan.Upgrade
         internal AgentVersion _version = null;
         internal AgentStatusResult _status = null;
 
-        public UpgradeAlravioDSManager(string serviceUri)
+        internal string _token = null;
+
+        public UpgradeAlravioDSManager(string serviceUri, string token = null)
         {
             _serviceUri = serviceUri;
-            DataSyncStore ds = new DataSyncStore(_serviceUri, 5, null);
+            _token = token;
+            DataSyncStore ds = new DataSyncStore(_serviceUri, 5, _token);
             _status = ds.GetAgentStatus(10);
             if (_status != null && _status.Status != null)
                 _version = _status.Status.Version;            
@@ -248,7 +251,7 @@ namespace TelroVan.Upgrade
 
         internal void Upgrade(bool forceUpgrade)
         {
-            DataSyncStore ds = new DataSyncStore(_serviceUri, 5, null);
+            DataSyncStore ds = new DataSyncStore(_serviceUri, 5, _token);
             string upgradeFile = LastUpdateAvailable.AlravioZipFile.Substring(LastUpdateAvailable.AlravioZipFile.LastIndexOf("/") + 1);
 
             ds.Upgrade(upgradeFile, forceUpgrade);

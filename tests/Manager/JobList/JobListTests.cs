@@ -9,7 +9,9 @@ using System.Threading;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using TelroVan;
+using Tests.Engine.Http;
 using Xunit;
+using ZALBEFEN.APISpec;
 using ZALBEFEN.DataSync;
 using ZALBEFEN.DataSync.Security;
 
@@ -164,6 +166,9 @@ namespace Tests.Manager.JobList
             Assert.Equal("sales", Jobs.Items[_orders].Group.Name);
             Assert.Equal("stock", Jobs.Items[_stock].Group.Name);
             Assert.Equal("(general)", Jobs.Items[_writer].Group.Name);
+            var handle = _main.Handle; // RefreshJobs fills the tag filter through the form's Invoke
+            Call("RefreshJobs", null, false);
+            Assert.Equal(new[] { "sales", "stock" }, ((ToolStripComboBox)Get("toolStripComboBoxFilter")).Items.Cast<string>());
 
             Call("listViewJobs_ColumnClick", Jobs, new ColumnClickEventArgs(0));
             Call("listViewJobs_ColumnClick", Jobs, new ColumnClickEventArgs(0));
@@ -185,10 +190,12 @@ namespace Tests.Manager.JobList
             Assert.True(row.Success, row.ErrorMessage);
             Assert.Equal(2, row.RecordCount);
 
+            ((DataGridView)Get("dgvProperties")).DataSource = Get("bindingSource"); // as FormMain_Load binds them
+            ((DataGridView)Get("dgvLastStats")).DataSource = Get("bindingSourceStats");
             Call("listViewJobs_ItemSelectionChanged", null, null);
-            var props = (BindingSource)Get("bindingSource");
-            Assert.NotNull(props.DataSource);
-            Assert.NotNull(((BindingSource)Get("bindingSourceStats")).DataSource);
+            Func<string, string[][]> shown = grid => ((DataGridView)Get(grid)).Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => c.Value?.ToString()).Where(v => v != null).ToArray()).ToArray();
+            Assert.Contains(shown("dgvProperties"), r => r.SequenceEqual(new[] { "JobKey", "csv_orders" }));
+            Assert.Contains(shown("dgvLastStats"), r => r.SequenceEqual(new[] { "Records Read", "2" }));
 
             Call("UpdateOutputDisplayUISize"); // shows the output pane, as FormMain_Load does
             Call("debugOutputToolStripMenuItem_Click", _main, EventArgs.Empty);
@@ -221,12 +228,14 @@ namespace Tests.Manager.JobList
             Assert.False(((dynamic)typeof(FormMain).GetProperty("SelectedJobOptions", All).GetValue(_main)).CanSendTestRecord); // DB readers only
             Select(db);
             Assert.True(((dynamic)typeof(FormMain).GetProperty("SelectedJobOptions", All).GetValue(_main)).CanSendTestRecord);
+            Call("RunJob", false, false);
+            Assert.Equal(3, WaitForHistory(db, "reader", 1)[0].RecordCount); // the reader is current
             WithDialog<TelroVan.UI.Job.Support.FormSendTestRecord>(() => Call("sendTestDataToolStripMenuItem_Click", _main, EventArgs.Empty), f => f.DialogResult = DialogResult.OK);
-            var row = WaitForHistory(db, "reader", 1)[0];
+            var row = WaitForHistory(db, "reader", 2)[0];
             Assert.True(row.Success, row.ErrorMessage);
             Assert.Equal(1, row.RecordCount);
             Assert.Contains(_store.GetOutput(db, true), m => m.Message.Contains("(test run)"));
-            Assert.Null(_store.GetJobInfo(db).JobReader.LastTsPointer);
+            Assert.StartsWith("2024-01-03", _store.GetJobInfo(db).JobReader.LastTsPointer);
         }
 
         [Fact]
@@ -357,6 +366,53 @@ namespace Tests.Manager.JobList
             Assert.False(_store.GetJobInfo(_orders).Active);
             click("toolStripButtonEnable_Click");
             Assert.True(_store.GetJobInfo(_orders).Active);
+        }
+
+        [Fact]
+        public void ReaderFromStandardApi_OpensTheHttpReaderWithTheTemplate_WhichSavesIt()
+        {
+            string catalog = "[{\"key\":\"items\",\"name\":\"Items\",\"display\":\"Items\",\"description\":\"\",\"version\":\"1\",\"licenseLevel\":\"free\",\"iconUri\":\"\",\"serviceUriContains\":\"127.0.0.1\",\"serviceSettings\":{\"openapi\":\"items_openapi\"}}]";
+            string spec = "{\"openapi\":\"3.0.1\",\"info\":{\"title\":\"Items\",\"version\":\"1\"},\"servers\":[{\"url\":\"http://127.0.0.1:1/api\"}],\"paths\":{\"/items.json\":{\"get\":{\"operationId\":\"listItems\",\"responses\":{\"200\":{\"description\":\"ok\"}}}}}}";
+            string oldBaseUri = AllComponents.BaseUri;
+            using (var web = new LocalHttpServer((req, body) =>
+                req.Url.AbsolutePath.EndsWith("_availablecomponents.json") || req.Url.AbsolutePath.EndsWith("_httpquicksetup.json") ? LocalHttpServer.Reply(200, catalog)
+                : req.Url.AbsolutePath.EndsWith("/items_openapi.json") ? LocalHttpServer.Reply(200, spec)
+                : req.Url.AbsolutePath == "/api/items.json" ? LocalHttpServer.Reply(200, "[{\"id\":1,\"name\":\"apple\"},{\"id\":2,\"name\":\"pear\"}]")
+                : LocalHttpServer.Reply(404, "")))
+            try
+            {
+                // The catalog of this test's own spec store, loaded afresh.
+                AllComponents.BaseUri = web.BaseUrl + "/httpdefinitions";
+                AllComponents.Get(AllComponents.DocumentType.FULL, true);
+                AllComponents.Get(AllComponents.DocumentType.Json, true);
+                byte[] salt = Encryption.GenerateSalt(16);
+                _store.SaveConnectionString("items", JsonConvert.SerializeObject(Tuple.Create(salt, Encryption.Encrypt("{\"displayName\":\"HTTP\",\"authType\":\"none\",\"uri\":\"" + web.BaseUrl + "/api\"}", salt, null), "HTTP", web.BaseUrl + "/api")));
+
+                // The template picked, its request chosen and previewed, then OK.
+                WithDialog<TelroVan.UI.Management.v2.FormNewFromTemplate>(() => Call("hTTPReaderFromStandardAPIsToolStripMenuItem_Click", _main, EventArgs.Empty), t =>
+                {
+                    var market = Field<TelroVan.UI.Controls.Components.ucMarketPlace>(t, "ucMarketPlace1");
+                    Action<string, object[]> call = (name, args) => market.GetType().GetMethod(name, All).Invoke(market, args);
+                    call("NewComponent_OnAdapterMouseClick", new object[] { Field<Panel>(market, "panelComponents").Controls.Cast<Control>().Single() });
+                    var connections = Field<ComboBox>(Field<ucConnectionString>(t, "_connection"), "comboBoxConnection");
+                    connections.SelectedItem = connections.Items.OfType<CentralConnectionString>().Single();
+                    Field<ComboBox>(market, "comboBoxGetRequest").SelectedIndex = 0;
+                    call("buttonRefreshData_Click", new object[] { market, EventArgs.Empty });
+                    t.GetType().GetMethod("buttonOK_Click", All).Invoke(t, new object[] { t, EventArgs.Empty });
+                });
+
+                var f = Application.OpenForms.OfType<TelroVan.UI.Job.FormNewHTTPReader>().Single();
+                Assert.Contains("pear", Field<RichTextBox>(f, "richTextBoxRawResponse").Text); // the template's preview
+                Field<TextBox>(f, "textBoxJobKey").Text = "items_reader";
+                Field<ucSyncFolder>(f, "ucSyncFolder1").SyncFolderSettings = Path.Combine(_data, "sync");
+                f.GetType().GetMethod("ValidateSettings", All).Invoke(f, null);
+                f.GetType().GetMethod("buttonOK_Click", All).Invoke(f, new object[] { f, EventArgs.Empty });
+
+                var saved = _store.JobReaders.Single(j => j.JobKey == "items_reader");
+                Assert.Equal("items", saved.ConnectionString);
+                Assert.Contains("\"HTTPURI\":\"/items.json\"", JsonConvert.SerializeObject(saved.JsonData));
+            }
+            finally { AllComponents.BaseUri = oldBaseUri; }
         }
     }
 }

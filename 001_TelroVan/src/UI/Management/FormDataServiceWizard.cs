@@ -109,6 +109,7 @@ namespace TelroVan.UI.Management
                 string apiKey = textBoxApiKey.Text.Trim();
                 if (!File.Exists(program))
                     throw new Exception("Please select the agent program.");
+                program = Path.GetFullPath(program);
                 Directory.CreateDirectory(dataFolder);
 
                 Cursor.Current = Cursors.WaitCursor;

@@ -15,8 +15,8 @@ namespace ZALBEFEN.DataSync
 {
     /// <summary>
     /// Client for one remote agent. Ordinary calls go through an HttpClient shared by every
-    /// instance with the same agent URL. Status polling in the async GetAgentStatus uses a separate
-    /// client owned by this instance.
+    /// instance with the same agent URL and key. Status polling in the async GetAgentStatus uses a
+    /// separate client owned by this instance.
     /// </summary>
     public class DataSyncStore
     {
@@ -26,8 +26,8 @@ namespace ZALBEFEN.DataSync
         /// </summary>
         static readonly object lock_httpclient = new object();
         /// <summary>
-        /// Keyed by agent URL. The first instance created for a URL fixes that client's timeout and
-        /// credentials, and later instances for the same URL reuse it as is.
+        /// Keyed by agent URL and key. The first instance created for them fixes that client's
+        /// timeout, and later instances for the same URL and key reuse it as is.
         /// </summary>
         static Dictionary<string, HttpClient> _httpClient = new Dictionary<string, HttpClient>();
 
@@ -47,9 +47,9 @@ namespace ZALBEFEN.DataSync
             _agentUrl = agentUrl;
             _token = token;
 
-            // Only the first instance for a URL builds a client; every later instance picks it up
-            // through ThisHttpClient.
-            if (!_httpClient.ContainsKey(agentUrl))
+            // Only the first instance for a URL and key builds a client; every later instance picks
+            // it up through ThisHttpClient.
+            if (!_httpClient.ContainsKey(agentUrl + "|" + token))
             {
                 lock (lock_httpclient)
                 {
@@ -72,13 +72,17 @@ namespace ZALBEFEN.DataSync
                     if (token != null)
                         hc.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Token", token);
 
-                    _httpClient.Add(agentUrl, hc);
+                    _httpClient.Add(agentUrl + "|" + token, hc);
                 }
             }
         }
         public HttpClient ThisHttpClient
         {
-            get { return _httpClient[_agentUrl]; }
+            get { return _httpClient[_agentUrl + "|" + _token]; }
+        }
+        public string Token
+        {
+            get { return _token; }
         }
         public void StopAgent()
         {
