@@ -13,6 +13,8 @@ namespace Tests.Engine
         [Fact]
         public void LocalCache_ServesEveryCatalogDocument()
         {
+            // A catalog downloaded by an earlier test stays in the static cache and would be served instead.
+            typeof(AllComponents).GetField("_allComponents", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, System.Activator.CreateInstance(typeof(AllComponents), true));
             JArray connections = AllComponents.Get(AllComponents.DocumentType.HTTPConnection, false, true);
             Assert.True(connections.Count >= 2);
             Assert.All(connections, c => Assert.False(string.IsNullOrEmpty((string)c["name"])));
