@@ -188,7 +188,7 @@ namespace Tests.Manager
             RegisterAgent("agent");
             StartForm();
             Call(_form, "UcAgent_Click", ReadyTiles(1)[0], EventArgs.Empty);
-            Assert.NotNull(AnswerDialog(f => f != _form, () => Call(_form, "unregisterSelectedAgentToolStripMenuItem_Click", _form, EventArgs.Empty)));
+            Assert.NotNull(AnswerDialog(f => f.Text == "Unregister Agent", () => Call(_form, "unregisterSelectedAgentToolStripMenuItem_Click", _form, EventArgs.Empty)));
             Assert.Null(typeof(FormMain).GetProperty("SelectedAgent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_form));
             Assert.Equal("Not Connected", Field<ToolStripStatusLabel>(_form, "toolStripStatusLabelConnected").Text);
             Assert.False(Field<ToolStripMenuItem>(_form, "agentSettingsToolStripMenuItem").Enabled);
