@@ -34,7 +34,7 @@ namespace Tests.Agent
 
         static string Env(string name, string dflt) { return Environment.GetEnvironmentVariable(name) ?? dflt; }
 
-        static readonly string MariaDb = $"Driver={{{Env("MARIADB_ODBC_DRIVER", "MariaDB Unicode")}}};Server={Env("MARIADB_HOST", "127.0.0.1")};Port={Env("MARIADB_PORT", "3306")};Database={Env("MARIADB_DATABASE", "telrovan_test")};Uid={Env("MARIADB_USER", "telrovan")};Pwd={Env("MARIADB_PASSWORD", "telrovan")};";
+        static readonly string MariaDb = Tests.Engine.Connectors.Services.MariaDb;
         static readonly string Postgres = $"Driver={{{Env("PG_ODBC_DRIVER", "PostgreSQL Unicode")}}};Server={Env("PG_HOST", "127.0.0.1")};Port={Env("PG_PORT", "5432")};Database={Env("PG_DATABASE", "telrovan_test")};Uid={Env("PG_USER", "telrovan")};Pwd={Env("PG_PASSWORD", "telrovan")};";
 
         public AgentRunTests()

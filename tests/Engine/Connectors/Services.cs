@@ -13,6 +13,7 @@ namespace Tests.Engine.Connectors
         public static string FtpUri => Env("FTP_URI", "ftp://127.0.0.1:2121/");
         public static string FtpUser => Env("FTP_USER", "ftptest");
         public static string FtpPassword => Env("FTP_PASSWORD", "ftptest");
+        public static string MariaDb => $"Driver={{{Env("MARIADB_ODBC_DRIVER", "MariaDB Unicode")}}};Server={Env("MARIADB_HOST", "127.0.0.1")};Port={Env("MARIADB_PORT", "3306")};Database={Env("MARIADB_DATABASE", "telrovan_test")};Uid={Env("MARIADB_USER", "telrovan")};Pwd={Env("MARIADB_PASSWORD", "telrovan")};";
 
         public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 12);
     }

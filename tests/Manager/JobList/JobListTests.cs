@@ -33,8 +33,7 @@ namespace Tests.Manager.JobList
         readonly string _orders, _stock, _writer;
         string _table;
 
-        static string Env(string name, string dflt) { return Environment.GetEnvironmentVariable(name) ?? dflt; }
-        static readonly string MariaDb = $"Driver={{{Env("MARIADB_ODBC_DRIVER", "MariaDB Unicode")}}};Server={Env("MARIADB_HOST", "127.0.0.1")};Port={Env("MARIADB_PORT", "3306")};Database={Env("MARIADB_DATABASE", "telrovan_test")};Uid={Env("MARIADB_USER", "telrovan")};Pwd={Env("MARIADB_PASSWORD", "telrovan")};";
+        static readonly string MariaDb = Tests.Engine.Connectors.Services.MariaDb;
 
         public JobListTests()
         {
