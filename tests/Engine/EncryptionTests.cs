@@ -23,11 +23,18 @@ namespace Tests.Engine
         [Fact]
         public void AnotherKeyOrSaltDoesNotDecrypt()
         {
+            // A wrong key usually fails on the padding; now and then the padding happens to fit, but never the text.
             string b64 = Encryption.EncryptBase64("secret", "key-a", null);
-            Assert.ThrowsAny<CryptographicException>(() => Encryption.DecryptBase64(b64, "key-b", null));
+            Assert.NotEqual("secret", DecryptOrNull(() => Encryption.DecryptBase64(b64, "key-b", null)));
 
             byte[] cipher = Encryption.Encrypt("secret", Encryption.GenerateSalt(16), null);
-            Assert.ThrowsAny<CryptographicException>(() => Encryption.Decrypt(cipher, Encryption.GenerateSalt(16), null));
+            Assert.NotEqual("secret", DecryptOrNull(() => Encryption.Decrypt(cipher, Encryption.GenerateSalt(16), null)));
+        }
+
+        private static string DecryptOrNull(System.Func<string> decrypt)
+        {
+            try { return decrypt(); }
+            catch (CryptographicException) { return null; }
         }
     }
 }
