@@ -192,7 +192,7 @@ namespace TelroVan
 
                                 if (js.LastRunTime > DateTime.MinValue)
                                 {
-                                    refreshDetailInfo = js.LastRunTime.ToString() != lvi.SubItems[ci + 1].Text;
+                                    refreshDetailInfo = js.LastRunTime.ToString() != lvi.SubItems[ci].Text;
                                     lvi.SubItems[ci++].Text = js.LastRunTime.ToString();
                                 }
                                 else
@@ -260,7 +260,7 @@ namespace TelroVan
                             {
                                 if (SelectedJobPackage != null)
                                     if (SelectedJobPackage.Guid == js.Guid)
-                                        UpdateJobProperties(js);
+                                        listViewJobs_ItemSelectionChanged(null, null); // re-reads the selected job's definition and stats
                             }
 
                         }

@@ -243,6 +243,13 @@ namespace TelroVan
                                     {
                                         this.Invoke((Action)(() =>
                                         {
+                                            // A key registered anew for a shown agent gives its tile a client with that key.
+                                            if (_syncAgents[agentUri].Store.Token != apikey)
+                                            {
+                                                _syncAgents[agentUri].Store = new DataSyncStore(agentUri, 5, apikey);
+                                                if (SelectedAgent == _syncAgents[agentUri])
+                                                    _syncStore = _syncAgents[agentUri].Store;
+                                            }
                                             _syncAgents[agentUri].RefreshStatus();
                                         }));
                                     } else
@@ -359,6 +366,7 @@ namespace TelroVan
                             this.newConnectionToolStripMenuItem.Enabled = false;
                             richTextBoxFullOutput.Text = "";
                             LastOutputMessageAll = null;
+                            ClearDisplays();
                             RefreshMenuStatus();
                             if (listViewJobs != null)
                                 listViewJobs.Items.Clear();

@@ -54,13 +54,13 @@ namespace Tests.Manager
         }
 
         /// <summary>An agent replacement on a free port, registered in this test's settings.</summary>
-        string RegisterAgent(string name)
+        string RegisterAgent(string name, string token = null)
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
             string url = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
             l.Stop();
-            var agent = new global::Agent.AgentServer(url, Path.Combine(_home, name), null);
+            var agent = new global::Agent.AgentServer(url, Path.Combine(_home, name), token);
             agent.Start();
             _agents.Add(agent);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _home);
@@ -192,6 +192,24 @@ namespace Tests.Manager
             Assert.Null(typeof(FormMain).GetProperty("SelectedAgent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_form));
             Assert.Equal("Not Connected", Field<ToolStripStatusLabel>(_form, "toolStripStatusLabelConnected").Text);
             Assert.False(Field<ToolStripMenuItem>(_form, "agentSettingsToolStripMenuItem").Enabled);
+            Assert.False(Field<Panel>(_form, "panelLicenseExpired").Visible);
+        }
+
+        [Fact]
+        public void ReRegisteringAShownAgentWithItsKey_ReachesItThroughTheTile()
+        {
+            string url = RegisterAgent("agent", "k3y");
+            FormConnectAgent.RegisterAgent(new DataZenSyncSettings(), url, "wrong");
+            StartForm();
+            ucAgent tile = ReadyTiles(1)[0];
+            Call(_form, "UcAgent_Click", tile, EventArgs.Empty);
+            Assert.StartsWith("ERR", Field<Label>(tile, "labelStatus").Text);
+            Assert.True(PumpUntil(() => !Field<bool>(_form, "_refreshAgentsRunning"))); // the start's own refreshes are done
+
+            FormConnectAgent.RegisterAgent(new DataZenSyncSettings(), url, "k3y");
+            Call(_form, "RefreshAgents");
+            Assert.True(PumpUntil(() => Field<Label>(tile, "labelStatus").Text == "RUNNING"), Field<Label>(tile, "labelStagingDB").Text);
+            Assert.Same(tile.Store, Field<DataSyncStore>(_form, "_syncStore"));
         }
 
         [Fact]

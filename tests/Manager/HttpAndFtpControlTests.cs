@@ -1,10 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using TelroVan.Stores.Controls;
 using TelroVan.UI.Controls.Components;
 using TelroVan.UI.Controls.Connection.Stores;
 using TelroVan.UI.Controls.Job.Source;
@@ -48,7 +50,7 @@ namespace Tests.Manager
         public void MarketPlaceListsARequiredQueryParameterAndPutsItInTheUrl()
         {
             var m = new ucMarketPlace(null, null);
-            using (Shown(m))
+            using (var f = Shown(m))
             {
                 m.SelectedComponent = new ucComponent();
                 var call = HTTPSourceDisplay.Load(JObject.Parse("{\"key\":\"events\",\"serviceSettings\":{\"uri\":\"http://127.0.0.1:1/events\",\"verb\":\"GET\",\"parameters\":[{\"name\":\"since\",\"in\":\"query\",\"required\":true,\"schema\":{\"type\":\"string\"}}]}}"));
@@ -57,6 +59,14 @@ namespace Tests.Manager
                 requests.SelectedIndex = 0;
 
                 var grid = (DataGridView)Field(((Panel)Field(m, "panelParameters")).Controls[0], "dataGridViewResult");
+                // A short message loop paints the parameter row, as on screen; the dialog stays open.
+                bool open = false;
+                var loop = new ApplicationContext();
+                var tick = new System.Windows.Forms.Timer { Interval = 500 };
+                tick.Tick += (s, e) => { tick.Stop(); open = f.Visible; loop.ExitThread(); };
+                tick.Start();
+                Application.Run(loop);
+                Assert.True(open);
                 Assert.Equal("since", grid[0, 0].Value);
                 Assert.Equal(new[] { "Parameter 'since' is required" }, m.ValidateParameters(false));
                 grid[3, 0].Value = "2024-01-01";
@@ -65,13 +75,17 @@ namespace Tests.Manager
         }
 
         [Fact]
-        public void FtpSourceShowsTheConnectionsUri()
+        public void FtpSourceShowsTheConnectionsUriAndAnotherConnectionDropsIt()
         {
             var source = new ucDriveSource { SyncStore = new DataSyncStore("http://127.0.0.1:1/") };
             using (Shown(source))
             {
                 source.ConnectionString = FtpStore("in").ConnectionString;
                 Assert.Equal(Services.FtpUri + "in", ((ComboBox)Field(source, "comboBoxPath")).Text);
+                var local = new ucLocalPathStore();
+                ((TextBox)Field(local, "textBoxLocalPath")).Text = Path.GetTempPath();
+                source.ConnectionString = local.ConnectionString;
+                Assert.Equal("", ((ComboBox)Field(source, "comboBoxPath")).Text);
             }
         }
 

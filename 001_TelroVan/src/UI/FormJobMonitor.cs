@@ -261,6 +261,9 @@ namespace TelroVan.UI
                 // A dictionary bound through the BindingSource yields one row per KeyValuePair.
                 // That is why exactly two columns exist below: the key and the value.
                 bindingSourceStats.DataSource = statsRow;
+                // Mono's grid rebinds only when its own DataSource is set anew.
+                dgvLastStats.DataSource = null;
+                dgvLastStats.DataSource = bindingSourceStats;
 
                 // Index 0 is the label column, kept frozen; index 1 is the value column and fills
                 // the remaining width. Both indexes rely on the rebind above having produced two

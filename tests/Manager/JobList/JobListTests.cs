@@ -183,17 +183,18 @@ namespace Tests.Manager.JobList
         [Fact]
         public void RunNow_ThenPropertiesStatsAndOutput()
         {
+            ((DataGridView)Get("dgvProperties")).DataSource = Get("bindingSource"); // as FormMain_Load binds them
+            ((DataGridView)Get("dgvLastStats")).DataSource = Get("bindingSourceStats");
             Select(_orders);
+            Call("listViewJobs_ItemSelectionChanged", null, null);
             Call("RunJob", false, false);
             var row = WaitForHistory(_orders, "reader", 1)[0];
             Assert.True(row.Success, row.ErrorMessage);
             Assert.Equal(2, row.RecordCount);
 
-            ((DataGridView)Get("dgvProperties")).DataSource = Get("bindingSource"); // as FormMain_Load binds them
-            ((DataGridView)Get("dgvLastStats")).DataSource = Get("bindingSourceStats");
-            Call("listViewJobs_ItemSelectionChanged", null, null);
+            Call("RefreshJobs", null, false); // the list's timed refresh shows the new run's stats beside the definition
             Func<string, string[][]> shown = grid => ((DataGridView)Get(grid)).Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => c.Value?.ToString()).Where(v => v != null).ToArray()).ToArray();
-            Assert.Contains(shown("dgvProperties"), r => r.SequenceEqual(new[] { "JobKey", "csv_orders" }));
+            Assert.Contains(shown("dgvProperties"), r => r.SequenceEqual(new[] { "Key Columns", "id" }));
             Assert.Contains(shown("dgvLastStats"), r => r.SequenceEqual(new[] { "Records Read", "2" }));
 
             Call("UpdateOutputDisplayUISize"); // shows the output pane, as FormMain_Load does
@@ -359,8 +360,9 @@ namespace Tests.Manager.JobList
             Action<string> click = name => f.GetType().GetMethod(name, All).Invoke(f, new object[] { f, EventArgs.Empty });
             click("runJobNowDeltaSyncToolStripMenuItem_Click");
             Assert.True(WaitForHistory(_orders, "reader", 1)[0].Success);
-            f.GetType().GetMethod("UpdateOutputWindow", All).Invoke(f, new object[] { _orders });
+            f.GetType().GetMethod("UpdateStatsData", All, null, Type.EmptyTypes, null).Invoke(f, null); // the monitor's timed refresh
             Assert.Contains("Reader csv_orders done: 2 read", Field<RichTextBox>(f, "textBoxOutput").Text);
+            Assert.Contains(Field<DataGridView>(f, "dgvLastStats").Rows.Cast<DataGridViewRow>(), r => "Records Read".Equals(r.Cells[0].Value) && "2".Equals(r.Cells[1].Value?.ToString()));
             click("toolStripButtonDisable_Click");
             Assert.False(_store.GetJobInfo(_orders).Active);
             click("toolStripButtonEnable_Click");

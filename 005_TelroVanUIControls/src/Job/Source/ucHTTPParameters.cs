@@ -324,6 +324,15 @@ namespace TelroVan.UI.Controls.Job.Source
                 return base.PositionEditingPanel(cellBounds, cellClip, cellStyle, singleVerticalBorderAdded, singleHorizontalBorderAdded, isFirstDisplayedColumn, isFirstDisplayedRow);
             }
 
+            // The value is shown as text; without a formatted type Mono's grid cannot format it.
+            public override Type FormattedValueType
+            {
+                get
+                {
+                    return typeof(string);
+                }
+            }
+
             public override bool Visible
             {
                 get

@@ -33,6 +33,9 @@ namespace TelroVan.UI.Controls.Job.Source
                         linkLabelPickSchema.Enabled = connObj.service?.ToString().ToLower() == "localpath";
                         // Disable the archive options until the service is known to be a local path
                         this.buttonArchiveFolder.Enabled = this.textBoxArchiveFolder.Enabled = this.checkBoxArchive.Enabled = false;
+                        // The address the FTP branch wrote is no path for another connection.
+                        if (this.labelPath.Text == "FTP URI:" && connObj.service?.ToString().ToLower() != "ftp")
+                            this.comboBoxPath.Text = "";
                         // Matching is case-insensitive; a missing service matches nothing here and
                         // gets the container label.
                         if (connObj.service?.ToString().ToLower() == "localpath")
