@@ -526,7 +526,7 @@ namespace Agent
         /// <summary>
         /// Applies a package with the writer's ErrorHandling (ucTargetErrorHandling): a failed apply is retried
         /// RetryCount times, RetryTTLSeconds apart (doubling each time when exponential); a package that still fails
-        /// stops the writer (FailWithError), or is moved to DeadLetterQueuePath (DLQAndContinue) or deleted
+        /// stops the writer (FailWithError), or is copied to DeadLetterQueuePath (DLQAndContinue) or skipped
         /// (IgnoreAndContinue), and the writer goes on past it.
         /// </summary>
         SyncStatus Apply(JobWriterDefinition w, string file, string execId, string execGuid, bool resync, bool recreate, Action<MessageLevel, string> log, CancellationToken token, out bool goOn)
@@ -542,17 +542,16 @@ namespace Agent
             }
             goOn = row.Success;
             if (goOn || token.IsCancellationRequested || eh.ActionOnFail == BriteVio.Common.ActionOnFail.FailWithError) return row;
+            // The package stays in the sync folder for the reader's other writers; it is named as the reader names it.
+            string name = w.SourceJobKey + "_" + execId + ".eds";
             if (eh.ActionOnFail == BriteVio.Common.ActionOnFail.DLQAndContinue)
             {
                 Directory.CreateDirectory(eh.DeadLetterQueuePath);
-                File.Move(file, Path.Combine(eh.DeadLetterQueuePath, Path.GetFileName(file)));
-                log(MessageLevel.Warning, "Writer " + w.JobKey + ": " + Path.GetFileName(file) + " moved to " + eh.DeadLetterQueuePath);
+                File.Copy(file, Path.Combine(eh.DeadLetterQueuePath, name), true);
+                log(MessageLevel.Warning, "Writer " + w.JobKey + ": " + name + " copied to " + eh.DeadLetterQueuePath);
             }
             else
-            {
-                File.Delete(file);
-                log(MessageLevel.Warning, "Writer " + w.JobKey + ": " + Path.GetFileName(file) + " deleted");
-            }
+                log(MessageLevel.Warning, "Writer " + w.JobKey + ": " + name + " skipped");
             goOn = true;
             return row;
         }

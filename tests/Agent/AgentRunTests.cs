@@ -406,26 +406,30 @@ namespace Tests.Agent
             Assert.Equal(Rows(MariaDb, _table), Rows(Postgres, _table));
         }
 
-        [Fact]
-        public void FailingWriterRetriesThenMovesThePackageToTheDeadLetterPath()
+        [Theory]
+        [InlineData(BriteVio.Common.ActionOnFail.DLQAndContinue)]
+        [InlineData(BriteVio.Common.ActionOnFail.IgnoreAndContinue)]
+        public void FailingWriterRetriesThenGoesOnAndLeavesThePackageToTheReadersOtherWriter(BriteVio.Common.ActionOnFail action)
         {
             SourceTable();
             SaveConnection("maria", MariaDb, "DB", "ODBC");
             SaveConnection("pg", Postgres, "DB", "ODBC");
             string dlq = Path.Combine(_data, "dlq");
             _store.SaveJob(new JobCreation { JobReader = Reader("orders", "maria", $"SELECT id, name, updated FROM {_table}", "updated", "id") });
-            var w = Writer("orders_pg", "orders", "ODBC", "pg", $"INSERT INTO {_table} (id) VALUE ({{{{id}}}})", DbOptions());
-            // As ucTargetErrorHandling gives it: one retry a second later, then the change log to the DLQ.
-            w.Options.ErrorHandling = new BriteVio.Common.WriterFailureHandlingOptions { ActionOnFail = BriteVio.Common.ActionOnFail.DLQAndContinue, RetryCount = 1, RetryTTLSeconds = 1, DeadLetterQueuePath = dlq };
+            var w = Writer("orders_bad", "orders", "ODBC", "pg", $"INSERT INTO {_table} (id) VALUE ({{{{id}}}})", DbOptions());
+            // As ucTargetErrorHandling gives it: one retry a second later, then the change log to the DLQ or skipped.
+            w.Options.ErrorHandling = new BriteVio.Common.WriterFailureHandlingOptions { ActionOnFail = action, RetryCount = 1, RetryTTLSeconds = 1, DeadLetterQueuePath = dlq };
             _store.SaveJob(new JobCreation { JobWriter = w });
+            _store.SaveJob(new JobCreation { JobWriter = Writer("orders_pg", "orders", "ODBC", "pg", PgUpsert, DbOptions()) });
             var package = Run(_store.JobReaders.Single().Guid).PackageFile;
-            string writer = _store.JobWriters.Single().Guid;
+            string bad = _store.JobWriters.Single(p => p.JobKey == "orders_bad").Guid, good = _store.JobWriters.Single(p => p.JobKey == "orders_pg").Guid;
 
-            Assert.False(Run(writer, "writer").Success);
-            Assert.Contains(_store.GetOutput(writer, true), m => m.Message.Contains("retry 1 of 1"));
-            Assert.False(File.Exists(package));
-            Assert.True(File.Exists(Path.Combine(dlq, Path.GetFileName(package))));
-            Assert.False(string.IsNullOrEmpty(_store.JobWriters.Single().LastExecutionId));
+            Assert.False(Run(bad, "writer").Success);
+            Assert.Contains(_store.GetOutput(bad, true), m => m.Message.Contains("retry 1 of 1"));
+            Assert.Equal(action == BriteVio.Common.ActionOnFail.DLQAndContinue, File.Exists(Path.Combine(dlq, Path.GetFileName(package))));
+            Assert.False(string.IsNullOrEmpty(_store.JobWriters.Single(p => p.Guid == bad).LastExecutionId));
+            Assert.True(Run(good, "writer").Success);
+            Assert.Equal(Rows(MariaDb, _table), Rows(Postgres, _table));
         }
 
         [Fact]
