@@ -506,7 +506,7 @@ namespace Agent
                     lock (Store.Lock) w.LastExecutionId = execId;
                     Store.SaveJobs();
                     first = false;
-                    count++;
+                    if (row.Success) count++;
                 }
                 log(MessageLevel.Info, "Writer " + w.JobKey + " done: " + count + " package(s) applied");
             }

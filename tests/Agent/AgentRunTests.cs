@@ -426,6 +426,7 @@ namespace Tests.Agent
 
             Assert.False(Run(bad, "writer").Success);
             Assert.Contains(_store.GetOutput(bad, true), m => m.Message.Contains("retry 1 of 1"));
+            Assert.Contains(_store.GetOutput(bad, true), m => m.Message.EndsWith("done: 0 package(s) applied"));
             Assert.Equal(action == BriteVio.Common.ActionOnFail.DLQAndContinue, File.Exists(Path.Combine(dlq, Path.GetFileName(package))));
             Assert.False(string.IsNullOrEmpty(_store.JobWriters.Single(p => p.Guid == bad).LastExecutionId));
             Assert.True(Run(good, "writer").Success);

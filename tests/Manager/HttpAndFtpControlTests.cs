@@ -49,26 +49,44 @@ namespace Tests.Manager
         [Fact]
         public void MarketPlaceListsARequiredQueryParameterAndPutsItInTheUrl()
         {
-            var m = new ucMarketPlace(null, null);
-            using (var f = Shown(m))
+            using (var f = new TelroVan.UI.Management.v2.FormNewFromTemplate(null))
             {
+                var m = (ucMarketPlace)Field(f, "ucMarketPlace1");
+                f.Show();
                 m.SelectedComponent = new ucComponent();
-                var call = HTTPSourceDisplay.Load(JObject.Parse("{\"key\":\"events\",\"serviceSettings\":{\"uri\":\"http://127.0.0.1:1/events\",\"verb\":\"GET\",\"parameters\":[{\"name\":\"since\",\"in\":\"query\",\"required\":true,\"schema\":{\"type\":\"string\"}}]}}"));
+                var call = HTTPSourceDisplay.Load(JObject.Parse("{\"key\":\"events\",\"serviceSettings\":{\"uri\":\"http://127.0.0.1:1/events\",\"verb\":\"GET\",\"parameters\":[{\"name\":\"since\",\"in\":\"query\",\"required\":true,\"schema\":{\"type\":\"string\"}},{\"name\":\"until\",\"in\":\"query\",\"schema\":{\"type\":\"string\",\"format\":\"date\"}}]}}"));
                 var requests = (ComboBox)Field(m, "comboBoxGetRequest");
                 requests.Items.Add(call);
                 requests.SelectedIndex = 0;
+                foreach (var b in new[] { (Button)Field(f, "buttonOK"), (Button)Field(f, "buttonCancel") })
+                    Assert.InRange(b.Right, b.Width, b.Parent.ClientSize.Width);
 
                 var grid = (DataGridView)Field(((Panel)Field(m, "panelParameters")).Controls[0], "dataGridViewResult");
-                // A short message loop paints the parameter row, as on screen; the dialog stays open.
+                // A short message loop paints the text and date rows, as on screen; the dialog stays open,
+                // and a paint with nothing changed leads to no further paint.
                 bool open = false;
+                int paints = 0, ticks = 0;
+                grid.Paint += (s, e) => paints++;
                 var loop = new ApplicationContext();
                 var tick = new System.Windows.Forms.Timer { Interval = 500 };
-                tick.Tick += (s, e) => { tick.Stop(); open = f.Visible; loop.ExitThread(); };
+                tick.Tick += (s, e) =>
+                {
+                    if (ticks++ > 0) { loop.ExitThread(); return; }
+                    open = f.Visible;
+                    paints = 0;
+                    grid.Refresh();
+                };
                 tick.Start();
                 Application.Run(loop);
+                tick.Stop();
                 Assert.True(open);
+                Assert.Equal(1, paints);
                 Assert.Equal("since", grid[0, 0].Value);
-                Assert.Equal(new[] { "Parameter 'since' is required" }, m.ValidateParameters(false));
+
+                Assert.Equal("Parameter 'since' is required", Editors.JobEditorTests.BoxShownBy(() =>
+                    f.GetType().GetMethod("buttonOK_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { f, EventArgs.Empty })));
+                Assert.True(f.Visible);
+
                 grid[3, 0].Value = "2024-01-01";
                 Assert.Equal("http://127.0.0.1:1/events?since=2024-01-01", m.GetURIToUse(m.ExecOptionsToUse));
             }

@@ -101,7 +101,7 @@ namespace Tests.Manager.Editors
 
         // The text of the message box the action shows (Mono's box keeps it in msgbox_text), or of
         // the field of another dialog expected instead; the box or dialog is closed.
-        static string BoxShownBy(Action action, string form = "MessageBoxForm", string field = "msgbox_text")
+        internal static string BoxShownBy(Action action, string form = "MessageBoxForm", string field = "msgbox_text")
         {
             string text = null;
             var timer = new Timer { Interval = 200 };

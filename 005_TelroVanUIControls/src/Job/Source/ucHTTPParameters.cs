@@ -388,12 +388,17 @@ namespace TelroVan.UI.Controls.Job.Source
                         // MinimumSize keeps the control at least as large as the cell, so
                         // Size.Empty is clamped to the cell size. The height is then set 5 pixels
                         // taller. Example: a 100 x 24 cell gives a 100 x 29 control.
-                        ctrl.MinimumSize = cellBounds.Size;
+                        // Under Mono a height the single-line box does not take repaints the grid
+                        // each time, so the bounds are set only when the cell has moved or resized.
                         ctrl.BackColor = DZ_IsRequired ? Color.LightYellow : Color.White;
-                        ctrl.Location = cellBounds.Location;
-                        ctrl.Size = Size.Empty;
-                        ctrl.Height = cellBounds.Height + 5;
-                        ctrl.Show();
+                        if (ctrl.Location != cellBounds.Location || ctrl.Width != cellBounds.Width)
+                        {
+                            ctrl.MinimumSize = cellBounds.Size;
+                            ctrl.Location = cellBounds.Location;
+                            ctrl.Size = Size.Empty;
+                            ctrl.Height = cellBounds.Height + 5;
+                        }
+                        if (!ctrl.Visible) ctrl.Show();
                     }
                     else
                     if (DZ_DataType == "boolean")
@@ -451,14 +456,21 @@ namespace TelroVan.UI.Controls.Job.Source
                         // The picker gets (180 - 17) / 2 = 81 pixels, and the format list starts
                         // 81 pixels further on with 80.
                         var cellSize = new Size((cellBounds.Size.Width - x) / 2, cellBounds.Size.Height);
-                        dt.Location = cellLocation;
-                        dt.Size = cellSize;
+                        // As for text, a picker or list keeps its own height under Mono: set only on a move or resize.
+                        if (dt.Location != cellLocation || dt.Width != cellSize.Width)
+                        {
+                            dt.Location = cellLocation;
+                            dt.Size = cellSize;
+                        }
 
                         _formats.BackColor = DZ_IsRequired ? Color.LightYellow : Color.White;
                         var cellFormatLocation = new Point(x + cellBounds.Location.X + (cellBounds.Size.Width - x) / 2, cellBounds.Location.Y);
                         var cellFormatSize = new Size((cellBounds.Size.Width - x) / 2 - 1, cellBounds.Size.Height);
-                        _formats.Location = cellFormatLocation;
-                        _formats.Size = cellFormatSize;
+                        if (_formats.Location != cellFormatLocation || _formats.Width != cellFormatSize.Width)
+                        {
+                            _formats.Location = cellFormatLocation;
+                            _formats.Size = cellFormatSize;
+                        }
 
                         string dtFormat;
 

@@ -50,7 +50,7 @@ namespace TelroVan.UI.Management.v2
             this.SuspendLayout();
             this.ucMarketPlace1.Dock = DockStyle.Fill;
             this.panelBottom.Dock = DockStyle.Bottom;
-            this.panelBottom.Height = 40;
+            this.panelBottom.Size = new Size(1178, 40);
             this.panelBottom.Controls.Add(this.buttonOK);
             this.panelBottom.Controls.Add(this.buttonCancel);
             this.buttonOK.Anchor = AnchorStyles.Top | AnchorStyles.Right;
@@ -145,7 +145,8 @@ namespace TelroVan.UI.Management.v2
         {
             try
             {
-                ucMarketPlace1.ValidateParameters(true);
+                var errors = ucMarketPlace1.ValidateParameters(true);
+                if (errors != null && errors.Length > 0) throw new Exception(string.Join(Environment.NewLine, errors));
 
                 LastSettings = ucMarketPlace1.Settings;
                 LastSelectedConnectionString = ucMarketPlace1.ConnectionString;
