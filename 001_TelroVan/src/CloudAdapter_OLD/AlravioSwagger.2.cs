@@ -155,10 +155,10 @@ namespace TelroVan.CloudAdapter_OLD
                             string p1 = node.First.responses["200"].content["application/json"]["schema"]["$ref"].ToString();
                             var r = GetSchemaRef(p1);
                             var sr = new SchemaReference(r, _obj);
-                            bool prox = sr.type == "array" && sr.Properties != null && sr.Properties.Count > 0 || sr.Properties.Count(it => it.name.Equals("items", StringComparison.Ordinal)) > 0;
+                            bool prox = sr.type == "array" && sr.Properties != null && sr.Properties.Count > 0;
 
                             PropertyReference itemsProp = null;
-                            if (!prox)
+                            if (!prox && sr.Properties != null)
                             {
                                 itemsProp = sr.Properties.FirstOrDefault(it => it.name.Equals("items", StringComparison.Ordinal));
                                 prox = itemsProp != null;
@@ -170,7 +170,7 @@ namespace TelroVan.CloudAdapter_OLD
                             }
                             // Paging is set only when pagination settings exist and the response
                             // schema has a "paging" property.
-                            bool pagingprop = pagination != null && sr.Properties.Count(it => it.name.Equals("paging", StringComparison.Ordinal)) > 0;
+                            bool pagingprop = pagination != null && sr.Properties != null && sr.Properties.Count(it => it.name.Equals("paging", StringComparison.Ordinal)) > 0;
                             if (prox)
                             {
                                 //might be a batch with a list property
@@ -182,7 +182,7 @@ namespace TelroVan.CloudAdapter_OLD
                                         // JSON path to the list property, e.g. "$.items".
                                         dn.ResultPath = "$." + batchprop.name;
 
-                                        var localprops = (sr.Properties[0].refSchema == null) ? sr.Properties : sr.Properties[0].refSchemaProperties;
+                                        var localprops = (batchprop.refSchema == null) ? sr.Properties : batchprop.refSchemaProperties;
                                         foreach (var pr in localprops)
                                         {
                                             outArgs.Add(pr.ToString());
