@@ -76,7 +76,7 @@ namespace TelroVan.Controls.Target
                     if (value?.Length == 0)
                         return;
                     //convert it 
-                    v = JsonConvert.DeserializeObject<ITargetFileOperation>(value.ToString());
+                    v = JsonConvert.DeserializeObject<JObject>(value.ToString());
                 }
                 else
                 {
