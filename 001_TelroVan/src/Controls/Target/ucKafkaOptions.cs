@@ -33,7 +33,7 @@ namespace TelroVan.Controls.Target
         public IParentTarget TargetContainer { get; set; }
         public void OnConnectionChanged()
         {
-           
+            comboBoxQueueName.Items.Clear();
         }
 
         public void RefreshUpsertColumns(string upsertColumns)
