@@ -48,7 +48,7 @@ namespace TelroVan
             {
                 string message = null;
                 int index = comboBoxBuildFrom.SelectedIndex;
-                if (_sampleMessageProvided) index++;
+                if (!_sampleMessageProvided) index++;
                 #region Set the message depending on provided/chosen option
                 switch (index)
                 {
