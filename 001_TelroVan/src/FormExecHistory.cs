@@ -496,7 +496,7 @@ namespace TelroVan
 
                 // RecordsDeleted is 0 for a plain reader without deletes, and a direct sync uses
                 // the direct counters. RecordsUpdated takes RecordCount for writers and
-                // RecordsAvailable minus DeleteCount when there are deletes (50 available with 10
+                // RecordCount minus DeleteCount for a reader with deletes (50 records with 10
                 // deleted gives 40). Otherwise it takes RecordsDirectWritten.
                 data.Add(new ExecDataPoint
                 {
@@ -505,7 +505,7 @@ namespace TelroVan
                     RecordsDeleted = !_hasDeletes && !_isWriter && !_isDirect ? 0
                         : execDataPerIntervals.Sum(p => _isDirect ? p.RecordsDirectDeleted : p.DeleteCount),
                     RecordsAvailable = execDataPerIntervals.Sum(p => p.RecordsAvailable),
-                    RecordsUpdated = execDataPerIntervals.Sum(p => _isWriter ? p.RecordCount : (_hasDeletes ? p.RecordsAvailable - p.DeleteCount : p.RecordsDirectWritten)),
+                    RecordsUpdated = execDataPerIntervals.Sum(p => _isWriter ? p.RecordCount : (_hasDeletes && !_isDirect ? p.RecordCount - p.DeleteCount : p.RecordsDirectWritten)),
                     ElapsedMapRecudeTime = execDataPerIntervals.Sum(p => p.ElapsedMapRecudeTime),
                     ElapsedSQLTime = execDataPerIntervals.Sum(p => p.ElapsedSQLTime),
                     SliceCount = execDataPerIntervals.Count(),
