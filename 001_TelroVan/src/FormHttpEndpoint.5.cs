@@ -205,7 +205,7 @@ namespace TelroVan
 					{
 						string url = (string)this.linkLabelDisconnect.Tag;
 
-						var postVars = "token:" + this.OAuthSettings.BearerToken;
+						var postVars = "token=" + Uri.EscapeDataString(this.OAuthSettings.BearerToken);
 
 						HttpConnection conn = new HttpConnection(this.ConnectionString);
 						HttpOperation oper = new HttpOperation(conn);
