@@ -437,12 +437,19 @@ namespace TelroVan
                 // the old list stays visible, but job actions are disabled.
                 if (Monitor.TryEnter(_refreshLock, 5000))
                 {
-                    listViewJobs.Items.Clear();
-                    textBoxOutput.Clear();
-                    _jobTags.Clear();
-                    toolStripComboBoxFilter.Text = "";
-                    _allJobs = new List<string>();
-                    DisableJobToolStrip();
+                    try
+                    {
+                        listViewJobs.Items.Clear();
+                        textBoxOutput.Clear();
+                        _jobTags.Clear();
+                        toolStripComboBoxFilter.Text = "";
+                        _allJobs = new List<string>();
+                        DisableJobToolStrip();
+                    }
+                    finally
+                    {
+                        Monitor.Exit(_refreshLock);
+                    }
 
                 } else
                 {
