@@ -618,7 +618,10 @@ namespace TelroVan
                     mainItemList.Add(item2);
                 }
 
-                hTTPSEndpointToolStripMenuItem.DropDownItems.AddRange(mainItemList.OrderBy(x => x.Text).ToArray());
+                this.Invoke(new Action(() =>
+                {
+                    hTTPSEndpointToolStripMenuItem.DropDownItems.AddRange(mainItemList.OrderBy(x => x.Text).ToArray());
+                }));
             });
 
         }
