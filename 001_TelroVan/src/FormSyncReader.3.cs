@@ -310,11 +310,11 @@ namespace TelroVan
 
                         {
 
-                            if (settings.KeepChangedLogFiles != null)
+                            if (settings.KeepChangeLogFiles != null)
 
                             {
 
-                                checkBoxKeepChangeLogFiles.Checked = settings.KeepChangedLogFiles;
+                                checkBoxKeepChangeLogFiles.Checked = settings.KeepChangeLogFiles;
 
                             }
 
