@@ -682,7 +682,8 @@ namespace TelroVan
                         // visit may have overwritten.
                         this.comboBoxTimestamp.Text = _lastTsVal;
                         this.textBoxUpsert.Text = _lastUpsertVal;
-                        this.checkBoxPropagateDelete.Enabled = _lastDelCheck;
+                        this.checkBoxPropagateDelete.Checked = _lastDelCheck;
+                        this.checkBoxPropagateDelete.Enabled = (comboBoxStrategy.Text.ToLower() == "full" || comboBoxStrategy.Text.ToLower() == "cdc") && textBoxUpsert.Text.Trim().Length > 0;
                         textBoxUpsert.Enabled =   !_isUpdate;
                         linkLabelPickColumns.Enabled = !_isUpdate;
                         comboBoxTimestamp.Enabled = true;
