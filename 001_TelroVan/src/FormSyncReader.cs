@@ -252,8 +252,8 @@ namespace TelroVan {
             _target.OnConnectionChanged += _target_OnConnectionChanged;
             tabPageTarget.Controls.Add(_target);
 
-            AddProcessingPipeline();
             _syncStore = syncStore;
+            AddProcessingPipeline();
 
 
             _triggers = new ucTriggers(syncStore, null);
@@ -616,6 +616,9 @@ namespace TelroVan {
                     // newCount is captured by both lambdas: DoWork writes it through the out
                     // parameter and this handler reads it afterwards.
                     this.toolStripStatusLabelFilteredCount.Text = $"Filtered Out: {newCount}";
+                    if (pe.Error != null) {
+                        MessageBox.Show(this, pe.Error.Message, "Error");
+                    }
                 };
                 worker.DoWork += (ps, pe) => {
                     //process the source dataset thru pipeline
