@@ -105,7 +105,9 @@ namespace TelroVan
                 Settings = Settings ?? new BaseEnzoSyncSettings();
             }
             catch
-            { }
+            {
+                Settings = Settings ?? new BaseEnzoSyncSettings();
+            }
         }
 
         /// <summary>
