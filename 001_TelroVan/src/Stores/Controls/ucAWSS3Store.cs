@@ -283,7 +283,7 @@ namespace TelroVan.Stores.Controls
             "ap-northeast-1",
             "ap-southeast-1",
             "ap-southeast-2",
-            "ca-central-1\t",
+            "ca-central-1",
             "eu-central-1",
             "eu-west-1",
             "eu-west-2",
