@@ -112,6 +112,19 @@ namespace TelroVan.Transformation.External
             string filename = System.IO.Path.Combine(DLLShadowPath, new AssemblyName(args.Name).Name + ".dll");
             return Assembly.LoadFrom(filename);
         }
+        // MethodInfo.Invoke wraps what the plug-in throws; the plug-in's own exception is passed on.
+        private object InvokeUnwrapped(MethodInfo method, object target, params object[] args)
+        {
+            try
+            {
+                return method.Invoke(target, args);
+            }
+            catch (TargetInvocationException ex) when (ex.InnerException != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                throw;
+            }
+        }
         public DataTable Apply(DataTable table, string className, string methodSignature, string connection)
         {
 
@@ -131,14 +144,14 @@ namespace TelroVan.Transformation.External
 
                     // The plug-in receives a copy, so changes it makes never reach the caller's
                     // table.
-                    result = (DataTable)obj.Apply(table.Copy(), connection);
+                    result = (DataTable)InvokeUnwrapped(selectedMethod, itemToTransform, table.Copy(), connection);
                 } else
                 {
                     if (selectedMethod != null && selectedMethod.GetParameters().Length == 1)
                     {
                         dynamic obj = (dynamic)itemToTransform;
 
-                        result = (DataTable)obj.Apply(table.Copy());
+                        result = (DataTable)InvokeUnwrapped(selectedMethod, itemToTransform, table.Copy());
                     }
                     else
                     {
