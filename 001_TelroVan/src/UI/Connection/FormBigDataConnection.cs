@@ -121,8 +121,8 @@ namespace TelroVan.UI.Connection
                     throttle.MaxRate = textBoxMaxCalls.Text.Trim().Length == 0 ? 0 : double.Parse(textBoxMaxCalls.Text.Trim());
                     throttle.RateMode = RateLimitMode.CallsPerWindow;
                     // The window list order (Second, Minute, Hour, Day) is taken as the
-                    // RateTimeWindow value by index.
-                    throttle.RateWindow = (RateTimeWindow)comboBoxCallsWindow.SelectedIndex;
+                    // RateTimeWindow value by index, and no selection gives Second.
+                    throttle.RateWindow = (RateTimeWindow)Math.Max(0, comboBoxCallsWindow.SelectedIndex);
                     throttle.Units = Convert.ToInt32(numericUpDownCallUnits.Value);
                     // Index 0 (Second) always stores bursting as off, matching the disabled
                     // checkbox.
@@ -157,7 +157,7 @@ namespace TelroVan.UI.Connection
                     throttle = new ThrottlingSettings();
                     throttle.MaxRate = textBoxMaxKB.Text.Trim().Length == 0 ? 0 : double.Parse(textBoxMaxKB.Text.Trim());
                     throttle.RateMode = RateLimitMode.KBPerWindow;
-                    throttle.RateWindow = (RateTimeWindow)comboBoxKBWindow.SelectedIndex;
+                    throttle.RateWindow = (RateTimeWindow)Math.Max(0, comboBoxKBWindow.SelectedIndex);
                     throttle.Units = Convert.ToInt32(numericUpDownKBUnits.Value);
                     throttle.AllowBursting = comboBoxKBWindow.SelectedIndex == 0 ? false : checkBoxKBRateBursting.Checked;
                 }
