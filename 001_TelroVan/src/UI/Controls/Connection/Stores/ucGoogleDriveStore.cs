@@ -112,7 +112,7 @@ namespace TelroVan.UI.Controls.Connection.Stores
                     // outside that range fails the load.
                     numericUpDownCallUnits.Value = _conn.ThrottlingCallsLimit.Units;                    
                 }
-                if (_conn.ThrottlingEngineKBLimit != null)
+                if (_conn.ThrottlingKBLimit != null)
                 {
                     checkBoxKBLimit.Checked = true;
                     textBoxMaxKB.Text = _conn.ThrottlingKBLimit.MaxRate.ToString();
