@@ -43,7 +43,7 @@ namespace TelroVan.UI.Controls.Connection
                 if (selectedIndex >= 0)
                 {
                     comboBoxPrefill.SelectedIndex = selectedIndex;
-                    comboBoxPrefill.Enabled = freeze;
+                    comboBoxPrefill.Enabled = !freeze;
                 }
             }
             catch { }
