@@ -363,26 +363,26 @@ namespace TelroVan.UI.Controls.Job.Source
                             // matching paging panel and label before the strategy fields are
                             // filled in.
                             comboBoxPagingStrategy.SelectedIndex = (int)httpSettings.PagingStrategy;
-                            // OffsetStrategy is read as a JObject here and converted to the type
-                            // that the saved index names.
+                            // OffsetStrategy is used as is when typed, else read as a JObject and
+                            // converted to the type that the saved index names.
                             if (httpSettings.OffsetStrategy != null)
                             {
                                 switch (comboBoxPagingStrategy.SelectedIndex)
                                 {
                                     case 1:
-                                        var os = ((JObject)httpSettings.OffsetStrategy).ToObject<Paging.HttpSimpleOffsetStrategy>();
+                                        var os = httpSettings.OffsetStrategy as Paging.HttpSimpleOffsetStrategy ?? ((JObject)httpSettings.OffsetStrategy).ToObject<Paging.HttpSimpleOffsetStrategy>();
                                         textBoxSimpleHttpPagingURLParam.Text = os.URLOffsetParam;
                                         break;
                                     case 2:
-                                        var pg = ((JObject)httpSettings.OffsetStrategy).ToObject<Paging.HttpSimplePageStrategy>();
+                                        var pg = httpSettings.OffsetStrategy as Paging.HttpSimplePageStrategy ?? ((JObject)httpSettings.OffsetStrategy).ToObject<Paging.HttpSimplePageStrategy>();
                                         textBoxSimpleHttpPagingURLParam.Text = pg.URLPageParam;
                                         break;
                                     case 3:
-                                        var pl = ((JObject)httpSettings.OffsetStrategy).ToObject<Paging.HttpSimpleLinkStrategy>();
+                                        var pl = httpSettings.OffsetStrategy as Paging.HttpSimpleLinkStrategy ?? ((JObject)httpSettings.OffsetStrategy).ToObject<Paging.HttpSimpleLinkStrategy>();
                                         textBoxSimpleHttpPagingURLParam.Text = pl.URLPagePath;
                                         break;
                                     case 4:
-                                        var tk = ((JObject)httpSettings.OffsetStrategy).ToObject<Paging.HttpTokenPagingStrategy>();
+                                        var tk = httpSettings.OffsetStrategy as Paging.HttpTokenPagingStrategy ?? ((JObject)httpSettings.OffsetStrategy).ToObject<Paging.HttpTokenPagingStrategy>();
                                         textBoxTokenValPath.Text = tk.TokenPath;
                                         comboBoxPagingParam.Text = tk.QueryParamName;
                                         break;
@@ -396,8 +396,10 @@ namespace TelroVan.UI.Controls.Job.Source
                             RefreshParametersColumns(false);
 
                         }
-                        catch
-                        { }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(this, ex.Message, "Error");
+                        }
                     };
                 }
                 
@@ -521,7 +523,7 @@ namespace TelroVan.UI.Controls.Job.Source
                 DataTable dt = new DataTable();
                 // With no known columns and no list passed in, a 10-row preview is fetched to find
                 // them.
-                if (SourceColumns.Count == 0 && columnsToDisplay == null)
+                if ((SourceColumns == null || SourceColumns.Count == 0) && columnsToDisplay == null)
                 {
                     Cursor.Current = Cursors.WaitCursor;
                     dt = GetPreviewData(10);
