@@ -25,6 +25,7 @@ namespace TelroVan.UI.Controls.Job.Target
     {
         private ucColumnMapping columnMapping = null;
         private IParentTarget   _targetContainer = null;
+        private string          _tableListContainer = null;
 
         #region Constructors and Destructors
 
@@ -217,9 +218,8 @@ namespace TelroVan.UI.Controls.Job.Target
                 // throws if the service's options are not GCBigQueryTableOptions.
                 GCBigQueryTableOptions st = dObj;
 
-                // The project always comes from the connection's ProjectId, not from
-                // textBoxProjectName.
-                st.Project = ((GCBigQueryTableConnection)SelectedConnection).ProjectId;
+                // A non-empty textBoxProjectName is used, otherwise the connection's ProjectId.
+                st.Project = textBoxProjectName.Text.Trim().Length > 0 ? textBoxProjectName.Text : ((GCBigQueryTableConnection)SelectedConnection).ProjectId;
                 st.Container = comboBoxContainer.Text;
                 st.Table = comboBoxTable.Text;
                 st.TargetWriteOptions = comboBoxWriteBehavior.SelectedIndex;
@@ -349,9 +349,11 @@ namespace TelroVan.UI.Controls.Job.Target
                 if (SelectedConnection != null)
                 {
                     // Like the dataset list, this is filled once and refilled only after something
-                    // clears it.
-                    if (comboBoxTable.Items.Count > 0)
+                    // clears it or the dataset changes.
+                    if (comboBoxTable.Items.Count > 0 && comboBoxContainer.Text == _tableListContainer)
                         return;
+
+                    comboBoxTable.Items.Clear();
 
                     var re = SelectedConnection;
 
@@ -364,6 +366,7 @@ namespace TelroVan.UI.Controls.Job.Target
                         ((GCBigQueryTableConnection)re).DatabaseName = comboBoxContainer.Text;
 
                     comboBoxTable.Fill(re, TelroVan.Management.Extensions.BigDataEnum.WriterTable);
+                    _tableListContainer = comboBoxContainer.Text;
                 }
 
             }
