@@ -194,7 +194,7 @@ namespace TelroVan.UI.Controls.Job
                                 if (this.IsSelectWithoutLimitOperator)
                                 {
                                     if (sql.Trim().EndsWith(";"))
-                                        sql = sql.Trim().Remove(sql.LastIndexOf(";"), 1);
+                                        sql = sql.Trim().Remove(sql.Trim().LastIndexOf(";"), 1);
                                     sql = (sql + (" LIMIT " + maxRows.ToString()));
                                 }
                                 break;
@@ -204,12 +204,12 @@ namespace TelroVan.UI.Controls.Job
                                     if (sql.ToLower().IndexOf("where ") > 0)
                                     {
                                         int index = sql.ToLower().IndexOf("where ");
-                                        sql.Insert((index + 6), (" rownum <= " + (maxRows.ToString() + " ")));
+                                        sql = sql.Insert((index + 6), (" rownum <= " + (maxRows.ToString() + " and ")));
                                     }
                                     else
                                     {
                                         if (sql.Trim().EndsWith(";"))
-                                            sql = sql.Trim().Remove(sql.LastIndexOf(";"), 1);
+                                            sql = sql.Trim().Remove(sql.Trim().LastIndexOf(";"), 1);
                                         sql = (sql + (" where rownum <= " + maxRows.ToString()));
                                     }
                                 }
@@ -332,7 +332,7 @@ namespace TelroVan.UI.Controls.Job
                 {
                     string sql = this.SourceSQL;
                     if (sql.Trim().EndsWith(";"))
-                        sql = sql.Trim().Remove(sql.LastIndexOf(";"), 1);
+                        sql = sql.Trim().Remove(sql.Trim().LastIndexOf(";"), 1);
                     if (sql.Trim().ToLower().StartsWith("select"))
                     {
                         int limitIndex = sql.Trim().ToLower().IndexOf("limit ");
@@ -446,12 +446,12 @@ namespace TelroVan.UI.Controls.Job
                 }
                 set
                 {
-                    if (this.SourceSQL.StartsWith("[") && this.SourceSQL.Contains(".") && this.SourceSQL.Contains("|") && this.SourceSQL.EndsWith("]"))
+                    if (value != null && value.StartsWith("[") && value.Contains(".") && value.Contains("|") && value.EndsWith("]"))
                     {
                         this.comboBoxSourceSQLMethod.SelectedIndex = 1;
                         try
                         {
-                            string[] parts = this.SourceSQL.Split2('|', '[', ']');
+                            string[] parts = value.Split2('|', '[', ']');
                             string[] parts2 = parts[0].Split2('.', '[', ']');
                             this.comboBoxDBs.Text = parts2[0];
                             this.comboBoxTables.Text = "[" + parts2[1] + "].[" + parts2[2] + "]";
