@@ -86,6 +86,10 @@ namespace TelroVan.UI.Controls.Job
                         numericTTL.Value = (decimal)value.RetryTTLSeconds;
                         comboBoxRetryStrategy.SelectedIndex = (value.RetryExponential) ? 1 : 0;
                     }
+                    else
+                    {
+                        checkBoxRetry.Checked = false;
+                    }
 
                     // This runs after the action combo is set, so the stored path overwrites any
                     // default path that the DLQ selection filled into an empty box.
