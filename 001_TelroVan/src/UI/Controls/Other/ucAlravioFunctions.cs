@@ -42,6 +42,15 @@ namespace TelroVan.UI.Controls.Other
 
         ZALBEFEN.Utilities.Data.SourceColumn[] _parameters = null;
 
+        /// <summary>
+        /// Roots detached by RefreshFunctionsUI, with their former positions, so a later refresh
+        /// can put them back.
+        /// </summary>
+        TreeNode _detachedParametersNode = null;
+        int _detachedParametersIndex = 0;
+        TreeNode _detachedJobNode = null;
+        int _detachedJobIndex = 0;
+
         public ucAlravioFunctions()
         {
             InitializeComponent();
@@ -321,9 +330,22 @@ namespace TelroVan.UI.Controls.Other
         {
             try
             {
-                // Requires both roots to still be in the tree. After either one has been removed,
-                // this line or the next throws, and the catch ends the refresh before anything is
-                // reloaded.
+                // Roots detached by an earlier refresh are put back first, in reverse order of
+                // removal, so their former positions are restored.
+                if (_detachedJobNode != null)
+                {
+                    treeViewFunctions.Nodes.Insert(Math.Min(_detachedJobIndex, treeViewFunctions.Nodes.Count), _detachedJobNode);
+                    _detachedJobNode = null;
+                }
+                if (_detachedParametersNode != null)
+                {
+                    treeViewFunctions.Nodes.Insert(Math.Min(_detachedParametersIndex, treeViewFunctions.Nodes.Count), _detachedParametersNode);
+                    _detachedParametersNode = null;
+                }
+
+                // Requires both roots to still be in the tree. After either one has been removed
+                // by a caller, this line or the next throws, and the catch ends the refresh before
+                // anything is reloaded.
                 RootSchemaNode.Nodes.Clear();
                 RootDynamicParametersNode.Nodes.Clear();
 
@@ -365,8 +387,10 @@ namespace TelroVan.UI.Controls.Other
                 }
                 else
                 {
-                    // With no parameters the whole root is detached rather than left empty. This
-                    // method cannot bring it back on a later call.
+                    // With no parameters the whole root is detached rather than left empty. A
+                    // later call puts it back before reloading.
+                    _detachedParametersIndex = RootDynamicParametersNode.Index;
+                    _detachedParametersNode = RootDynamicParametersNode;
                     RootDynamicParametersNode.Remove();
                 }
 
@@ -417,8 +441,9 @@ namespace TelroVan.UI.Controls.Other
                 }
                 else
                 {
-                    // The job root is detached. A later refresh then throws at the runtimeNode
-                    // lookup, unless an earlier line already threw.
+                    // The job root is detached. A later refresh puts it back before reloading.
+                    _detachedJobIndex = RootJobInfoNode.Index;
+                    _detachedJobNode = RootJobInfoNode;
                     RootJobInfoNode.Remove();
                 }
             }
