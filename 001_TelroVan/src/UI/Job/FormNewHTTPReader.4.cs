@@ -394,7 +394,7 @@ namespace TelroVan.UI.Job
             // Order matters: row parameters first, then job placeholders resolved against
             // execOptions, then functions. Functions therefore see text with values already
             // substituted.
-            payload = ZALBEFEN.DataSync.Transformation.TxManager.ReplaceParametersWithValues(this.textBoxPayload.Text, dataRowParams);
+            payload = ZALBEFEN.DataSync.Transformation.TxManager.ReplaceParametersWithValues(payload, dataRowParams);
             payload = ZALBEFEN.DataSync.Targets.BaseTargetSystem.ResolveTargetObjectName(payload, execOptions);
             payload = ZALBEFEN.DataSync.AlravioFunctions.FunctionProcessor.EvalFunctions(payload);
 
