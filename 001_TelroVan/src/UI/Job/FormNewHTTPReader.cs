@@ -244,7 +244,7 @@ namespace TelroVan.UI.Job
             "0 0 1 * * ?",
             "0 0 12 ? * SUN",
             "0 0 12 L * ?",
-            "0 0 12 6L * ?",
+            "0 0 12 ? * 6L",
             };
 
         AgentStatusResult _agentStatus = null;
