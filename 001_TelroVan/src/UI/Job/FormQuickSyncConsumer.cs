@@ -209,7 +209,7 @@ namespace TelroVan.UI.Job
                 MetadataFields = "",
                 QueueNameOverride = this.comboBoxQueueName.Text.ToString(),
                 MessagingGroupName = this.SelectedMessagingReader.UsesGroupId ? this.textBoxMessageGroupName.Text : null,
-                PartitionKeys = this.SelectedMessagingReader.UsesGroupId ? this.textBoxPartitionKeys.Text : null
+                PartitionKeys = this.SelectedMessagingReader.UsesPartitionKeys ? this.textBoxPartitionKeys.Text : null
             };
 
             return rv;
