@@ -238,8 +238,7 @@ namespace ZALBEFEN.DataSync
                     }
                 }
                 token.Register(()=> { _httpClientStatus.CancelPendingRequests(); });
-                // A faulted request skips the body, leaving Status, HttpResponse and Exception all
-                // unset in the result.
+                // A faulted request skips the body and stores its exception in the result.
                 await _httpClientStatus.GetAsync(uri).ContinueWith((a) =>
                 {
                     if (!a.IsFaulted)
@@ -255,6 +254,10 @@ namespace ZALBEFEN.DataSync
                             agentStatus = JsonConvert.DeserializeObject<AgentStatus>(T.Result);
                             result.Status = agentStatus;
                         }
+                    }
+                    else
+                    {
+                        result.Exception = a.Exception.InnerException ?? a.Exception;
                     }
                 }); ;
             }
@@ -867,7 +870,7 @@ namespace ZALBEFEN.DataSync
             {
                 // The time is sent in the round-trip "o" format, which keeps fractional seconds
                 // and the kind of the DateTime.
-                string Path = $"/job/log?guid={guid}&runtime={dateTime.ToString("o")}";
+                string Path = $"/job/log?guid={guid}&runtime={WebUtility.UrlEncode(dateTime.ToString("o"))}";
 
                 HttpResponseMessage response = ThisHttpClient.GetAsync(Path).Result;
                 if (!(response.StatusCode == System.Net.HttpStatusCode.OK))
