@@ -112,6 +112,7 @@ namespace TelroVan {
                   if (_syncStore.ResolveConnectionString(cs.Key).ToLower().Contains(filter.ToLower())) {
                     this.comboBoxConnection.Items.Add(cs);
                     connCount++;
+                    break;
                   }
                 }
               } else {
