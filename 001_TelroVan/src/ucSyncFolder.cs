@@ -174,12 +174,12 @@ namespace TelroVan
                     if(this.comboBoxDriveFolders.Text.Length > 0)
                     {
                         string conn = this._syncStore.ResolveConnectionString(this._connection.ConnectionString);
-                        var driveConn = DriveManager.Get(conn);
+                        var driveConn = conn?.Length > 0 ? DriveManager.Get(conn) : null;
                         // When the container is missing, validation creates it and then reports
                         // valid, so this method can change the remote drive. A failure while
                         // creating it is thrown even when throwError is false.
-                        valid = driveConn.ContainerExists(this.comboBoxDriveFolders.Text);
-                        if(!valid)
+                        valid = driveConn != null && driveConn.ContainerExists(this.comboBoxDriveFolders.Text);
+                        if(!valid && driveConn != null)
                         {
                             driveConn.CreateContainerIfNotExists(this.comboBoxDriveFolders.Text);
                             valid = true;
