@@ -88,7 +88,7 @@ namespace TelroVan
                 this.ExecutionTimeout = value.Options.ExecTimeout ?? 0;
                 this.BatchCount = value.Options.BatchCount??1000;
 
-                // Any exception here is swallowed. A null TargetSystem throws on ToUpper, so no
+                // Any exception here is shown to the user. A null TargetSystem throws on ToUpper, so no
                 // options below are loaded, and fields set before a failure keep their values.
                 try {
                     if (value.TargetSystem.ToUpper() == "HTTP")
@@ -148,7 +148,10 @@ namespace TelroVan
 
                     }
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    System.Windows.Forms.MessageBox.Show(this, ex.Message, "Target options", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
 
             }
             // These lines are outside the try block, so the scripts are applied even when loading
