@@ -263,7 +263,7 @@ namespace TelroVan
             {
                 if (RawMessagePassthrough)
                     return null;
-                return ICurrentTargetDeleteControl.Settings;
+                return ICurrentTargetDeleteControl == null ? null : ICurrentTargetDeleteControl.Settings;
             }
             set
             {
