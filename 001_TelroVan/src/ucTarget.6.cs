@@ -23,8 +23,8 @@ namespace TelroVan
 			var conStr = _syncStore.ResolveConnectionString(_connection.ConnectionString);
 			dynamic config = JsonConvert.DeserializeObject(conStr);
 			// The service name wins over displayName, and both are lowercased to match TargetType.
-			string targetName = config.service?.ToString().ToLower();
-			if (string.IsNullOrEmpty(targetName)) targetName = config.displayName?.ToString().ToLower();
+			string targetName = config?.service?.ToString().ToLower();
+			if (string.IsNullOrEmpty(targetName)) targetName = config?.displayName?.ToString().ToLower();
 
 			var retVal = false;
             if (CurrentTargetUpsertControl != null && (forceReload || config == null || (CurrentTargetUpsertControl as ITargetControl).TargetType != targetName))
