@@ -220,6 +220,11 @@ namespace ZALBEFEN.APISpec
             return jsonData ?? payload;
         }
 
+        private static object NullIfEmpty(object value)
+        {
+            return (value as string) == "" ? null : value;
+        }
+
         private static async Task<dynamic> DownloadSpecificationIfExistsAsync(string uri)
         {
             dynamic jsonData = null;
@@ -276,7 +281,7 @@ namespace ZALBEFEN.APISpec
             {
                 // This getter has no cached short-circuit, so a remote fetch runs on every call
                 // whatever forceReload says.
-                _oauthSettings = DownloadSpecificationIfExists(_uriOAuthSetup) ?? _oauthSettings;
+                _oauthSettings = NullIfEmpty(DownloadSpecificationIfExists(_uriOAuthSetup)) ?? _oauthSettings;
 
                 return _oauthSettings;
             }
@@ -295,7 +300,7 @@ namespace ZALBEFEN.APISpec
             }
             else
             {
-                _httpDataSources = DownloadSpecificationIfExists(_uriHttpDataSources) ?? _httpDataSources;
+                _httpDataSources = NullIfEmpty(DownloadSpecificationIfExists(_uriHttpDataSources)) ?? _httpDataSources;
 
                 return _httpDataSources;
             }
@@ -314,7 +319,7 @@ namespace ZALBEFEN.APISpec
             }
             else
             {
-                _httpConnections = DownloadSpecificationIfExists(_uriHTTPConnectionSetup) ?? _httpConnections;
+                _httpConnections = NullIfEmpty(DownloadSpecificationIfExists(_uriHTTPConnectionSetup)) ?? _httpConnections;
 
                 return _httpConnections;
             }
@@ -333,7 +338,7 @@ namespace ZALBEFEN.APISpec
             }
             else
             {
-                _availableComponents = DownloadSpecificationIfExists(_uriAvailableComponents) ?? _availableComponents;
+                _availableComponents = NullIfEmpty(DownloadSpecificationIfExists(_uriAvailableComponents)) ?? _availableComponents;
 
                 return _availableComponents;
             }
