@@ -35,9 +35,9 @@ namespace ZALBEFEN.APISpec
                 }
                 else
                 {
-                    if (spec.Trim().StartsWith("{"))
+                    if (spec.ToString().Trim().StartsWith("{"))
                     {
-                        json = JsonConvert.DeserializeObject<dynamic>(spec);
+                        json = JsonConvert.DeserializeObject<dynamic>(spec.ToString());
                     }
                     else
                     {
