@@ -432,7 +432,13 @@ namespace ZALBEFEN.APISpec
 
                     // Removing each found token is what moves the loop forward. Every occurrence
                     // of that token is removed, so a repeated name yields one parameter.
+                    string beforeReplace = remainPath;
                     remainPath = remainPath.Replace("{"+pName+"}","");
+                    if (remainPath == beforeReplace)
+                    {
+                        remainPath = remainPath.Remove(remainPath.IndexOf("{"), 1);
+                        continue;
+                    }
                         
                     string pDescrip = "Value for "+pName;
 
