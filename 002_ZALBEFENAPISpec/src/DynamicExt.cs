@@ -21,7 +21,7 @@ namespace ZALBEFEN.APISpec
         }
         public static object FindAPIReferenceIfAny(this JObject openApiSpec, JProperty item)
         {
-            return openApiSpec.FindAPIReferenceIfAny(JObject.Parse($@"{item}"));
+            return openApiSpec.FindAPIReferenceIfAny(JObject.Parse($@"{{{item}}}"));
         }
         public static object FindAPIReferenceIfAny(this JObject openApiSpec, string item)
         {
