@@ -16,7 +16,7 @@ namespace ZALBEFEN.APISpec
             get
             {
                 return (schema != null && schema.type != null && schema.type == "integer" && (schema.format == null || schema.format == "int32"))
-                    || (isArray && schema.items != null && schema.items.type == "integer" && (schema.format == null || schema.format == "int32"));
+                    || (isArray && schema.items != null && schema.items.type == "integer" && (schema.items.format == null || schema.items.format == "int32"));
             }
 
         }
