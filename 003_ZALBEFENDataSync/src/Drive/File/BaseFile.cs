@@ -227,9 +227,9 @@ namespace ZALBEFEN.DataSync.Drive.File
 
             if (schemaTable.Columns.Count > 0)
             {
-                // resultTable is the schema table object itself, so rows added below land in
-                // LastSchemaTable.
-                resultTable = schemaTable;
+                // resultTable is an empty copy of the schema table's structure, so rows added
+                // below do not land in LastSchemaTable.
+                resultTable = schemaTable.Clone();
                 LastSchemaTable = schemaTable;
             }
 
