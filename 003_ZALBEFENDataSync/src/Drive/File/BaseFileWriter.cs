@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using System.Threading;
 
  
@@ -515,7 +516,7 @@ namespace ZALBEFEN.DataSync.Drive.File
 
         /// <summary>
         /// DBNull becomes an empty string, and any other value is lowercased. Every occurrence of
-        /// the exact "{{token}}" text is replaced.
+        /// "{{token}}", with any spaces around the token inside the braces, is replaced.
         /// </summary>
         public static string ReplaceToken(string name, string token, object objValue)
         {
@@ -530,7 +531,7 @@ namespace ZALBEFEN.DataSync.Drive.File
                 transformedValue = objValue.ToString().ToLower();
             }
 
-            name = name.Replace("{{" + token + "}}", transformedValue);
+            name = Regex.Replace(name, @"\{\{\s*" + Regex.Escape(token) + @"\s*\}\}", m => transformedValue);
 
             return name;
         }
