@@ -223,6 +223,7 @@ namespace ZALBEFEN.DataSync.Drive.File.CSV
 
                 int x = 0;
                 // fixed width
+                StringBuilder fixedLine = new StringBuilder();
                 foreach (int i in options.Positions)
                 {
                     x = x + 1;
@@ -237,6 +238,7 @@ namespace ZALBEFEN.DataSync.Drive.File.CSV
                         if (options.FlattenText)
                             d = d.Replace("\r\n", " ");
 
+                        sb = new StringBuilder(d);
                         surroundWithQuote = quotedIdentifier || d.Contains(options.ColumnDelimiters);
                     }
                     else
@@ -250,7 +252,7 @@ namespace ZALBEFEN.DataSync.Drive.File.CSV
 
                     if (i < sb.Length)
                     {
-                        sb.Remove(i, i - (surroundWithQuote ? 1 : 0));
+                        sb.Length = i - (surroundWithQuote ? 1 : 0);
 
                         if (surroundWithQuote)
                             sb.Append("\"");
@@ -259,7 +261,11 @@ namespace ZALBEFEN.DataSync.Drive.File.CSV
                     {
                         sb.Append("".PadRight(i - sb.Length));
                     }
+
+                    fixedLine.Append(sb);
                 }
+
+                sb = fixedLine;
             }
 
             return sb.ToString();
