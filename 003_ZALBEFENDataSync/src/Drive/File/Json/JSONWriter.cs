@@ -77,7 +77,7 @@ namespace ZALBEFEN.DataSync.Drive.File.Json
                     {
                         writer.WriteValue(row[col]);
                     }
-                    catch { }
+                    catch { writer.WriteNull(); }
 
                 }
                 writer.WriteEndObject();
@@ -114,7 +114,7 @@ namespace ZALBEFEN.DataSync.Drive.File.Json
                 {
                     writer.WriteValue(row[col]);
                 }
-                catch { }
+                catch { writer.WriteNull(); }
 
             }
 
