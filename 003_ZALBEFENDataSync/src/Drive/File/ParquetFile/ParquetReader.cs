@@ -140,7 +140,7 @@ namespace ZALBEFEN.DataSync.Drive.File.ParquetFile
             DataTable schemaTable = this.LastSchemaTable == null ? (string.IsNullOrEmpty(DriveOptions.DriveSchemaFile) ? new DataTable() : GetSchema(DriveOptions.DriveSchemaFile)) : this.LastSchemaTable;
             if (schemaTable.Columns.Count > 0)
             {
-                dtOutput = schemaTable;
+                dtOutput = schemaTable.Clone();
                 LastSchemaTable = schemaTable;
             }
 
@@ -269,6 +269,7 @@ namespace ZALBEFEN.DataSync.Drive.File.ParquetFile
                                         {
                                             initCols = false;
                                             readAgain = true;
+                                            dataTable = null;
                                             break;
                                         }
                                     }
@@ -283,9 +284,10 @@ namespace ZALBEFEN.DataSync.Drive.File.ParquetFile
                                         }
                                         else throw;
                                     }
-                                    // A fresh clone is made for each row group, so the returned
-                                    // table holds the rows of the last group read.
-                                    dataTable = seriesSchema.Clone();
+                                    // The table is created for the first row group, and later
+                                    // groups append their rows to it.
+                                    if (dataTable == null) dataTable = seriesSchema.Clone();
+                                    var firstRow = dataTable.Rows.Count;
                                     if (!readSchema)
                                     {
                                         // Values are filled column by column. Column 0 creates the
@@ -317,7 +319,7 @@ namespace ZALBEFEN.DataSync.Drive.File.ParquetFile
                                                 }
                                                 else
                                                 {
-                                                    row = dataTable.Rows[rowIdx];
+                                                    row = dataTable.Rows[firstRow + rowIdx];
                                                 }
 
                                                 try
