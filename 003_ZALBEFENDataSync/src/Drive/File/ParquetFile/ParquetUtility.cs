@@ -177,7 +177,6 @@ namespace ZALBEFEN.DataSync.Drive.File.ParquetFile
         /// <summary>
         /// "string" uses Cast, which throws on non-string elements. Every other case uses OfType,
         /// which drops nulls and mismatches, so the array can be shorter than the list.
-        /// "signedbyte" and "unsignedbyte" fall to the default case.
         /// </summary>
         public static object ConverTypeString(IList lst, string type)
         {
@@ -208,7 +207,19 @@ namespace ZALBEFEN.DataSync.Drive.File.ParquetFile
                 case "boolean":
                     return lst.OfType<bool>().ToArray();
                 case "byte":
+                case "unsignedbyte":
                     return lst.OfType<byte>().ToArray();
+                case "sbyte":
+                case "signedbyte":
+                    return lst.OfType<sbyte>().ToArray();
+                case "uint16":
+                    return lst.OfType<UInt16>().ToArray();
+                case "uint32":
+                    return lst.OfType<UInt32>().ToArray();
+                case "uint64":
+                    return lst.OfType<UInt64>().ToArray();
+                case "char":
+                    return lst.OfType<char>().ToArray();
                 case "bytearray":
                 case "byte[]":
                     return lst.OfType<byte[]>().ToArray();
