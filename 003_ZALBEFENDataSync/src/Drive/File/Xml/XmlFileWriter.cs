@@ -56,10 +56,11 @@ namespace ZALBEFEN.DataSync.Drive.File.Xml
 
             DataSet dataSet = new DataSet();
             dataSet.DataSetName = sxmlRoot;
-            // The caller's table is renamed and attached to a new DataSet. A DataTable can belong
-            // to one DataSet only, so Add throws if it already belongs to another.
-            table.TableName = sxmlElem;
-            dataSet.Tables.Add(table);
+            // A copy of the caller's table is renamed and attached to a new DataSet, since a
+            // DataTable can belong to one DataSet only.
+            DataTable tableCopy = table.Copy();
+            tableCopy.TableName = sxmlElem;
+            dataSet.Tables.Add(tableCopy);
             // IgnoreSchema writes data only: one root element named sxmlRoot with one sxmlElem
             // element per row.
             dataSet.WriteXml(writer, XmlWriteMode.IgnoreSchema);
