@@ -68,8 +68,8 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
 
 		/// <summary>
 		/// New objects are built on every read, so AutoDetectOptions can set HasHeaderRow on one
-		/// without touching later calls. Order matters: the first separator that reads without
-		/// error wins, with tab first and space last.
+		/// without touching later calls. Order matters: the first separator that occurs in the
+		/// content and reads without error wins, with tab first and space last.
 		/// </summary>
 		public static CSVOptions[] DefaultOptionsToTry
 		{
@@ -98,6 +98,8 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
 			List<CSVOptions> optionsToTry = new List<CSVOptions>();
 
 			optionsToTry.AddRange(DefaultOptionsToTry);
+
+			CSVOptions fallback = null;
 
 			foreach (CSVOptions options in optionsToTry)
 			{
@@ -157,12 +159,18 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
 
 					options.HasHeaderRow = hasHeaders;
 
+					if (maxFields == 0)
+					{
+						fallback = fallback ?? options;
+						continue;
+					}
+
 					return options;
 				}
 				catch { }
 			}
 
-			return null;
+			return fallback;
 		}
 
 
@@ -399,8 +407,8 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
 
 					foreach (string[] line in lines)
 					{
-						string datum = line[ndx];
-						if (datum.StartsWith("\"") && datum.EndsWith("\"")) datum = datum.Substring(1, datum.Length - 2);
+						string datum = ndx < line.Length ? line[ndx] : null;
+						if (datum != null && datum.StartsWith("\"") && datum.EndsWith("\"")) datum = datum.Substring(1, datum.Length - 2);
 
 						if (datum == null)
 						{
