@@ -146,7 +146,7 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
                     dataType = typeof(bool);
                     break;
                 case JTokenType.Float:
-                    dataType = typeof(float);
+                    dataType = typeof(double);
                     break;
                 case JTokenType.Integer:
                     dataType = typeof(int);
@@ -347,7 +347,7 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
                             {
                                 // is there is already a column -- update the data type if we can.
                                 var matchingCol = collist.First(p => p.columnName.ToLower() == newcol.columnName.ToLower());
-                                if (matchingCol.DataType != newcol.DataType)
+                                if (matchingCol.DataType != newcol.DataType && newcol.DataType != typeof(object))
                                 {
                                     // Reconciles a column seen with different types across rows.
                                     // Object (only nulls so far) takes the new type. Int32 widens
@@ -371,7 +371,8 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
                                             break;
                                         case "float":
                                         case "single":
-                                        case "bool":
+                                        case "double":
+                                        case "boolean":
                                         case "guid":
                                         case "datetime":
                                             matchingCol.DataType = typeof(string);
@@ -431,13 +432,15 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
                         var line = int.Parse(lineStr);
                         var pos = int.Parse(posStr);
                         StringBuilder sbNewJson = new StringBuilder();
-                        // Lines are split on '\r' and rejoined with '\r'. The leading '\n' of a
-                        // CRLF line is removed by the Trim below.
-                        var arrRows = mJson.Split('\r');
+                        // Lines are split on '\r' (or on '\n' when there is no '\r') and rejoined
+                        // with the same character. The leading '\n' of a CRLF line is removed by
+                        // the Trim below.
+                        char sep = mJson.IndexOf('\r') >= 0 ? '\r' : '\n';
+                        var arrRows = mJson.Split(sep);
                         if (line > 1)
                         {
-                            sbNewJson.Append(String.Join("\r", arrRows.Take(line - 1).ToArray()));
-                            sbNewJson.Append('\r');
+                            sbNewJson.Append(String.Join(sep.ToString(), arrRows.Take(line - 1).ToArray()));
+                            sbNewJson.Append(sep);
                         }
                         // The line is trimmed first, so pos counts from its first non-blank
                         // character. The character at index pos-1 becomes a space and the one at
@@ -445,8 +448,8 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
                         sbNewJson.Append(arrRows[line - 1].Trim().Substring(0, pos - 1) + " " + arrRows[line - 1].Trim().Substring(pos, 1).ToLower() + arrRows[line - 1].Trim().Substring(pos + 1));
                         if (arrRows.Length > line)
                         {
-                            sbNewJson.Append('\r');
-                            sbNewJson.Append(String.Join("\r", arrRows.Skip(line).ToArray()));
+                            sbNewJson.Append(sep);
+                            sbNewJson.Append(String.Join(sep.ToString(), arrRows.Skip(line).ToArray()));
                         }
                         // Stops when an edit leaves the text unchanged.
                         if (String.Compare(mJson, sbNewJson.ToString()) == 0)
@@ -650,7 +653,7 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
             // gets an empty table, or the schema with no rows.
             try
             {
-                result = this.BuildDataTableSchema(content, rootPath, msgContentColumn);
+                result = this.BuildDataTableSchema(content, rootPath, msgContentColumn, schemaDef);
                 arrResult = (JArray)this.GetObjectsForDocument(content, rootPath);
             }
             catch
@@ -691,6 +694,7 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
 
                 foreach (var col in cols)
                 {
+                    if (!result.Columns.Contains(col.columnName)) continue;
                     // A column matches a token by exact full path, or by a path that ends in "."
                     // plus the column name.
                     JToken jModel = ienu.FirstOrDefault(p => p.Path == col.fullPath || p.Path.EndsWith("." + col.columnName));
