@@ -135,10 +135,11 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
                                 xn.Attributes.Append(x);
                             }
 
-                            foreach (XmlAttribute attr in child.Attributes)
-                            {
-                                xn.Attributes.Append((XmlAttribute)attr.Clone());
-                            }
+                            if (child.Attributes != null)
+                                foreach (XmlAttribute attr in child.Attributes)
+                                {
+                                    xn.Attributes.Append((XmlAttribute)attr.Clone());
+                                }
                         }
 
                         // Children are removed only after the loop so that ChildNodes is not
@@ -169,6 +170,8 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
                     content = "<root>" + content + "</root>";
                     xmlDoc.LoadXml(content);
                 }
+                else if ((rootPath ?? "").Length == 0)
+                    throw;
             }
             if ((rootPath ?? "").Length == 0) rootPath = "/" + xmlDoc.DocumentElement.Name;
             XmlNodeList root = xmlDoc.SelectNodes(rootPath);
@@ -197,13 +200,15 @@ namespace ZALBEFEN.DataSync.Dynamic.MessageParser
             catch (XmlException xe)
             {
                 // Several top-level elements are wrapped in a synthetic <root> and loaded again.
-                // This is detected only by the exception message text, and any other XmlException
-                // leaves the document empty.
+                // This is detected only by the exception message text. Any other XmlException is
+                // rethrown when no root path is given, and otherwise leaves the document empty.
                 if (xe.Message.ToLower().Contains("multiple root"))
                 {
                     content = "<root>" + content + "</root>";
                     xmlDoc.LoadXml(content);
                 }
+                else if ((rootPath ?? "").Length == 0)
+                    throw;
             }
             // By default the document element itself is the single row.
             if ((rootPath ?? "").Length == 0) rootPath = "/" + xmlDoc.DocumentElement.Name;
