@@ -131,7 +131,7 @@ namespace ZALBEFEN.DataSync.Http
                     // With a response node set, only that top-level property of the JSON reply
                     // becomes the Secret. If the property is missing, the Secret is left
                     // unchanged.
-                    if (HTTPResponseAuth.ResponseNode != null && !string.IsNullOrEmpty(HTTPResponseAuth.ResponseNode))
+                    if (HTTPResponseAuth?.ResponseNode != null && !string.IsNullOrEmpty(HTTPResponseAuth.ResponseNode))
                     {
                         JObject roottok = JObject.Parse(json);
                         string theToken = roottok[HTTPResponseAuth.ResponseNode]?.ToString();
