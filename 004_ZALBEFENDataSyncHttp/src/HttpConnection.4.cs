@@ -128,7 +128,7 @@ namespace ZALBEFEN.DataSync.Http
                             if (cmp.Contains("="))
                             {
                                 string field = cmp.Split(new char[] { '=' })[0];
-                                string value = (cmp.Contains("=") ? cmp.Split(new char[] { '=' })[1] : "");
+                                string value = (cmp.Contains("=") ? cmp.Split(new char[] { '=' }, 2)[1] : "");
                                 value = System.Net.WebUtility.UrlEncode(value);
                                 cPayload += (cPayload.Length > 0 ? "&" : "") + field + "=" + value;
                             }
