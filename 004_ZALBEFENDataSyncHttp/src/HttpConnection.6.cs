@@ -55,7 +55,7 @@ namespace ZALBEFEN.DataSync.Http
                     try {
                         // Each setting is read in its own try so one failing read does not skip
                         // the others.
-                        tokenMethod = tb.token_behavior.method;
+                        tokenMethod = tb.token_behavior.method ?? tokenMethod;
                     }
                     catch { }
                     try {
@@ -63,7 +63,7 @@ namespace ZALBEFEN.DataSync.Http
                     }
                     catch { }
                     try {
-                        grant_type = tb.token_behavior.grant_type;
+                        grant_type = tb.token_behavior.grant_type ?? grant_type;
                     }
                     catch { }
                 }
