@@ -27,11 +27,11 @@ namespace ZALBEFEN.DataSync.Http {
             headers.Add(new KeyValuePair<string, string>("User-Agent", "DataZen"));
 
             string data = "grant_type=refresh_token";
-            data += "&refresh_token=" + settings.RefreshToken;
-            data += "&client_id=" + settings.Client_Value;
+            data += "&refresh_token=" + Uri.EscapeDataString(settings.RefreshToken);
+            data += "&client_id=" + Uri.EscapeDataString(settings.Client_Value ?? "");
 
             if (!string.IsNullOrEmpty(settings.ClientSecret))
-                data += "&client_secret=" + settings.ClientSecret;
+                data += "&client_secret=" + Uri.EscapeDataString(settings.ClientSecret);
 
             #region Get Config Parameters for Bearer Token Request (if exists)
             string u = (string)settings.OAuthTokenURL;
