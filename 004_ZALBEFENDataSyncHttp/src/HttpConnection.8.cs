@@ -29,7 +29,7 @@ namespace ZALBEFEN.DataSync.Http
                 if (p.Contains("="))
                 {
                     string param = p.Split('=')[0];
-                    string value = p.Contains("=") ? p.Split('=')[1] : "";
+                    string value = p.Contains("=") ? p.Substring(p.IndexOf('=') + 1) : "";
                     value = System.Net.WebUtility.UrlEncode(value);
                     ret += (ret.Length > 0 ? "&" : "") + param + "=" + value;
                 }
@@ -213,10 +213,10 @@ namespace ZALBEFEN.DataSync.Http
                                         }
                                         break;
                                     case "Content-Type":
-                                        // This constructor takes a bare media type only. A value
-                                        // with parameters such as "; charset=utf-8" throws and the
-                                        // header is skipped.
-                                        content.Headers.ContentType = new MediaTypeHeaderValue(h.Value);
+                                        // Parameters such as "; charset=utf-8" are accepted. A
+                                        // value that does not parse throws and the header is
+                                        // skipped.
+                                        content.Headers.ContentType = MediaTypeHeaderValue.Parse(h.Value);
                                         break;
                                     case "Content-Length":
                                         content.Headers.ContentLength = long.Parse(h.Value);
