@@ -99,10 +99,10 @@ namespace ZALBEFEN.DataSync.Http
                     if (qs_datum.IndexOf('=') == 0) throw new Exception("Encoding logic failed: invalid parameter identified in query string '" + qs_datum + "'");
 
                     String param = qs_datum.Split('=')[0];
-                    // The value is everything after the first "=", joined back without the "="
+                    // The value is everything after the first "=", joined back with its own "="
                     // signs.
-                    String param_val = String.Join("", qs_datum.Split('=').Skip(1));
-                    String param_val_enc = Uri.EscapeDataString(param_val);
+                    String param_val = String.Join("=", qs_datum.Split('=').Skip(1));
+                    String param_val_enc = Uri.EscapeDataString(Uri.UnescapeDataString(param_val));
                     encodedURI = encodedURI + (encodedURI.Contains("?") ? "&" : "?") + param + "=" + param_val_enc;
                 }
             }
@@ -264,7 +264,7 @@ namespace ZALBEFEN.DataSync.Http
                     {
                         // The KB limit is charged with the UTF-8 size of the body, e.g. a
                         // 3072-byte body counts as 3 KB.
-                        double bytes = body is string ? Encoding.UTF8.GetBytes(body).Length : ((byte[])body).Length;
+                        double bytes = body == null ? 0 : body is string ? Encoding.UTF8.GetBytes(body).Length : ((byte[])body).Length;
                         if (_connection.ThrottlingEngineCallsLimit != null) _connection.ThrottlingEngineCallsLimit.Increment(Token);
                         if (_connection.ThrottlingEngineKBLimit != null) _connection.ThrottlingEngineKBLimit.Increment(bytes / 1024, Token);
                     }
@@ -286,7 +286,7 @@ namespace ZALBEFEN.DataSync.Http
                                 // to be parsed.
                                 if (!String.IsNullOrEmpty(contentType) && (content.Headers.ContentType == null || !content.Headers.ContentType.ToString().ToLower().Contains("boundary=")))
 
-                                    content.Headers.ContentType = new MediaTypeHeaderValue(contentType);
+                                    content.Headers.ContentType = MediaTypeHeaderValue.Parse(contentType);
 
                                 using (HttpResponseMessage response = threadSafeHttpClient.PostAsync(uri, content, this.Token).Result)
                                 {
@@ -359,7 +359,7 @@ namespace ZALBEFEN.DataSync.Http
 
                                 if (!String.IsNullOrEmpty(contentType) && (content.Headers.ContentType == null || !content.Headers.ContentType.ToString().ToLower().Contains("boundary=")))
 
-                                    content.Headers.ContentType = new MediaTypeHeaderValue(contentType);
+                                    content.Headers.ContentType = MediaTypeHeaderValue.Parse(contentType);
 
                                 HttpRequestMessage request = new HttpRequestMessage(new HttpMethod(method.ToUpper()), uri) { Content = content };
                                 using (HttpResponseMessage response = threadSafeHttpClient.SendAsync(request, this.Token).Result)
