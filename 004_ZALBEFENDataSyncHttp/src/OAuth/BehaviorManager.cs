@@ -1,5 +1,6 @@
 using ZALBEFEN.Utilities.Data;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 
@@ -50,7 +51,12 @@ namespace ZALBEFEN.DataSync.Http.OAuth
             if (behaviorData.headers != null)
             {
                 if (behaviorData.headers is List<KeyValuePair<string, string>>) behavior.headers = behaviorData.headers;
-                else if (behaviorData.headers is string && ((string)behaviorData.headers).Length > 0)
+                else if (behaviorData.headers is JArray)
+                {
+                    try { behavior.headers = ((JArray)behaviorData.headers).ToObject<List<KeyValuePair<string, string>>>(); }
+                    catch { }
+                }
+                else if ((behaviorData.headers is string || behaviorData.headers is JValue) && ((string)behaviorData.headers).Length > 0)
                 {
                     if (behaviorData.headers.ToString().Contains("key") && behaviorData.headers.ToString().Contains("value"))
                     {
