@@ -38,7 +38,7 @@ namespace ZALBEFEN.DataSync.Http.OAuth
             // Anonymous types are internal, so dynamic member access from another assembly would
             // fail; a JSON round trip turns the config into a JObject, whose missing members read
             // as null.
-            if (((Type)settings.OAuthConfig.GetType()).IsAnonymousType())
+            if (settings.OAuthConfig != null && ((Type)settings.OAuthConfig.GetType()).IsAnonymousType())
             {
                 string jsonString = JsonConvert.SerializeObject(settings.OAuthConfig);
                 oauthConfig = JsonConvert.DeserializeObject<JObject>(jsonString);
