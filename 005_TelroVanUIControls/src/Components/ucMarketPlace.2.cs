@@ -26,6 +26,7 @@ namespace TelroVan.UI.Controls.Components
             {
                 // Cleared first so a repeated refresh does not show each component twice.
                 this.panelComponents.Controls.Clear();
+                panelLoading.Visible = false;
                 ClearInfoPanel(forceReload);
                 var components = APISpec.AllComponents.Get(APISpec.AllComponents.DocumentType.FULL, forceReload, false);
                 // Components are added in descending key order, and each Top-docked control lands
@@ -99,6 +100,8 @@ namespace TelroVan.UI.Controls.Components
             }
             catch (Exception ex)
             {
+                labelLoading.Text = ex.Message;
+                panelLoading.Visible = true;
             }
         }
     }

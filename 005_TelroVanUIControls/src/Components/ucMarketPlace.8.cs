@@ -75,7 +75,7 @@ namespace TelroVan.UI.Controls.Components
 
                     RefreshList(false);
 
-                    panelLoading.Visible = false; panelQuickSetup.Visible = false;
+                    panelQuickSetup.Visible = false;
                 }
             }
             catch { }
