@@ -179,7 +179,7 @@ namespace TelroVan.UI.Controls.Components
                 {
                     // If the list already holds an item matching the key, its value is
                     // overwritten; otherwise a new row is added.
-                    var li = listViewHeaders.FindItemWithText(key);
+                    var li = listViewHeaders.Items.Cast<ListViewItem>().FirstOrDefault(i => string.Equals(i.Text, key, StringComparison.OrdinalIgnoreCase));
                     if (li != null)
                     {
                         li.SubItems[1].Text = val;
