@@ -109,9 +109,8 @@ namespace TelroVan.UI.Controls.Components
 
                     RefreshList(false);
 
-                    // The loading and quick-setup panels are hidden only after the list refresh
-                    // returns without throwing.
-                    panelLoading.Visible = false;
+                    // RefreshList hides the loading panel, or shows its error there; the
+                    // quick-setup panel is hidden after the list refresh.
                     panelQuickSetup.Visible = false;
 
                     Enabled = true;
@@ -122,8 +121,10 @@ namespace TelroVan.UI.Controls.Components
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Enabled = true;
+                labelLoading.Text = ex.Message;
                 _loaded = true;
             }
         }
