@@ -189,9 +189,9 @@ namespace TelroVan.UI.Controls.Job.Source
             private void _owner_CellStateChanged(object sender, DataGridViewCellStateChangedEventArgs e)
             {
                 Debug.WriteLine("_owner_CellStateChanged: " + e.Cell.RowIndex.ToString());
-                // Every cell instance receives this event. The test compares the changed cell with
-                // the grid's current cell, not with this instance.
-                if (e.Cell.ColumnIndex == _owner.CurrentCell.ColumnIndex && e.Cell.RowIndex == _owner.CurrentCell.RowIndex)
+                // Every cell instance receives this event. The test acts only when the changed cell
+                // is this instance and is also the grid's current cell.
+                if (e.Cell == this && _owner.CurrentCell == this)
                     CurrentControl.Focus();
             }
 
@@ -412,7 +412,7 @@ namespace TelroVan.UI.Controls.Job.Source
 
                         // With no value, a required boolean shows unchecked and an optional one
                         // shows indeterminate.
-                        if (value == null && DZ_IsRequired) _checkBox.CheckState = CheckState.Unchecked;
+                        if (value == null && DZ_IsRequired) { _checkBox.CheckState = CheckState.Unchecked; SetValue(rowIndex, false); }
                         else if (value == null && !DZ_IsRequired) _checkBox.CheckState = CheckState.Indeterminate;
                         else
                         {
@@ -552,7 +552,7 @@ namespace TelroVan.UI.Controls.Job.Source
                         }
                         ctrl.Show();
 
-                        ctrl.Enabled = !DZ_IsRequired || (DZ_IsRequired && _checkBox.Checked);
+                        ctrl.Enabled = DZ_IsRequired || !showCheckWhenNotRequired || _checkBox.Checked;
                     }
                     else
                     {
@@ -619,7 +619,8 @@ namespace TelroVan.UI.Controls.Job.Source
             }
 
             /// <summary>
-            /// This is false for all non-date types and for optional dates. The validators use it,
+            /// This is false for all non-date types and for required dates; for optional dates it
+            /// follows the shared check box. The validators use it,
             /// together with DZ_IsRequired, to decide whether a date row is checked at all.
             /// </summary>
             public bool DZ_IsChecked
@@ -627,10 +628,10 @@ namespace TelroVan.UI.Controls.Job.Source
                 get
                 {
                     bool res = false;
-                    if (DZ_IsRequired && (DZ_DataType == "date" || DZ_DataType == "datetime"))
+                    if (!DZ_IsRequired && (DZ_DataType == "date" || DZ_DataType == "datetime"))
                     {
                         DateTimePicker dt = DZ_DataType == "date" ? _date : _dateTime;
-                        res = dt.Checked;
+                        res = _checkBox.Checked;
                     }
                     return res;
                 }
@@ -853,8 +854,8 @@ namespace TelroVan.UI.Controls.Job.Source
                             else
                             if (s.type == "datetime" || s.type == "date")
                             {
-                                // Optional date rows are skipped entirely, because DZ_IsChecked is
-                                // false for them.
+                                // Optional date rows are skipped unless their check box is ticked,
+                                // which DZ_IsChecked reports.
                                 if (((HTTPParameterValueCell)dataGridViewResult[firstColIndex, rowIndex]).DZ_IsRequired || ((HTTPParameterValueCell)dataGridViewResult[firstColIndex, rowIndex]).DZ_IsChecked)
                                 {
                                     if (dataGridViewResult[firstColIndex, rowIndex].Value?.ToString().Trim().Length > 0)
