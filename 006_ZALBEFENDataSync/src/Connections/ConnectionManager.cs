@@ -41,6 +41,7 @@ namespace ZALBEFEN.DataSync.Connections
                             {
                                 try
                                 {
+                                    onTokenChange?.Invoke(key2, token?.Token);
                                     onTokenChange2?.Invoke(key2, token);
                                 }
                                 catch { }
