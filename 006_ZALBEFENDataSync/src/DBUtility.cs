@@ -358,6 +358,7 @@ IF(EXISTS(SELECT 1 FROM SYS.Columns WHERE object_id = OBJECT_ID('{0}')
             }
             finally
             {
+                dbconn?.Dispose();
                 dbconn = null;
             }
             return res;
@@ -468,7 +469,7 @@ IF(EXISTS(SELECT 1 FROM SYS.Columns WHERE object_id = OBJECT_ID('{0}')
             thd.Start();
 
             // Wainting until the thread has finalized with his work
-            while (thd.ThreadState == ThreadState.Running)
+            while (thd.IsAlive || thd.ThreadState == ThreadState.Unstarted)
             {
                 Task.Delay(100).Wait();
                 if (token.IsCancellationRequested)
@@ -670,7 +671,7 @@ IF(EXISTS(SELECT 1 FROM SYS.Columns WHERE object_id = OBJECT_ID('{0}')
                 Thread.Sleep(1);
 
                 while ((thread.ThreadState == ThreadState.Unstarted
-                    || thread.ThreadState == ThreadState.Running))
+                    || thread.IsAlive))
                 {
                     if (sleepCount < 100)
                         sleepCount += 5;
