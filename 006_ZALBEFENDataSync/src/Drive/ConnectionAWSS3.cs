@@ -415,7 +415,7 @@ namespace ZALBEFEN.DataSync.Drive
                             {
                                 // The comparison is strict, so an object changed exactly at the
                                 // pointer time is not returned again.
-                                if (string.IsNullOrEmpty(lastTsPointer) || obj.LastModified>dtLastTsPointer.ToUniversalTime() )
+                                if (string.IsNullOrEmpty(lastTsPointer) || obj.LastModified.ToUniversalTime()>dtLastTsPointer.ToUniversalTime() )
                                 {
 
                                     lFiles.Add(new GenericFile()
