@@ -166,7 +166,7 @@ namespace ZALBEFEN.DataSync.AlravioFunctions
                         if (!(FUNC.Parameters.Length == 1)) throw new Exception("Invalid parameters for function " + FUNC.FunctionName);
                         if (FUNC.Parameters[0].ToLower() != "null")
                         {
-                            wipData = String.Format(FUNC.ParametersNoQuotes[0], "X2", CultureInfo.CurrentCulture);
+                            wipData = System.Text.Encoding.UTF8.GetString(HexToBytes(FUNC.ParametersNoQuotes[0]));
                         }
 
                         matchMgr.Apply(wipData, false);
@@ -688,7 +688,7 @@ namespace ZALBEFEN.DataSync.AlravioFunctions
                             var json = JsonConvert.DeserializeObject(rawData);
 
                             IDictionary<String, Object> jsonObj = null;
-                            if (jsonSettings.NullValueHandling == NullValueHandling.Ignore)
+                            if (jsonSettings.NullValueHandling == NullValueHandling.Ignore && json is JObject)
                             {
                                 jsonObj = new ExpandoObject();
                                 foreach (var prop in ((JObject)json).Properties())
@@ -940,5 +940,12 @@ namespace ZALBEFEN.DataSync.AlravioFunctions
             return matchMgr.WIPData;
         }
         static Random _random = new Random();
+
+        private static byte[] HexToBytes(string hex)
+        {
+            var bytes = new byte[hex.Length / 2];
+            for (int i = 0; i < bytes.Length; i++) bytes[i] = System.Convert.ToByte(hex.Substring(i * 2, 2), 16);
+            return bytes;
+        }
     }
 }
