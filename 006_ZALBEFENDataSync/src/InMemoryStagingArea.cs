@@ -359,9 +359,8 @@ namespace ZALBEFEN.DataSync
             //processResult - for streaming CDC must handle this here otherwise just handle in the ApplyChanges operation after its all read.
             try
             {
-                // Any exception from here on, including a rethrown CDC failure, is swallowed
-                // below. The caller still gets the key, and a CDC failure shows only as
-                // ErrorMessage on the store.
+                // Any exception from here on, including a rethrown CDC failure, is passed on to
+                // the caller. A CDC failure is also recorded as ErrorMessage on the store.
                 if (isDeleted) OnDeletedDataReady?.Invoke(key,table2.Rows.Count,null);
                 else
                 {
@@ -388,7 +387,7 @@ namespace ZALBEFEN.DataSync
 
                 }
             }
-            catch { }
+            catch { throw; }
             
             return key;
 
