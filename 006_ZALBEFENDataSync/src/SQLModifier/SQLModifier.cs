@@ -244,8 +244,10 @@ namespace ZALBEFEN.DataSync.SQLModifier
 			// Rows are numbered over the upsert columns after the timestamp filter, so numbers
 			// count only rows newer than the pointer and paging needs those columns to give a
 			// repeatable order.
-			this.SQLTemplateHeuristic = "SELECT TOP {{_TOPN_}} {{_*_}} FROM (\r\nSELECT *, ROW_NUMBER() OVER (ORDER BY {{_UPSERTCOLS_}}) AS {{_ROWNUMCOL_}} FROM (\r\n{{_SQL_}}\r\n) X {{_TSWHERE_}} ) Y {{_TOPNWHERE_}}";
-			this.SQLTemplateTSFilter = "SELECT {{_*_}} FROM ({{_SQL_}}) X {{_TSWHERE_}} ";
+			// A source ORDER BY is only allowed inside a derived table together with OFFSET.
+			string sqlBlock = string.IsNullOrEmpty(_orderPart) ? "{{_SQL_}}" : "{{_SQL_}} OFFSET 0 ROWS";
+			this.SQLTemplateHeuristic = "SELECT TOP {{_TOPN_}} {{_*_}} FROM (\r\nSELECT *, ROW_NUMBER() OVER (ORDER BY {{_UPSERTCOLS_}}) AS {{_ROWNUMCOL_}} FROM (\r\n" + sqlBlock + "\r\n) X {{_TSWHERE_}} ) Y {{_TOPNWHERE_}} ORDER BY {{_ROWNUMCOL_}}";
+			this.SQLTemplateTSFilter = "SELECT {{_*_}} FROM (" + sqlBlock + ") X {{_TSWHERE_}} ";
 		}
 
 		//T-SQL implementation
