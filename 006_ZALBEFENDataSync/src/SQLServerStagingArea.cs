@@ -135,7 +135,7 @@ namespace ZALBEFEN.DataSync
                     scsb.InitialCatalog = defaultDB;
                 DefaultDB = scsb.InitialCatalog;
                 DefaultDB = defaultDB;
-                scsb.InitialCatalog = defaultDB;
+                scsb.InitialCatalog = defaultDB ?? string.Empty;
                 this.StageConnectionString = scsb.ConnectionString;
                 stageConnectionString = scsb.ToString();
             }
