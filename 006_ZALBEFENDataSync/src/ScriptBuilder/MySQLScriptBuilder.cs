@@ -134,6 +134,11 @@ INSERT INTO $object_name$
                         fields_update += $"  {OBJECT_MARK_LEFT}{col.ColumnName}{OBJECT_MARK_RIGHT} = {GetTypeMappingForEngineLeft(col, SourceSystemType.MySQL)}{(needs_name_quotes ? FIELD_QUOTE : "")}{{{{{col.ColumnName}}}}}{(needs_name_quotes ? FIELD_QUOTE : "")}{GetTypeMappingForEngineRight(col, SourceSystemType.MySQL)}";
                     }
                 }
+                if (fields_update.Length == 0)
+                {
+                    string keyCol = $"{OBJECT_MARK_LEFT}{_columns[0].ColumnName}{OBJECT_MARK_RIGHT}";
+                    fields_update = $"  {keyCol} = {keyCol}";
+                }
             }
 
             // Names and placeholders are both taken from _columns in the same order, so values
@@ -256,7 +261,7 @@ INSERT INTO $object_name$
 
                             break;
                     case "byte":
-                        ddltype = "tinyint";
+                        ddltype = "tinyint unsigned";
                         break;
                     case "short":
                     case "int16":
@@ -272,7 +277,7 @@ INSERT INTO $object_name$
                         break;
                     case "uniqueidentifier":
                     case "guid":
-                        ddltype = "uniqueidentifier";
+                        ddltype = "char(36)";
                         break;
                     case "datetime":
                         ddltype = "datetime";
@@ -326,8 +331,10 @@ INSERT INTO $object_name$
                         ddltype = "float(4)";
                         break;
                     case "datetimeoffset":
-                    case "timespan":
                         ddltype = "timestamp";
+                        break;
+                    case "timespan":
+                        ddltype = "time";
                         break;
                     case "char":
                         if (col.ColumnSize > 0)                       
