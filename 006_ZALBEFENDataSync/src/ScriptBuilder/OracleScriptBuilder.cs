@@ -182,7 +182,7 @@ ORDER BY TABLE_NAME;";
                         break;
                     case "uniqueidentifier":
                     case "guid":
-                        type = "NVARCHAR2(16)";
+                        type = "NVARCHAR2(36)";
                         break;
                     case "datetime":
                         type = "DATE";
