@@ -149,6 +149,8 @@ IF EXISTS (SELECT 1 FROM sys.tables WHERE name = @tableName AND schema_id = SCHE
                             (hasQuotes ? FIELD_QUOTE : "") + "{{" + col.ColumnName + "}}" + (hasQuotes ? FIELD_QUOTE : "");
                     }
                 }
+                if (fields_update.Length == 0)
+                    sql = "IF (NOT EXISTS(SELECT * FROM $object_name$ WHERE $key_clause$))" + SQL_INSERT_TEMPLATE;
             }
             foreach (SourceColumn col in _columns)
             {
