@@ -273,7 +273,7 @@ ORDER BY    TableName;";
                         break;
                     case "uniqueidentifier":
                     case "guid":
-                        dataType = "VARCHAR(16)";
+                        dataType = "VARCHAR(36)";
                         break;
                     case "datetime":
                         dataType = "TIMESTAMP";
