@@ -157,6 +157,16 @@ namespace ZALBEFEN.DataSync
                         if (Convert.ToInt64(ret) < Convert.ToInt64(row[columnToHandle]))
                             ret = row[columnToHandle];
                     }
+                    else if (type == "decimal" || type == "byte" || type == "sbyte" || type == "uint16" || type == "uint32" || type == "uint64")
+                    {
+                        if (Convert.ToDecimal(ret) < Convert.ToDecimal(row[columnToHandle]))
+                            ret = row[columnToHandle];
+                    }
+                    else if (type == "double" || type == "single")
+                    {
+                        if (Convert.ToDouble(ret) < Convert.ToDouble(row[columnToHandle]))
+                            ret = row[columnToHandle];
+                    }
                     else
                     {
                         // Types outside the listed ones compare as text, so "10" sorts before "9".
