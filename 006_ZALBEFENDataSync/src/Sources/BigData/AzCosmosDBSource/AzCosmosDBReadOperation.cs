@@ -108,7 +108,7 @@ namespace ZALBEFEN.DataSync.Sources.BigData.AzCosmosDBSource
             {
                 while (resultSetIterator.HasMoreResults)
                 {
-                    ResponseMessage querynamicResult = resultSetIterator.ReadNextAsync().Result;
+                    ResponseMessage querynamicResult = resultSetIterator.ReadNextAsync(cts1.Token).Result;
 
                     if (querynamicResult.IsSuccessStatusCode)
                     {
@@ -136,9 +136,9 @@ namespace ZALBEFEN.DataSync.Sources.BigData.AzCosmosDBSource
                             }
                         }
 
-                        if (count > 0 && totalReadCount == count)
+                        if (count > 0 && totalReadCount > 0)
                         {
-                            //we read max count
+                            //one whole page of at most count items read, so the continuation token stays exact
                             break;
                         }
                         else if (previewData)
