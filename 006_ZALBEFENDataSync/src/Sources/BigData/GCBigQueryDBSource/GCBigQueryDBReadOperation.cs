@@ -160,7 +160,7 @@ namespace ZALBEFEN.DataSync.Sources.BigData.GCBigQueryDBSource
                         case "FLOAT":
                         case "FLOAT64":
                             {
-                                col.DataType = typeof(float);
+                                col.DataType = typeof(double);
                                 break;
                             }
                         case "INTERVAL":
@@ -260,6 +260,7 @@ namespace ZALBEFEN.DataSync.Sources.BigData.GCBigQueryDBSource
                                 }
                                 catch
                                 {
+                                    outTable.Columns[i].AllowDBNull = true;
                                 }
                             }
                             outTable.Rows.Add(irow);
