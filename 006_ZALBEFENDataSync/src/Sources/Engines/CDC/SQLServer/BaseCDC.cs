@@ -49,9 +49,9 @@ FROM
 WHERE db.database_id > 5
 ";
             // This runs only if the first query throws. It reports CDC as off for every database,
-            // has no enabledOnly filter and no ORDER BY.
+            // takes the same enabledOnly filter by table type, and has no ORDER BY.
             string sqlCTOnly = @"SELECT 
-    db.database_id, db.name, is_cdc_enabled = 0, CASE WHEN ct.database_id IS NULL THEN 0 ELSE 1 END as is_ct_enabled
+    db.database_id, db.name, is_cdc_enabled = CAST(0 as bit), CASE WHEN ct.database_id IS NULL THEN 0 ELSE 1 END as is_ct_enabled
 FROM
     sys.databases db LEFT JOIN sys.change_tracking_databases ct on db.database_id = ct.database_id
 WHERE db.database_id > 5
@@ -64,6 +64,8 @@ WHERE db.database_id > 5
                 else
                     sql += @" AND CASE WHEN ct.database_id IS NULL THEN 0 ELSE 1 END = 1 ";
             sql += " ORDER BY name ";
+            if (enabledOnly)
+                sqlCTOnly += (SQLServerCDCTableType == SQLServerCDCTableType.CDC) ? " AND 1 = 0 " : " AND CASE WHEN ct.database_id IS NULL THEN 0 ELSE 1 END = 1 ";
             
             DataTable tb = null;
             try
@@ -126,7 +128,7 @@ WHERE db.database_id > 5
                 // always reported, and the primary key columns become the unique columns. No row
                 // is added when the table is not found.
                 string sql = "SELECT SCHEMA_NAME(schema_id) as schema_name, * FROM sys.tables WHERE schema_id=SCHEMA_ID('" + EscapeSqlLiteral(CleanName(schema)) + 
-                    @"') AND object_id = OBJECT_ID('" + EscapeSqlLiteral(CleanName(table)) + "')";
+                    @"') AND name = '" + EscapeSqlLiteral(CleanName(table)) + "'";
                 DataTable tb = DBUtility.GetDataTableFromSQL(ConnectionString, sql);
                 if (tb.Rows.Count > 0) {
                     DataRow dr = tb.Rows[0];
@@ -194,7 +196,7 @@ and pk.is_primary_key = 1
         on pk.object_id = col.object_id
         and col.column_id = ic.column_id
 WHERE
-    tab.object_id = OBJECT_ID('" + EscapeSqlLiteral(CleanName(tableName)) + @"') 
+    tab.name = '" + EscapeSqlLiteral(CleanName(tableName)) + @"' 
     AND tab.schema_id = SCHEMA_ID('" + EscapeSqlLiteral(CleanName(schemaName)) + @"') 
 order by schema_name(tab.schema_id),
     pk.[name],
@@ -230,7 +232,7 @@ FROM sys.tables tab
 	LEFT JOIN sys.columns col ON col.object_id = tab.object_id
 	LEFT JOIN sys.indexes pk on tab.object_id = pk.object_id and pk.is_primary_key = 1
 	LEFT JOIN sys.index_columns ic on ic.object_id = pk.object_id and ic.index_id = pk.index_id and ic.column_id = col.column_id
-WHERE tab.object_id = OBJECT_ID('" + EscapeSqlLiteral(CleanName(tableName)) + "') AND tab.schema_id = SCHEMA_ID('" + EscapeSqlLiteral(CleanName(schemaName)) + "') ";
+WHERE tab.name = '" + EscapeSqlLiteral(CleanName(tableName)) + "' AND tab.schema_id = SCHEMA_ID('" + EscapeSqlLiteral(CleanName(schemaName)) + "') ";
 
             DataTable tb = DBUtility.GetDataTableFromSQL(ConnectionString, sql);
             return tb;
