@@ -104,7 +104,7 @@ WITH (TRACK_COLUMNS_UPDATED = OFF)
             string[] cols = keyColumns.Split(new char[] { ',' });
             foreach (DataRow dr in tb.Rows)
             {
-                string colName = dr["name"].ToString();
+                string colName = "[" + dr["name"].ToString().Replace("]", "]]") + "]";
                 bool isPkColumn = (bool)dr["is_pk_column"];
                 if (isPkColumn)
                 {
