@@ -237,7 +237,7 @@ namespace ZALBEFEN.DataSync.Sources.Engines
                     if (lastResult.Success)
                     {
                         //Source fetch completed - no more records or max limit reached
-                        if (this.MaxFetchCount > 0 && allResults.Sum(p => p.Count) <= this.MaxFetchCount)
+                        if (this.MaxFetchCount > 0 && allResults.Sum(p => p.Count) >= this.MaxFetchCount)
                         {
                             break;
                         }
