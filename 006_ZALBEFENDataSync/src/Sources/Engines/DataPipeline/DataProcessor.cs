@@ -148,7 +148,7 @@ namespace ZALBEFEN.DataSync.Sources.Engines.DataPipeline
 
                         //record count after transformations
                         var _changes = Process(resultTable);
-                        var recCount = _changes.Rows.Count;
+                        var recCount = _changes?.Rows.Count ?? 0;
                         RunningCount += recCount;
 
                         fr.Count = recCount;
@@ -207,17 +207,17 @@ namespace ZALBEFEN.DataSync.Sources.Engines.DataPipeline
                         }
 
 
-                        this.StagingArea.InitializeSTGTable(_changes, this.StagingArea.TMPDataStores.Count == 0);
+                        if (_changes != null) this.StagingArea.InitializeSTGTable(_changes, this.StagingArea.TMPDataStores.Count == 0);
                         //Submit changes to the staging area
                         OnOutput?.Invoke(this.StagingArea.JobKey, "Source", MessageLevel.Debug, "Adding data to Staging area...");
                         // Staging gets a copy, so _changes is unchanged when it is reused for
                         // AddIDs.
-                        fr.TMPTable = this.StagingArea.Add(_changes.Copy(), fr, this.Token);
+                        fr.TMPTable = _changes == null ? null : this.StagingArea.Add(_changes.Copy(), fr, this.Token);
 
                         if (!this.Token.IsCancellationRequested) OnOutput?.Invoke(this.StagingArea.JobKey, "Source", MessageLevel.Debug, $"Stage table created: {fr.TMPTable}.");
 
                         //Only add record IDs if deletes are propagated and captured
-                        if (this.StagingArea.PropagateDeletes & captureDeletes) this.StagingArea.AddIDs(_changes.Copy(), this.Token);
+                        if (_changes != null && (this.StagingArea.PropagateDeletes & captureDeletes)) this.StagingArea.AddIDs(_changes.Copy(), this.Token);
 
                         fr.LastTsDelPointer = null;
 
@@ -242,6 +242,7 @@ namespace ZALBEFEN.DataSync.Sources.Engines.DataPipeline
                     {
                         OnOutput?.Invoke(this.StagingArea.JobKey, "Source", MessageLevel.Debug, "No more records found in source system");
                         fr.Success = true;
+                        fr.TotalCount = lastTC;
                         // An empty page is reported only when no rows were fetched before it.
                         if (lastTC == 0) this.Result.Add(fr);
                         keepGoing = false;
@@ -335,7 +336,7 @@ namespace ZALBEFEN.DataSync.Sources.Engines.DataPipeline
                             // parser's own job key is ignored.
                             parser.OnOutput += (jobKeyNotNeeded, area, level, message) =>
                             {
-                                this.OnOutput.Invoke(this.StagingArea.JobKey, $"Source:{area}", level, message);
+                                this.OnOutput?.Invoke(this.StagingArea.JobKey, $"Source:{area}", level, message);
                             };
 
                             var _jtable = parser.ToDataTable(sourceDataTable, _gj_col, this.Column2TableTxSettings.TxDocumentRootPath, -1,
