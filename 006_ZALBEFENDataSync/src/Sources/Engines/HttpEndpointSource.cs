@@ -211,6 +211,7 @@ namespace ZALBEFEN.DataSync.Sources.Engines
                     // on that to fetch exactly once.
                     int fetchCount = -1;
                     string lastResponse = null;
+                    DataTable lastResponseTable = null;
                     string lastToken = null;
                     string _lastTsPointer = hasHighWatermark ? highWMValuesToUse[threadId] : null;
                     string pagingMarker = null;
@@ -326,6 +327,7 @@ namespace ZALBEFEN.DataSync.Sources.Engines
                                             hasMoreRows = false;
                                         }
                                     }
+                                    jsonDataTable = null;
                                 }
 
                                 break;
@@ -350,7 +352,7 @@ namespace ZALBEFEN.DataSync.Sources.Engines
 
                                     if (itxs != null)
                                     {
-                                        var mToken = itxs.Get(jsonDataTable, nextTokenValue);
+                                        var mToken = itxs.Get(lastResponseTable, nextTokenValue);
                                         isNullNext = string.IsNullOrEmpty(mToken);
                                         if (!isNullNext)
                                         {
@@ -494,7 +496,10 @@ namespace ZALBEFEN.DataSync.Sources.Engines
                             }
 
                             if (jsonDataTable != null && jsonDataTable.Rows.Count > 0)
+                            {
                                 lastResponse = jsonDataTable.Rows[0][0].ToString(); // get raw response
+                                lastResponseTable = jsonDataTable.Copy();
+                            }
                         }
 
                         if (jsonDataTable != null && jsonDataTable.Rows.Count > 0)
