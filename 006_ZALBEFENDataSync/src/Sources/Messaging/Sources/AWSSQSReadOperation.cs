@@ -86,19 +86,22 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
                     MaxNumberOfMessages = 1,
                     WaitTimeSeconds = this.ReceiveTimeoutDefaultSec,
                     AttributeNames = new List<string>() { "All" },
+                    MessageAttributeNames = new List<string>() { "All" },
                     VisibilityTimeout = this.VisibilityTimeoutDefaultSec
                 };
 
                 // Created unstarted. IsRunning is true only while this delegate executes.
                 this.ReadTask = new Task(() =>
                 {
+                    AmazonSQSClient client = null;
                     try
                     {
+                        client = this.GetClient();
                         while (true)
                         {
                             // The token is passed in, so a cancel during the long-poll wait throws
                             // here and ends in the catch below, not at the break.
-                            var result = this.GetClient().ReceiveMessageAsync(recvRequest, this.Token.Token).GetAwaiter().GetResult();
+                            var result = client.ReceiveMessageAsync(recvRequest, this.Token.Token).GetAwaiter().GetResult();
                             if (result != null)
                             {
                                 foreach (var msg in result.Messages)
@@ -112,7 +115,7 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
 
                                     // Deletion needs the receipt handle, stored in MessageTagOrId,
                                     // not MessageId.
-                                    var k = this.GetClient().DeleteMessageAsync(this.QueueURLToUse, nextMsg.MessageTagOrId);
+                                    var k = client.DeleteMessageAsync(this.QueueURLToUse, nextMsg.MessageTagOrId).GetAwaiter().GetResult();
                                 }
                             }
 
@@ -127,6 +130,10 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
                         Debug.WriteLine(err.Message);
                         this.LastException = err;
                         this.ReinitializeConnection = true;
+                    }
+                    finally
+                    {
+                        client?.Dispose();
                     }
                 });
 
@@ -254,11 +261,14 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
                 MaxNumberOfMessages = 10,
                 WaitTimeSeconds = this.PeekTimeoutDefaultSec,
                 AttributeNames = new List<string>() { "All" },
+                MessageAttributeNames = new List<string>() { "All" },
                 VisibilityTimeout = 5
             };
 
             // Blocks for up to PeekTimeoutDefaultSec when the queue is empty.
-            var result = this.GetClient().ReceiveMessageAsync(recvRequest, this.Token.Token).GetAwaiter().GetResult();
+            Amazon.SQS.Model.ReceiveMessageResponse result;
+            using (var client = this.GetClient())
+                result = client.ReceiveMessageAsync(recvRequest, this.Token.Token).GetAwaiter().GetResult();
             if (result != null)
             {
                 foreach (var msg in result.Messages)
