@@ -152,7 +152,7 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
                     var opts = new ParallelOptions()
                     {
                         CancellationToken = Token.Token,
-                        MaxDegreeOfParallelism = 8  // lets cap it at 8 to prevent parallel overwhelm
+                        MaxDegreeOfParallelism = Math.Max(1, partitionIds.Length)  // one worker per partition, as each partition loop runs until cancelled
                     };
                     Parallel.ForEach(partitionIds, opts, partitionId =>
                     {
@@ -202,9 +202,9 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
                                 // Not thread safe
                                 lock (this)
                                 {
-                                    // With no saved pointer, the first event starts a fresh map;
-                                    // later events add to it, because the pointer is then set.
-                                    if (String.IsNullOrEmpty(LastSavedPointer))
+                                    // With no loaded map, the first event starts a fresh map;
+                                    // later events add to it, because the map then exists.
+                                    if (offsets == null)
                                     {
                                         offsets = new Dictionary<string, long>();
                                     }
@@ -327,6 +327,7 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
             }
 
 
+            int remaining = partitionIds.Length;
             Parallel.ForEach(partitionIds, (partitionId) =>
             {
                 try
@@ -371,7 +372,7 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
 
                     enumerator.DisposeAsync().GetAwaiter().GetResult();
 
-                    if (!_consumer.IsClosed)
+                    if (Interlocked.Decrement(ref remaining) == 0 && !_consumer.IsClosed)
                         _consumer.CloseAsync().GetAwaiter().GetResult();
 
                 }
