@@ -289,6 +289,8 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
             //You can use each of these values normally to filter with in messaging, whereas here, we just
             //save the entire set of properties into the metadata.
             mq.MessageReadPropertyFilter.AppSpecific = true;
+            mq.MessageReadPropertyFilter.AcknowledgeType = true;
+            mq.MessageReadPropertyFilter.Acknowledgment = true;
             // System.Messaging throws when code reads a property that the read filter excluded.
             // Each property read in Build therefore needs to be enabled here.
             mq.MessageReadPropertyFilter.ArrivedTime = true;
@@ -341,7 +343,7 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
 
             // Peek uses the same Token as the read loop. Cancelling it stops a peek after the
             // current message.
-            if (Token == null || Token.IsCancellationRequested) Token = new CancellationTokenSource();
+            var peekToken = (Token == null || Token.IsCancellationRequested) ? new CancellationTokenSource() : Token;
             using (var mq = new MessageQueue(queuePath, false, false))
             {
                 ConfigureConnection(mq);
@@ -364,7 +366,7 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
                                 break;
                             }
 
-                            if (Token.IsCancellationRequested)
+                            if (peekToken.IsCancellationRequested)
                             {
                                 break;
                             }
