@@ -117,6 +117,9 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
                 ReinitializeConnection = true;
                 LastException = ex;
 
+                try { if (QueueChannel != null) { QueueChannel.Close(); } } catch { }
+                try { if (QueueConnection != null) { QueueConnection.Close(); } } catch { }
+
                 throw ex;
             }
         }
