@@ -123,6 +123,8 @@ namespace ZALBEFEN.DataSync.Stage
                 SqlCommand cmd = null;
                 Thread tt = new Thread(() =>
                 {
+                    try
+                    {
                     using (var conn = new SqlConnection(StageConnectionString))
                     {
                         if (conn.ConnectionString.ToLower().Replace(" ", "").Contains("=(localdb)"))
@@ -148,6 +150,11 @@ namespace ZALBEFEN.DataSync.Stage
                             lastEx = returnEx;
                         }
                     }
+                    }
+                    catch (Exception openEx)
+                    {
+                        lastEx = openEx;
+                    }
                 });
 
                 tt.Start();
@@ -157,8 +164,8 @@ namespace ZALBEFEN.DataSync.Stage
                 // Gives the worker a moment to start before its state is polled.
                 Thread.Sleep(1);
                 while (
-                    (tt.ThreadState == System.Threading.ThreadState.Running)
-                        || (tt.ThreadState == System.Threading.ThreadState.Unstarted)
+                    (tt.ThreadState == System.Threading.ThreadState.Unstarted)
+                        || !tt.Join(0)
 
                 )
                 {
@@ -370,9 +377,9 @@ AND OBJECT_ID = OBJECT_ID('[" + STGSchemaName + "].[" + tableName + @"]')))"
         {
             if (createMode == StageTargetTableCreateMode.Ignore) return "";
 
-            // Uses the default "master" when the name has no database part, and "dbo" when it has
+            // Leaves the database part empty when the name has none, and uses "dbo" when it has
             // no schema part.
-            string[] t1 = GetNormalizedTableParts(table, false);
+            string[] t1 = GetNormalizedTableParts(table, false, "");
 
             string db = t1[0].Trim();
             string sc = t1[1].Trim();
