@@ -40,7 +40,7 @@ namespace ZALBEFEN.DataSync
                 currentIndex++;
                 if (cnt > Index)
                 {
-                    skip = (int)((cnt - rb.RecordsAvailable) + (Index));
+                    skip = (int)(Index - (cnt - rb.RecordsAvailable));
                     notfound = false;
                     break;
                 }
@@ -60,7 +60,7 @@ namespace ZALBEFEN.DataSync
                 {
                     if (rb.IsDeletedOp && !DeletedRecordsOnly) continue;
 
-                    if (--currentIndexOfDataStage > 0)
+                    if (currentIndexOfDataStage-- > 0)
                     {
                         cnt += rb.RecordsAvailable;
                         continue;
@@ -80,13 +80,13 @@ namespace ZALBEFEN.DataSync
                         _currentTable = cloned;
                     else
                         _currentTable.Merge2(cloned, System.Data.MissingSchemaAction.Add, ZALBEFEN.Utilities.Data.SchemaMergeMode.CaseInsensitive);
-                    if (_currentTable.Rows.Count >= batchCount)
+                    if (batchCount > 0 && _currentTable.Rows.Count >= batchCount)
                     {
                         if (_currentTable.Rows.Count > batchCount) _currentTable = _currentTable.Select().Take(batchCount).CopyToDataTable(); 
                         break;
                     }
-                    Index += _currentTable.Rows.Count;
                 }
+                if (_currentTable != null) Index += _currentTable.Rows.Count;
             }
             else
             {
