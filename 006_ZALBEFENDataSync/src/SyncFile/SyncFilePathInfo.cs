@@ -60,7 +60,7 @@ namespace ZALBEFEN.DataSync.SyncFile
                         this.DriveConnectionString = drivePath.connectionString ?? drivePath.ConnectionString;
                         break;
                     default:
-                        this.Path = drivePath;
+                        this.Path = value;
                         break;
                 }
             } 
