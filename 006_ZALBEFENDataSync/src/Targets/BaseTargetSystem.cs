@@ -196,7 +196,7 @@ namespace ZALBEFEN.DataSync.Targets
                     string stringValue = row[column].ToString();
 
                     if(escapeStringValues && column.DataType == typeof(string))
-                        stringValue = stringValue.Replace("\"", "\"");
+                        stringValue = stringValue.Replace("\"", "\\\"");
 
                     result = result.Replace("'" + key + "'", "\"" + stringValue + "\"");
                     result = result.Replace("`" + key + "`", "\"" + stringValue + "\"");
@@ -302,7 +302,7 @@ namespace ZALBEFEN.DataSync.Targets
                 {
                     string stringValue = row[column].ToString();
                     if (escapeStringValues && column.DataType == typeof(string))
-                        stringValue = stringValue.Replace("\"", "\"");
+                        stringValue = System.Security.SecurityElement.Escape(stringValue);
                     xml = xml.Replace("'" + key + "'", stringValue);
                     xml = xml.Replace("`" + key + "`", stringValue);
                     xml = xml.Replace("\"" + key + "\"", stringValue);
@@ -379,13 +379,13 @@ namespace ZALBEFEN.DataSync.Targets
 
             // If there is a concat function, like concaxml, loop through each row, convert it to xml and replace the function with the xml data
             if (SupportedFunctions.Any(p => bodyTemplate.ToLower().Contains(p)))
-                return GetConcatScript(SourceSystemType.Generic, bodyTemplate, table, fromIdx, batchCount, out itemCount, onOutput, forceSingleRowOutputPerRow);
+                return GetConcatScript(SourceSystemType.Generic, bodyTemplate, table, fromIdx, batchCount, out itemCount, onOutput, forceSingleRowOutputPerRow, escapeStringValues);
 
             else
             {
                 var docType = GetDocType(bodyTemplate);
 
-                return GetDocument(SourceSystemType.Generic, bodyTemplate, table, fromIdx, batchCount, out itemCount, onOutput, docType, forceSingleRowOutputPerRow, false);
+                return GetDocument(SourceSystemType.Generic, bodyTemplate, table, fromIdx, batchCount, out itemCount, onOutput, docType, forceSingleRowOutputPerRow, escapeStringValues);
             }
         }
 
@@ -484,7 +484,7 @@ namespace ZALBEFEN.DataSync.Targets
                         if (itemCount > 0)
                             output.Append(","); // except for the first one, add a preceding comma like an array
 
-                        processedDocument = ParseJson(docTemplate, columns, row, escapeStringValues);
+                        processedDocument = ParseJson(docTemplate, columns, row, escapeStringValues, "\\");
                         break;
                     case "xml":
                         processedDocument = ParseXml(docTemplate, columns, row, escapeStringValues);
