@@ -58,7 +58,7 @@ namespace ZALBEFEN.DataSync.Targets.BigData
                         {
                             if (tCol.Name.ToLower() == "string")
                             {
-                                if (sourceElement != null)
+                                if (sourceElement != null && sourceElement != DBNull.Value)
                                     sourceElement = sourceElement.ToString();
                                 else
                                     sourceElement = null;
@@ -118,10 +118,9 @@ namespace ZALBEFEN.DataSync.Targets.BigData
                 case 2: // use source column
 
                     // If SourceColumnIdField names the same column as RequiredKeyField, that
-                    // column is removed here before the generator runs, so the generator evaluates
-                    // the field text as a function instead.
+                    // column is kept as the key and the generator does not run.
                     dc = returnTable.Columns.Find(options.RequiredKeyField, false);
-                    if (dc != null)
+                    if (dc != null && !string.Equals(dc.ColumnName, options.SourceColumnIdField, StringComparison.OrdinalIgnoreCase))
                         returnTable.Columns.Remove(dc);
 
                     Func<DataRow, object> addFuncColumn = (r) =>
