@@ -139,7 +139,7 @@ namespace ZALBEFEN.DataSync.Targets.BigData.GCBigQueryTable
 
             BigQueryClient client = GetQueryTableConnection();
 
-            BigQueryDataset ds = client.GetDataset(DatabaseName);
+            BigQueryDataset ds = client.GetDataset(dataSet);
             var tables = ds.ListTables();
 
             foreach (var table in tables)
