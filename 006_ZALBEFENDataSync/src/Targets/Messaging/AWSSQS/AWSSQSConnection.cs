@@ -61,7 +61,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.AWSSQS
             {
                 string url = ServiceURL;
                 url += url.EndsWith("/") ? "" : "/";
-                url += $"{AccountID}/";
+                url += string.IsNullOrWhiteSpace(AccountID) ? "" : $"{AccountID}/";
 
                 return url;
             }
