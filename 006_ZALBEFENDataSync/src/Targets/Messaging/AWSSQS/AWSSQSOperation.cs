@@ -47,8 +47,8 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.AWSSQS
 
             var client = this._connection.GetQueueClient(timeout);
 
-            // The queue type is looked up only on the first Send and cached for the life of this
-            // instance.
+            // The default queue's type is looked up only on the first Send and cached for the life
+            // of this instance.
             if (this._firstTimeCall)
             {
                 this._isFIFO = this._connection.IsFIFOQueue();
@@ -75,6 +75,9 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.AWSSQS
             if (dr != null)
                 queueName = BaseTargetSystem.ParseRaw(queueName, dr);
 
+            // SQS requires FIFO queue names to end with ".fifo".
+            bool isFIFO = queueName == this._connection.QueueName ? this._isFIFO : queueName.EndsWith(".fifo", StringComparison.OrdinalIgnoreCase);
+
             if (queueName.Length > 0)
             {
                 url += url.EndsWith("/") ? "" : "/";
@@ -99,7 +102,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.AWSSQS
 
                 // A group id is set only for FIFO queues. Its placeholders are resolved per row
                 // only for MessagePayload messages; other messages get the option text as given.
-                if (this._isFIFO)
+                if (isFIFO)
                 {
                     if (!string.IsNullOrEmpty(this._options.MessageGroupId))
                     {
