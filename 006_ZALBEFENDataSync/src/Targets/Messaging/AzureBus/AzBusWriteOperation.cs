@@ -170,7 +170,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.AzureBus
 
             var sender = client.CreateSender(queue);
 
-            //this queue is fixed into one topic/queue, so we will send one batch
+            //this queue is fixed into one topic/queue; a new batch is started whenever the current one fills
             var batch = sender.CreateMessageBatchAsync(_token).GetAwaiter().GetResult();
 
             // now add the messages to the batch.
@@ -199,13 +199,23 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.AzureBus
                 message.ReplyTo = BaseTargetSystem.ParseRaw(message.ReplyTo, dataRow);
                 message.CorrelationId = BaseTargetSystem.ParseRaw(message.CorrelationId, dataRow);
 
-                // A message that does not fit is dropped with a warning. The loop continues, and
-                // later, smaller messages can still be added. The counter starts at 1 so the
-                // warning uses 1-based positions.
+                // A message that does not fit causes the current batch to be sent and a new one
+                // started. A message too large even for an empty batch is dropped with a warning.
+                // The counter starts at 1 so the warning uses 1-based positions.
                 if (!batch.TryAddMessage(message))
                 {
-                    // if it is too large for the batch
-                    OnOutput?.Invoke(null, null, MessageLevel.Warning, $"Payload {i} is too large to fit in the batch.");
+                    if (batch.Count > 0)
+                    {
+                        sender.SendMessagesAsync(batch, _token).GetAwaiter().GetResult();
+                        batch.Dispose();
+                        batch = sender.CreateMessageBatchAsync(_token).GetAwaiter().GetResult();
+                    }
+
+                    if (!batch.TryAddMessage(message))
+                    {
+                        // if it is too large for the batch
+                        OnOutput?.Invoke(null, null, MessageLevel.Warning, $"Payload {i} is too large to fit in the batch.");
+                    }
                 }
             }
 
