@@ -156,39 +156,49 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.AzureEventHub
 
 
             var producerClient = new EventHubProducerClient(_connection.ConnectionString, eventHubName, opts);
-            var curBatch = producerClient.CreateBatchAsync(_token).Result;
-
-
-            foreach (var arrItem in payloadArray)
+            try
             {
-                PayloadContainer obj = (PayloadContainer)arrItem;
-                // If TryAdd refuses the event, the full batch is sent, a new batch is opened and
-                // the event is rebuilt and tried again.
-                while (true)
+                var curBatch = producerClient.CreateBatchAsync(_token).Result;
+
+
+                foreach (var arrItem in payloadArray)
                 {
-                    dynamic msg = obj.Message is MessagePayload ? Build(obj.Message) : new EventData(obj.Message);
-                    EventData evt = (EventData)msg;
-
-                    // An id template in the options replaces the event's own id. A null result
-                    // after ParseRaw becomes a new GUID.
-                    evt.CorrelationId = BaseTargetSystem.ParseRaw(string.IsNullOrEmpty(_options.CorrelationId) ? evt.CorrelationId : _options.CorrelationId, obj.DataRow) ?? Guid.NewGuid().ToString();
-                    evt.MessageId = BaseTargetSystem.ParseRaw(string.IsNullOrEmpty(_options.MessageId) ? evt.MessageId : _options.MessageId, obj.DataRow) ?? Guid.NewGuid().ToString();
-
-                    if (curBatch.TryAdd(evt))
+                    PayloadContainer obj = (PayloadContainer)arrItem;
+                    // If TryAdd refuses the event, the full batch is sent, a new batch is opened and
+                    // the event is rebuilt and tried again.
+                    while (true)
                     {
-                        break;
+                        dynamic msg = obj.Message is MessagePayload ? Build(obj.Message) : new EventData(obj.Message);
+                        EventData evt = (EventData)msg;
+
+                        // An id template in the options replaces the event's own id. A null result
+                        // after ParseRaw becomes a new GUID.
+                        evt.CorrelationId = BaseTargetSystem.ParseRaw(string.IsNullOrEmpty(_options.CorrelationId) ? evt.CorrelationId : _options.CorrelationId, obj.DataRow) ?? Guid.NewGuid().ToString();
+                        evt.MessageId = BaseTargetSystem.ParseRaw(string.IsNullOrEmpty(_options.MessageId) ? evt.MessageId : _options.MessageId, obj.DataRow) ?? Guid.NewGuid().ToString();
+
+                        if (curBatch.TryAdd(evt))
+                        {
+                            break;
+                        }
+
+                        if (curBatch.Count == 0)
+                            throw new InvalidOperationException("The event is larger than the maximum batch size.");
+
+                        producerClient.SendAsync(curBatch, _token).GetAwaiter().GetResult();
+
+
+                        curBatch = producerClient.CreateBatchAsync().Result;
                     }
-
-                    producerClient.SendAsync(curBatch, _token).GetAwaiter().GetResult();
-
-
-                    curBatch = producerClient.CreateBatchAsync().Result;
                 }
+
+
+                // Sends whatever the last batch still holds.
+                producerClient.SendAsync(curBatch, _token).GetAwaiter().GetResult();
             }
-
-
-            // Sends whatever the last batch still holds.
-            producerClient.SendAsync(curBatch, _token).GetAwaiter().GetResult();
+            finally
+            {
+                producerClient.DisposeAsync().AsTask().GetAwaiter().GetResult();
+            }
 
         }
 
