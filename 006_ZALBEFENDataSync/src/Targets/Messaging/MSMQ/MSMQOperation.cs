@@ -83,9 +83,9 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.MSMQ
                     //  of the message to which this response corresponds.
                     case "correlationid":
                         {
-                            // Only a value whose string form is exactly 10 characters long is
-                            // applied; any other length is skipped without a report.
-                            try { if (kvp.Value?.ToString().Length * 2 == 20) msg.CorrelationId = kvp.Value.ToString(); }
+                            // A null value is skipped without a report; a value the property
+                            // rejects is reported through the catch.
+                            try { if (kvp.Value != null) msg.CorrelationId = kvp.Value.ToString(); }
                             catch (Exception ex) { FailedSettingKey(OnOutput, kvp.Key, ex); }
                             break;
                         }
