@@ -161,9 +161,8 @@ namespace ZALBEFEN.DataSync.Targets
 
 						results = bigDataOps.Send(payload, execTimeout, first);
 
-						// The first send is never counted against the call or KB throttling
-						// limits; counting starts from the second batch.
-						if (first == false && results != null)
+						// Every send is counted against the call and KB throttling limits.
+						if (results != null)
                         {
 							if (_connection.ThrottlingEngineCallsLimit != null)
 								_connection.ThrottlingEngineCallsLimit.Increment(results.TotalCallsMade, token);
