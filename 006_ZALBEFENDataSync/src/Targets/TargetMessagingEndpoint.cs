@@ -102,7 +102,7 @@ namespace ZALBEFEN.DataSync.Targets
                 // job key and area are dropped.
                 op.OnOutput += (string jobKey, string area, MessageLevel level, string message) =>
                 {
-                    OnOutput(StagingArea.JobKey, "Writer-MessagingEndpoint", level, message);
+                    OnOutput?.Invoke(StagingArea.JobKey, "Writer-MessagingEndpoint", level, message);
                 };
 
                 int intOffset = 0;
@@ -231,7 +231,7 @@ namespace ZALBEFEN.DataSync.Targets
                 }
                 op.OnOutput += (string jobKey, string area, MessageLevel level, string message) =>
                 {
-                    OnOutput(StagingArea.JobKey, "Writer-MessagingEndpoint", level, message);
+                    OnOutput?.Invoke(StagingArea.JobKey, "Writer-MessagingEndpoint", level, message);
                 };
 
                 int intOffset = 0;
