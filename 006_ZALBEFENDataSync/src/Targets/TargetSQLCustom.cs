@@ -167,9 +167,8 @@ namespace ZALBEFEN.DataSync.Targets
         public long Delete(string tmpStoreKey, DataTable dt, CancellationToken token)
         {
             #region Validate operation and skip if nothing needs to be done
-            // Only blank DeleteCommand text skips. A null DeleteCommand makes the comparison
-            // false, so processing continues.
-            if (this.UpsertColumns == null || this.CustomOperations.DeleteCommand?.Trim().Length == 0)
+            // A null or blank DeleteCommand skips the delete.
+            if (this.UpsertColumns == null || string.IsNullOrWhiteSpace(this.CustomOperations.DeleteCommand))
             {
                 //User has not selected upsert columns, skip Merge operation altogether
                 return 0;
