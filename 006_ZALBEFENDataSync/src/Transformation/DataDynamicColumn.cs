@@ -17,7 +17,7 @@ namespace ZALBEFEN.DataSync.Transformation
     /// is either computed by ADO.NET from a SQL-style expression or filled row by row from a
     /// function expression.
     /// </summary>
-    public class DataDynamicColumn : BaseTransformation<DataFilter>, ITransformation, ITransformationExternal
+    public class DataDynamicColumn : BaseTransformation<DataDynamicColumn>, ITransformation, ITransformationExternal
 
     {
         #region Member Declarations
