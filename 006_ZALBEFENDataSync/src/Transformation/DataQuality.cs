@@ -97,9 +97,9 @@ namespace ZALBEFEN.DataSync.Transformation
                         if (row[colName] != DBNull.Value)
                         {
                             string val = row[colName].ToString();
-                            // This is a substring search in the raw AllowedValues text using the
-                            // lowercased cell value, so with "red,blue" the value "Blue" passes.
-                            failedValidation = !AllowedValues.Contains(val.ToLower());
+                            // Each comma-separated entry of AllowedValues is compared with the
+                            // whole cell value, ignoring case, so with "red,blue" the value "Blue" passes.
+                            failedValidation = !Array.Exists(AllowedValues.Split(','), v => string.Equals(v.Trim(), val, StringComparison.OrdinalIgnoreCase));
                             // OptOutList turns the list into a deny list, so a listed value fails.
                             if (OptOutList)
                                 failedValidation = !failedValidation;
