@@ -110,7 +110,7 @@ namespace ZALBEFEN.DataSync.Transformation
                 }
                 finally { }
             }
-            catch { }
+            catch { throw; }
             return table;
         }
     }
