@@ -335,7 +335,7 @@ namespace ZALBEFEN.DataSync.Transformation
             Uri x = new Uri(u);
             if (x.Query?.Length > 0)
             {
-                string qstring = x.Query.Trim();
+                string qstring = uri.Substring(uri.IndexOf('?')).Split('#')[0].Trim();
 
                 ret = uri.Split('?')[0];
 
@@ -371,7 +371,7 @@ namespace ZALBEFEN.DataSync.Transformation
                 if (qstring == "?")
                     qstring = "";
 
-                ret += Uri.UnescapeDataString(qstring);
+                ret += qstring;
             }
 
 
@@ -405,7 +405,7 @@ namespace ZALBEFEN.DataSync.Transformation
                                 throw new Exception("Failed to execute. Expected to find column name '" + paramName + "' in Dynamic Parameters.");
 
                             string s = startsWith.Replace(".", "\\.").Replace("$", "\\$") + paramName.Replace(".", "\\.").Replace("$", "\\$") + endsWith.Replace(".", "\\.").Replace("$", "\\$");
-                            ret = Regex.Replace(ret, s, (dataRowValues[paramName]?.ToString()));
+                            ret = Regex.Replace(ret, s, m2 => (dataRowValues[paramName]?.ToString()));
 
                         }
                     }
@@ -473,7 +473,7 @@ namespace ZALBEFEN.DataSync.Transformation
 
                         // Every placeholder, whatever its name, receives the same value. A null
                         // value becomes "".
-                        ret = Regex.Replace(ret, search, (newValue ?? ""));
+                        ret = Regex.Replace(ret, search, m2 => (newValue ?? ""));
                     }
                 }
 
@@ -592,11 +592,11 @@ namespace ZALBEFEN.DataSync.Transformation
 
                     var rows = dt.Rows.Cast<DataRow>().Where(d => d[column] != DBNull.Value && BitConverter.ToString((byte[])d[column]).Replace("-", "").CompareTo(initialTsPointer) > 0).ToArray();
 
-                    dt.Rows.Clear();
+                    dt = dt.Clone();
                     if (rows != null)
                     {
                         foreach (var r in rows)
-                            dt.Rows.Add(r);
+                            dt.Rows.Add(r.ItemArray);
                     }
 
                     
@@ -609,7 +609,7 @@ namespace ZALBEFEN.DataSync.Transformation
                     bool useQuotes = readAsColumnNames.Contains(type);
                     string valueClause = (useQuotes ? "'" : "") + initialTsPointer + (useQuotes ? "'" : "");
 
-                    string columnClause = (useBracketsInSelect ? "[" : "") + column + (useBracketsInSelect ? "]" : "");
+                    string columnClause = "[" + column + "]";
 
                     string where = "NOT(" + columnClause + " IS NULL) AND " + columnClause + " > " + valueClause + " ";
 
