@@ -33,7 +33,7 @@ namespace TelroVan.UI.Controls.Connection.OAuth
                 string result = "";
 
 
-                string authorizarionURL = _settings.OAuthConfig.authorizeUrl;
+                string authorizarionURL = _settings.OAuthConfig?.authorizeUrl;
                 // Blocks only when an authorize URL is configured, no access token was typed, and
                 // no bearer token is held yet. Any one of these missing lets the page continue.
                 if (_settings.OAuthConfig != null && !string.IsNullOrEmpty(authorizarionURL) && textBoxAccessToken.Text.Trim().Length == 0)
