@@ -120,7 +120,7 @@ namespace TelroVan.UI.Controls.Connection.OAuth
                     //it appears they pasted the url in
                     Uri url = new Uri(textBoxAccessToken.Text);
                     if (url.Query.Contains("code=")) {
-                        string codeInUrl = url.Query.Split('&').First(p => p.Contains("code=")).Split('=')[1];
+                        string codeInUrl = Uri.UnescapeDataString(url.Query.Split('&').First(p => p.Contains("code=")).Split('=')[1]);
                         textBoxAccessToken.Text = codeInUrl;
                         return;
                     }
