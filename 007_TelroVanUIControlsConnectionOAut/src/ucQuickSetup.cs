@@ -70,7 +70,7 @@ namespace TelroVan.UI.Controls.Connection.OAuth
                         if (SelectedOAuthSettings != null)
                         {
 
-                            _settings.OAuthConfig = SelectedOAuthSettings.Settings;
+                            _settings.OAuthConfig = JsonConvert.DeserializeObject<object>(JsonConvert.SerializeObject(SelectedOAuthSettings.Settings));
                             // Both URL fields are written together and always hold the same
                             // trimmed text. Here an empty box gives null rather than the empty
                             // string used in custom mode.
@@ -295,10 +295,12 @@ namespace TelroVan.UI.Controls.Connection.OAuth
                 string defaultURI = "";
                 try
                 {
-                    // The default URI comes from the service spec of the current _settings config,
-                    // with the selected item's authorizeUrl as a fallback. A null _settings or
+                    // The default URI comes from the service spec of the selected item's config
+                    // (or the current _settings config when nothing is selected), with the
+                    // selected item's authorizeUrl as a fallback. A null _settings or
                     // spec just leaves it empty.
-                    spec = OAuthServiceSpec.Get(_settings.OAuthConfig, false);
+                    if (SelectedOAuthSettings != null) spec = OAuthServiceSpec.Get(((OAuthDisplay)SelectedOAuthSettings).Settings, false);
+                    else spec = OAuthServiceSpec.Get(_settings.OAuthConfig, false);
                     defaultURI = spec.Service_AuthorizeURI;
                 }
                 catch { }
@@ -434,7 +436,7 @@ namespace TelroVan.UI.Controls.Connection.OAuth
                     radioButtonUseSetting.Checked = true;
                     radioButtonCustom.Enabled = false;
                     comboBoxPrefill.SelectedIndex = idx;
-                    comboBoxPrefill.Enabled = freeze;
+                    comboBoxPrefill.Enabled = !freeze;
                 }
             }
             catch { }
