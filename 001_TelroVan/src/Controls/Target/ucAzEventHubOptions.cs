@@ -34,7 +34,7 @@ namespace TelroVan.Controls.Target
             }
             catch { }
         }
-        public void OnConnectionChanged() { }
+        public void OnConnectionChanged() { comboBoxEventHub.Items.Clear(); }
         public void OnSchemaChanged() { }
         public int ExecTimeout { get => 0; set { } }
 
@@ -118,8 +118,7 @@ namespace TelroVan.Controls.Target
                 // restores the cursor.
                 if (SelectedMessagingConnection != null)
                 {
-                    // The list is filled only on the first drop-down, so later openings keep it
-                    // even if the selected connection has changed.
+                    // The list is filled only while it is empty; a connection change clears it.
                     if (comboBoxEventHub.Items.Count > 0)
                         return;
                     comboBoxEventHub.Fill(SelectedMessagingConnection, TelroVan.Management.Extensions.PubSubEnum.PublishOperation);

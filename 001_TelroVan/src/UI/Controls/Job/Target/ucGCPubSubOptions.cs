@@ -28,6 +28,7 @@ namespace TelroVan.UI.Controls.Job.Target
         }
         public void OnConnectionChanged()
         {
+            comboBoxQueueName.Items.Clear();
         }
 
         public IParentTarget TargetContainer { get; set; }
