@@ -195,9 +195,9 @@ namespace TelroVan
 
             panelErrorHandling.Controls.Add(new TelroVan.UI.Controls.Job.ucTargetErrorHandling());
 
-            AddProcessingPipeline();
-
             _syncStore = syncStore;
+
+            AddProcessingPipeline();
 
             _target = new ucTarget(syncStore, _agentStatus);
             _target.SetConnectionTypes(ConnectionTypeFilter.All);
