@@ -58,8 +58,8 @@ namespace TelroVan
                     this.textBoxURI.Text,
                     comboBoxAuthMode.SelectedIndex == 1 ? this.checkBoxSendAsQueryString.Enabled && this.checkBoxSendAsQueryString.Checked : false,
                     checkBoxBase64.Checked && checkBoxBase64.Enabled,
-                    checkBoxCallsLimit.Checked, this.textBoxMaxCalls.Text.Trim().Length == 0 ? 0 : double.Parse(this.textBoxMaxCalls.Text.Trim()), comboBoxCallsWindow.SelectedIndex, Convert.ToInt32(numericUpDownCallUnits.Value), comboBoxCallsWindow.SelectedIndex != 0 && checkBoxCallRateBursting.Checked,
-                    checkBoxKBLimit.Checked, this.textBoxMaxKB.Text.Trim().Length == 0 ? 0 : double.Parse(this.textBoxMaxKB.Text.Trim()), comboBoxKBWindow.SelectedIndex, Convert.ToInt32(numericUpDownKBUnits.Value), comboBoxKBWindow.SelectedIndex != 0 && checkBoxKBRateBursting.Checked,
+                    checkBoxCallsLimit.Checked, this.textBoxMaxCalls.Text.Trim().Length == 0 ? 0 : double.Parse(this.textBoxMaxCalls.Text.Trim()), Math.Max(0, comboBoxCallsWindow.SelectedIndex), Convert.ToInt32(numericUpDownCallUnits.Value), comboBoxCallsWindow.SelectedIndex != 0 && checkBoxCallRateBursting.Checked,
+                    checkBoxKBLimit.Checked, this.textBoxMaxKB.Text.Trim().Length == 0 ? 0 : double.Parse(this.textBoxMaxKB.Text.Trim()), Math.Max(0, comboBoxKBWindow.SelectedIndex), Convert.ToInt32(numericUpDownKBUnits.Value), comboBoxKBWindow.SelectedIndex != 0 && checkBoxKBRateBursting.Checked,
                     true, OAuthSettings, JWTConfig, HTTPResponseAuth, HTTPSessionAuth, null);
 
                 string r = JsonConvert.SerializeObject(c);

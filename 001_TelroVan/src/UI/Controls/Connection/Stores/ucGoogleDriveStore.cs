@@ -74,10 +74,10 @@ namespace TelroVan.UI.Controls.Connection.Stores
                     "HTTP", "Bearer", "", textBoxToken.Text, textBoxURI.Text, 
                     false, false, checkBoxCallsLimit.Checked,
                     textBoxMaxCalls.Text.Trim().Length == 0 ? 0 : double.Parse(textBoxMaxCalls.Text.Trim()),
-                    comboBoxCallsWindow.SelectedIndex, Convert.ToInt32(numericUpDownCallUnits.Value), comboBoxCallsWindow.SelectedIndex != 0 && checkBoxCallRateBursting.Checked,
+                    Math.Max(0, comboBoxCallsWindow.SelectedIndex), Convert.ToInt32(numericUpDownCallUnits.Value), comboBoxCallsWindow.SelectedIndex != 0 && checkBoxCallRateBursting.Checked,
                     checkBoxKBLimit.Checked,
                     textBoxMaxKB.Text.Trim().Length == 0 ? 0 : double.Parse(textBoxMaxKB.Text.Trim()),
-                    comboBoxKBWindow.SelectedIndex, Convert.ToInt32(numericUpDownKBUnits.Value), comboBoxKBWindow.SelectedIndex != 0 && checkBoxKBRateBursting.Checked,
+                    Math.Max(0, comboBoxKBWindow.SelectedIndex), Convert.ToInt32(numericUpDownKBUnits.Value), comboBoxKBWindow.SelectedIndex != 0 && checkBoxKBRateBursting.Checked,
                     false, 
                     oAuth: this.OAuthSettings);
 
