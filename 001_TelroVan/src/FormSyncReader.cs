@@ -177,7 +177,7 @@ namespace TelroVan {
 
                                             "0 0 12 L * ?",
 
-                                            "0 0 12 6L * ?"};
+                                            "0 0 12 ? * 6L"};
 
         ZALBEFEN.DataSync.AgentStatusResult _agentStatus = null;
         private string _lastUpsertVal = "";
