@@ -327,7 +327,7 @@ namespace TelroVan
                 MetadataFields = !((comboBoxSourceMessagingFormat.SelectedIndex != 2) && checkBoxIncludeMetadata.Checked) ? "" : textBoxMetadata.Text,
                 QueueNameOverride = comboBoxQueueName.Text,
                 MessagingGroupName = (SelectedMessagingReader.UsesGroupId) ? textBoxMessageGroupName.Text : null,
-                PartitionKeys = (SelectedMessagingReader.UsesGroupId) ? textBoxPartitionKeys.Text : null
+                PartitionKeys = (SelectedMessagingReader.UsesPartitionKeys) ? textBoxPartitionKeys.Text : null
 
             };
             return opt;
