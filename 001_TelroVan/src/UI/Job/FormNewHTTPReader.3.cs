@@ -68,7 +68,7 @@ namespace TelroVan.UI.Job
                             {
                                 case 1: //offset-based
 
-                                    var offstrat1 = ((JObject)settings.OffsetStrategy).ToObject<HttpSimpleOffsetStrategy>();
+                                    var offstrat1 = settings.OffsetStrategy as HttpSimpleOffsetStrategy ?? ((JObject)settings.OffsetStrategy).ToObject<HttpSimpleOffsetStrategy>();
 
                                     comboBoxPagingSimpleParam.Text = offstrat1.URLOffsetParam;
 
@@ -76,7 +76,7 @@ namespace TelroVan.UI.Job
 
                                 case 2: //page-based
 
-                                    var offstrat2 = ((JObject)settings.OffsetStrategy).ToObject<HttpSimplePageStrategy>();
+                                    var offstrat2 = settings.OffsetStrategy as HttpSimplePageStrategy ?? ((JObject)settings.OffsetStrategy).ToObject<HttpSimplePageStrategy>();
 
                                     comboBoxPagingSimpleParam.Text = offstrat2.URLPageParam;
 
@@ -84,7 +84,7 @@ namespace TelroVan.UI.Job
 
                                 case 3: // link-based
 
-                                    var offstrat3 = ((JObject)settings.OffsetStrategy).ToObject<HttpSimpleLinkStrategy>();
+                                    var offstrat3 = settings.OffsetStrategy as HttpSimpleLinkStrategy ?? ((JObject)settings.OffsetStrategy).ToObject<HttpSimpleLinkStrategy>();
 
                                     textBoxLinkPath.Text = offstrat3.URLPagePath;
 
@@ -93,7 +93,7 @@ namespace TelroVan.UI.Job
 
                                 case 4: //token/value=based
 
-                                    var offstrat4 = ((JObject)settings.OffsetStrategy).ToObject<HttpTokenPagingStrategy>();
+                                    var offstrat4 = settings.OffsetStrategy as HttpTokenPagingStrategy ?? ((JObject)settings.OffsetStrategy).ToObject<HttpTokenPagingStrategy>();
 
                                     textBoxTokenValPath.Text = offstrat4.TokenPath;
                                     comboBoxPagingParam.Text = offstrat4.QueryParamName;
