@@ -63,7 +63,7 @@ namespace TelroVan.Controls.Target
                     // Removing the token is what moves the loop on, because FindNextToken would
                     // otherwise return the same token again. Replace removes every copy, so a
                     // repeated token is checked only once.
-                    fname2 = fname2.Replace("{{" + token + "}}", "");
+                    fname2 = ZALBEFEN.DataSync.Drive.File.BaseFileWriter.ReplaceToken(fname2, token, "");
                 }
             }
 
@@ -91,7 +91,7 @@ namespace TelroVan.Controls.Target
                         throw new Exception("Invalid token detected in file name: {{" + token + "}}");
                     }
                 }
-                fname = fname.Replace("{{" + token + "}}", "");
+                fname = ZALBEFEN.DataSync.Drive.File.BaseFileWriter.ReplaceToken(fname, token, "");
             }
         }
 

@@ -42,7 +42,7 @@ namespace TelroVan.Controls.Target
                     sourceTokens.Add(v);
                     // Replace drops every occurrence of the token, so each distinct name is listed
                     // once and repeating a placeholder does not count as a change.
-                    filename = filename.Replace("{{" + v + "}}", "");
+                    filename = BaseFileWriter.ReplaceToken(filename, v, "");
                 }
 
                 List<string> currentTokens = new List<string>();
@@ -53,7 +53,7 @@ namespace TelroVan.Controls.Target
                     if (v == null) break;
 
                     currentTokens.Add(v);
-                    ctname = ctname.Replace("{{" + v + "}}", "");
+                    ctname = BaseFileWriter.ReplaceToken(ctname, v, "");
                 }
 
                 sourceTokens = sourceTokens.OrderBy(s => s).ToList();
