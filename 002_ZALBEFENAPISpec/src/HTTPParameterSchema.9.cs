@@ -17,7 +17,7 @@ namespace ZALBEFEN.APISpec
                     (schema.format == null || schema.format == "float" || schema.format == "double")
                     ) ||
                     isArray && schema.items != null && schema.items.type == "integer" &&
-                    (schema.format == null || schema.items.format == "float" || schema.items.format == "double");
+                    (schema.items.format == null || schema.items.format == "float" || schema.items.format == "double");
             }
         }//property END
     }//class END
