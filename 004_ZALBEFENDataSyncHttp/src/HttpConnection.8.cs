@@ -91,7 +91,7 @@ namespace ZALBEFEN.DataSync.Http
                             // back unchanged and no credential is attached.
                             if (!RefreshTokenIfNeeded()) return uri;
                         }
-                        if (HTTPResponseAuth.SendAsHTTPAuthBearer || HTTPResponseAuth.SendAsHTTPAuthHeader)
+                        if (HTTPResponseAuth != null && (HTTPResponseAuth.SendAsHTTPAuthBearer || HTTPResponseAuth.SendAsHTTPAuthHeader))
                         {
                             string val = "";
                             // ..supports a session login call that returns a json payload, e.g.: { AccessToken: "CAFEBABE"}:
@@ -127,7 +127,7 @@ namespace ZALBEFEN.DataSync.Http
                             else
                             client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(scheme, val);
                         }
-                        else if (this.HTTPResponseAuth.SendAsHTTPParameter)
+                        else if (this.HTTPResponseAuth?.SendAsHTTPParameter == true)
                         {
                             // Clears any Authorization header from an earlier call so the token
                             // travels only in the query string.
