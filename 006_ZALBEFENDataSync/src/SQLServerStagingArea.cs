@@ -717,6 +717,7 @@ IF (NOT EXISTS( SELECT * FROM sys.indexes WHERE object_id = OBJECT_ID('{STGSchem
                 }
                 catch
                 {
+                    throw;
                 }
             }
             catch (Exception e)
