@@ -242,6 +242,11 @@ INSERT INTO $object_name$
                         fields_update += $"  {OBJECT_MARK_LEFT}{col.ColumnName}{OBJECT_MARK_RIGHT} = {GetTypeMappingForEngineLeft(col, SourceSystemType.MySQL)}{(needs_name_quotes ? FIELD_QUOTE : "")}{{{{{col.ColumnName}}}}}{(needs_name_quotes ? FIELD_QUOTE : "")}{GetTypeMappingForEngineRight(col, SourceSystemType.MySQL)}";
                     }
                 }
+                if (fields_update.Length == 0)
+                {
+                    string keyCol = $"{OBJECT_MARK_LEFT}{_columns[0].ColumnName}{OBJECT_MARK_RIGHT}";
+                    fields_update = $"  {keyCol} = {keyCol}";
+                }
             }
 
             // Column names and value placeholders are both taken from _columns in the same order,

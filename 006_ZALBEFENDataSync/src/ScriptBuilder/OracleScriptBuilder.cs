@@ -85,6 +85,9 @@ ORDER BY TABLE_NAME;";
                           (hasQuotes ? FIELD_QUOTE : "") + "{{" + col.ColumnName + "}}" + (hasQuotes ? FIELD_QUOTE : "") + GetTypeMappingForEngineRight(col, SourceSystemType.Oracle);
                     }
                 }
+                // Oracle cannot update ON columns; with nothing else to update, drop WHEN MATCHED.
+                if (fields_update.Length == 0)
+                    sql = sql.Remove(sql.IndexOf("WHEN MATCHED"), sql.IndexOf("WHEN NOT MATCHED") - sql.IndexOf("WHEN MATCHED"));
             }
             foreach (SourceColumn col in _columns)
             {
