@@ -526,7 +526,7 @@ namespace ZALBEFEN.DataSync.Transformation
                             if (dt1 < dt2)
                                 defaultValue = dr[column];
                         }
-                        else if (type == "int16" || type == "int32" || type == "int64" || type == "float" || type == "decimal" || type == "double")
+                        else if (type == "int16" || type == "int32" || type == "int64" || type == "single" || type == "decimal" || type == "double" || type == "byte" || type == "sbyte" || type == "uint16" || type == "uint32" || type == "uint64")
                         {
                             if (Convert.ToDouble(defaultValue) < Convert.ToDouble(dr[column]))
                                 defaultValue = dr[column];
