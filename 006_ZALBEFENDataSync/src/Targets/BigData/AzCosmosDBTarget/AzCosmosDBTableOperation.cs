@@ -281,7 +281,7 @@ namespace ZALBEFEN.DataSync.Targets.BigData.AzCosmosDBTarget
 
                     if (options.UsesCustomDocumentTemplate)
                     {
-                        ser = BaseTargetSystem.ParseJson(options.DocumentTemplate, columnArray, dr, true);
+                        ser = BaseTargetSystem.ParseJson(options.DocumentTemplate, columnArray, dr, true, "\\");
 
                         ser = AlravioFunctions.FunctionProcessor.EvalFunctions(ser, _pipelineConnections, OnOutput, token);
 
