@@ -7,7 +7,7 @@ using System.Threading;
 namespace ZALBEFEN.DataSync.Transformation
 {
     // removes columns
-    public class RemoveColumns : BaseTransformation<DataFilter>, ITransformation, ITransformationExternal
+    public class RemoveColumns : BaseTransformation<RemoveColumns>, ITransformation, ITransformationExternal
     {
         CancellationToken DefaultCancellationToken = CancellationToken.None;
 
