@@ -27,6 +27,14 @@ namespace Tests.Engine
             Assert.DoesNotContain("customers;", sql);
         }
 
+        [Fact]
+        public void SqlServerPagingKeepsTheSourceOrderAndOrdersThePage()
+        {
+            string sql = SQLModifierManager.Get("SELECT id, name FROM customers ORDER BY name", 100, "id", null, 200, SourceSystemType.SQLServer).GetSQL();
+            Assert.Contains("ORDER BY name OFFSET 0 ROWS", sql);
+            Assert.EndsWith("ORDER BY __ROWNUM__", sql.Trim());
+        }
+
         [Theory]
         [InlineData(SourceSystemType.SQLServer, "WHERE updated > '2024-01-02 03:04:05'")]
         [InlineData(SourceSystemType.MySQL, "WHERE updated > '2024-01-02 03:04:05'")]

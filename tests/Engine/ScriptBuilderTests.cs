@@ -48,6 +48,20 @@ namespace Tests.Engine
             Assert.Contains("name", create.ToLower());
         }
 
+        [Theory]
+        [InlineData(SourceSystemType.SQLServer)]
+        [InlineData(SourceSystemType.MySQL)]
+        [InlineData(SourceSystemType.Oracle)]
+        [InlineData(SourceSystemType.Generic)]
+        public void UpsertOfAKeyOnlyTableHasNoEmptyUpdate(SourceSystemType type)
+        {
+            var t = new DataTable();
+            t.Columns.Add("Id", typeof(int));
+            string upsert = new SqlBuilderManager(type, SourceColumn.Build(t), new[] { "Id" }).ScriptBuilder.BuildUpsertCommand("sales", "dbo", "tags");
+            Assert.Contains("{{Id}}", upsert);
+            Assert.DoesNotMatch(@"(SET|UPDATE)\s*(WHERE|WHEN|;|$)", upsert);
+        }
+
         [Fact]
         public void GenericBuilderScriptsUnquotedNames()
         {

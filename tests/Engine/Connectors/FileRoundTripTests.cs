@@ -65,6 +65,25 @@ namespace Tests.Engine.Connectors
         public void Json_WrittenAndReadBack() => AssertOrders(RoundTrip(new JSONTargetFile(), "json", "orders.json"));
 
         [Fact]
+        public void Json_NumbersKeepDoublePrecision()
+        {
+            Directory.CreateDirectory(_folder);
+            File.WriteAllText(Path.Combine(_folder, "precise.json"), "[{\"id\":1,\"amount\":1.23456789}]");
+            var reader = SourceFileManager.Get(LocalPath, new ReaderDriveOptions { DriveFileFormat = "json", DriveFileContainer = _folder, DriveFilePattern = "precise.json" });
+            Assert.Equal(1.23456789, Convert.ToDouble(reader.PreviewData(0).Rows[0]["amount"]));
+        }
+
+        [Fact]
+        public void Csv_FixedWidthWritesEveryField()
+        {
+            var target = new CSVTargetFile { ExtendedOptions = new ZALBEFEN.DataSync.Dynamic.MessageParser.CSVFlatFileParser.CSVOptions { FieldWidths = "4,8,8", ColumnDelimiters = "," }, ContainerName = _folder, FileName = "fixed.csv" };
+            ITargetFileWriter writer = TargetFileManager.Get(LocalPath, target, CancellationToken.None);
+            writer.WriteData(Orders(), "id", false);
+            foreach (var status in writer.FileState.Values) writer.FinalizeWrite(status, CancellationToken.None);
+            Assert.Contains("1   alpha   1.5     ", File.ReadAllLines(Path.Combine(_folder, "fixed.csv")));
+        }
+
+        [Fact]
         public void Xml_WrittenAndReadBack() => AssertOrders(RoundTrip(new XMLTargetFile(), "xml", "orders.xml", "/root/item"));
 
         [Fact]

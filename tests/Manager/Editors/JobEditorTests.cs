@@ -158,11 +158,13 @@ namespace Tests.Manager.Editors
         {
             var f = CsvReader();
             ((TextBox)Field(f, "textBoxJobKey")).Text = "csvjob";
+            ((CheckBox)Field(f, "checkBoxKeepChangeLogFiles")).Checked = true;
             Save(f);
             var original = _store.JobReaders.Single();
 
             var d = new FormSyncReader(_store, original, null, true);
             d.Show();
+            Assert.True(((CheckBox)Field(d, "checkBoxKeepChangeLogFiles")).Checked);
             ((TextBox)Field(d, "textBoxJobKey")).Text = "csvjob2";
             Save(d);
 
