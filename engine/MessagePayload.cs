@@ -115,8 +115,8 @@ namespace ZALBEFEN.DataSync
             table.Columns.Add("Priority", typeof(int));
             table.Columns.Add("ReplyTo", typeof(string));
             table.Columns.Add("SequenceNumber", typeof(long));
-            table.Rows.Add(Timestamp, MessageTagOrId ?? "", ContentAsString ?? "", N(SourceQueue), N(QueueName), N(AppId), N(ContentType), N(CorrelationId),
-                EnqueuedTime.ToString("o"), N(Formatter), N(MessageId), Offset, N(PartitionKey), Persistent, Priority, N(ReplyTo), SequenceNumber);
+            table.Rows.Add(Timestamp, MessageTagOrId ?? "", ContentAsString ?? "", DbNullIfNull(SourceQueue), DbNullIfNull(QueueName), DbNullIfNull(AppId), DbNullIfNull(ContentType), DbNullIfNull(CorrelationId),
+                EnqueuedTime.ToString("o"), DbNullIfNull(Formatter), DbNullIfNull(MessageId), Offset, DbNullIfNull(PartitionKey), Persistent, Priority, DbNullIfNull(ReplyTo), SequenceNumber);
             return table;
         }
 
@@ -149,6 +149,6 @@ namespace ZALBEFEN.DataSync
             }
         }
 
-        private static object N(string value) => (object)value ?? DBNull.Value;
+        private static object DbNullIfNull(string value) => (object)value ?? DBNull.Value;
     }
 }

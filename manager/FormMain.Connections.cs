@@ -25,7 +25,7 @@
 //   newGenericBigDataConnectionToolStripMenuItem    -> newGenericBigDataConnectionToolStripMenuItem_Click
 //   newAzureCosmosDBConnectionToolStripMenuItem     -> newAzureCosmosDBConnectionToolStripMenuItem_Click
 //   newGCBigQueryConnectionToolStripMenuItem        -> newGCBigQueryConnectionToolStripMenuItem_Click
-// (item2_Click and newConnectionItem_Click are attached in code by LoadDynamicMenu and aii.)
+// (item2_Click and newConnectionItem_Click are attached in code by LoadDynamicMenu and AddHttpConnectionMenuItems.)
 using System;
 using System.Linq;
 using System.Windows.Forms;

@@ -13,7 +13,7 @@ namespace TelroVan
 {
     public partial class FormMain : Form
     {
-        async Task aii(Task<object> task)
+        async Task AddHttpConnectionMenuItems(Task<object> task)
         {
             try
             {
@@ -113,11 +113,11 @@ namespace TelroVan
             {
                 // Runs on every path, so the menu is enabled even when the list failed and no
                 // fallback was added.
-                this.BeginInvoke(new Action(aij)).AsyncWaitHandle.WaitOne(); // wait for execution to complete: cross-thread
+                this.BeginInvoke(new Action(EnableHttpMenu)).AsyncWaitHandle.WaitOne(); // wait for execution to complete: cross-thread
             }
         }
 
-        void aij()
+        void EnableHttpMenu()
         {
             this.hTTPSEndpointToolStripMenuItem.Enabled = true;
         }

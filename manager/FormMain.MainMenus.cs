@@ -587,14 +587,14 @@ namespace TelroVan
 
         private async Task LoadDynamicMenu()
         {
-            // Reading aii.Result rethrows the load's failure, so a failed catalog request skips
+            // Reading loadTask.Result rethrows the load's failure, so a failed catalog request skips
             // the menu rebuild; ReloadHTTPMenu swallows that exception.
-            await LoadAllHttpConnectionsAsync().ContinueWith(aii =>
+            await LoadAllHttpConnectionsAsync().ContinueWith(loadTask =>
             {
-                JToken aiii = (JToken)aii.Result;
+                JToken catalog = (JToken)loadTask.Result;
                 // Expects a JSON object whose "value" property is an array of components; any
                 // other shape throws here.
-                listComponents = (JArray)aiii["value"];
+                listComponents = (JArray)catalog["value"];
 
                 // Components with a null or empty addOnName are dropped, and the rest grouped by
                 // it, so each add-on yields exactly one menu item however many components it has.

@@ -208,10 +208,10 @@ namespace ZALBEFEN.DataSync.Targets
 
                 //Build and run merge script
                 string targetTable = DBUtility.NormalizeTableName(this.TargetTableName, this.DefaultDB);
-                // src fills {0}, the MERGE target, so it holds the real table despite its name;
-                // dst is the temp table used as Source.
-                string src = targetTable;
-                string dst = tmpTable;
+                // mergeTarget fills {0}, the MERGE target, so it holds the real table;
+                // mergeSource is the temp table used as Source.
+                string mergeTarget = targetTable;
+                string mergeSource = tmpTable;
                 string onFilter = "";
                 
                 // Brackets are stripped and re-added, so "Id" and "[Id]" both give [Id], and empty
@@ -225,7 +225,7 @@ namespace ZALBEFEN.DataSync.Targets
                         onFilter += (onFilter.Length == 0 ? "" : " AND ") + "Source." + colPart + " = Target." + colPart;
                     }
                 }
-                string normalizedSQL = string.Format(tmpTableScript, src, dst, onFilter);
+                string normalizedSQL = string.Format(tmpTableScript, mergeTarget, mergeSource, onFilter);
 
 
                 // RecordsProcessed takes whatever ExecuteSQL returns for the MERGE, not the row
@@ -458,8 +458,8 @@ namespace ZALBEFEN.DataSync.Targets
                     Debug.WriteLine("! " + (dt.Columns.Count - dtMerge.Columns.Count).ToString() + " columns were not found in target table ");
                 }
 
-                string src = targetTable;
-                string dst = tmpTable;
+                string mergeTarget = targetTable;
+                string mergeSource = tmpTable;
                 string onFilter = "";
                 string updateColumns = DBUtility.BuildUpdateSQLPartFromColumns(dtMerge.Columns, UpsertColumns?.Split(','), "Source");
                 string insertColumns = DBUtility.BuildInsertSQLPartFromColumns(dtMerge.Columns, "");
@@ -482,7 +482,7 @@ namespace ZALBEFEN.DataSync.Targets
                         }
                     }
                 }
-                string normalizedSQL = string.Format(tmpTableScript, src, dst, onFilter, updateColumns, insertColumns, insertValues);
+                string normalizedSQL = string.Format(tmpTableScript, mergeTarget, mergeSource, onFilter, updateColumns, insertColumns, insertValues);
 
 
                 upsertedCount = DBUtility.ExecuteSQL(TargetConnectionString, normalizedSQL);

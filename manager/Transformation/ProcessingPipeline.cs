@@ -206,8 +206,8 @@ namespace TelroVan.Transformation
             List<ZALBEFEN.DataSync.Connections.ConnectionItem> pipelineConnections = new List<ZALBEFEN.DataSync.Connections.ConnectionItem>();
 
             // Determine if we need any custom dependencies
-            string tt = ZALBEFEN.DataSync.Transformation.TransformationManager.SerializeAll(PipelineComponents);
-            if(tt != null)
+            string pipelineJson = ZALBEFEN.DataSync.Transformation.TransformationManager.SerializeAll(PipelineComponents);
+            if(pipelineJson != null)
             {
                 // This local function captures pipelineConnections, so a token change reported
                 // after the list is filled still finds the connection by key. Any failure,
@@ -223,9 +223,9 @@ namespace TelroVan.Transformation
                 }
 
                 // Create Token Change Delegated
-                var muf = new ZALBEFEN.DataSync.Http.OnTokenBearerChangeDelegate(updateConnection);
+                var onTokenChange = new ZALBEFEN.DataSync.Http.OnTokenBearerChangeDelegate(updateConnection);
 
-                string s = JsonConvert.SerializeObject(tt);
+                string s = JsonConvert.SerializeObject(pipelineJson);
 
                 // Connections are decrypted and opened only when a step references "@conn(" or an
                 // external library is present. The comparison is case-insensitive.
@@ -247,7 +247,7 @@ namespace TelroVan.Transformation
                         string cStr = ZALBEFEN.DataSync.Security.Encryption.Decrypt(hash, key1, null);
 
                         // Establish the Connection
-                        ZALBEFEN.DataSync.Connections.ConnectionItem conn = ZALBEFEN.DataSync.Connections.ConnectionManager.Get(cStr, c.Key, muf, null);
+                        ZALBEFEN.DataSync.Connections.ConnectionItem conn = ZALBEFEN.DataSync.Connections.ConnectionManager.Get(cStr, c.Key, onTokenChange, null);
                         // Connections that cannot be established are left out, so the list can be
                         // shorter than the stored set.
                         if(conn != null)

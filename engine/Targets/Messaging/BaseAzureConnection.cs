@@ -54,7 +54,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging
         {
 
             if (attributes == null) attributes = new string[] { "title", "published" };
-            List<object[]> rrr = new List<object[]>();
+            List<object[]> rows = new List<object[]>();
             try
             {
                 string type = "";
@@ -88,15 +88,15 @@ namespace ZALBEFEN.DataSync.Targets.Messaging
                                 if (row[att] == DBNull.Value) cols.Add(null);
                                 else
                                 {
-                                    var oo = row[att];
+                                    var value = row[att];
                                     // Whenever EntityPath is set, every title is prefixed with it.
                                     // For example, "s1" under "orders" becomes "orders/s1".
-                                    if (att == "title" && !string.IsNullOrEmpty(EntityPath)) oo = EntityPath + "/" + oo.ToString();
-                                    cols.Add(oo);
+                                    if (att == "title" && !string.IsNullOrEmpty(EntityPath)) value = EntityPath + "/" + value.ToString();
+                                    cols.Add(value);
                                 }
                             }
                             cols.Add(type);
-                            rrr.Add(cols.ToArray());
+                            rows.Add(cols.ToArray());
                         }
                     }
                 }
@@ -104,7 +104,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging
             catch
             {
             }
-            return rrr;
+            return rows;
         }
 
         public List<string> GetHubs_OLD()

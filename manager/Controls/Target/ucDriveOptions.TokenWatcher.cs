@@ -210,10 +210,10 @@ namespace TelroVan.Controls.Target
                 // Without a schema, the editor gets null instead of destination columns.
                 var destinationColumns = TargetContainer.SchemaTable == null ? null : TargetContainer.SchemaTable.ToArray();
 
-                FormAlravioFunction fef = new FormAlravioFunction(textBoxTargetDriveFileName.Text, SyncStore, destinationColumns, null, ucAlravioFunctions.RuntimeDisplayOptions.Simple);
-                var v = fef.ShowDialog(this);
+                FormAlravioFunction functionForm = new FormAlravioFunction(textBoxTargetDriveFileName.Text, SyncStore, destinationColumns, null, ucAlravioFunctions.RuntimeDisplayOptions.Simple);
+                var v = functionForm.ShowDialog(this);
                 // The file name is replaced only when the editor closes with OK.
-                if (v == DialogResult.OK) textBoxTargetDriveFileName.Text = fef.Function;
+                if (v == DialogResult.OK) textBoxTargetDriveFileName.Text = functionForm.Function;
             }
             catch { }
         }
@@ -223,11 +223,11 @@ namespace TelroVan.Controls.Target
             {
                 var destinationColumns = TargetContainer.SchemaTable == null ? null : TargetContainer.SchemaTable.ToArray();
 
-                FormAlravioFunction fef = new FormAlravioFunction(comboBoxTargetDriveContainer.Text, SyncStore, destinationColumns, null, ucAlravioFunctions.RuntimeDisplayOptions.Simple);
-                var v = fef.ShowDialog(this);
+                FormAlravioFunction functionForm = new FormAlravioFunction(comboBoxTargetDriveContainer.Text, SyncStore, destinationColumns, null, ucAlravioFunctions.RuntimeDisplayOptions.Simple);
+                var v = functionForm.ShowDialog(this);
                 if (v == DialogResult.OK)
                 {
-                    comboBoxTargetDriveContainer.Text = fef.Function;
+                    comboBoxTargetDriveContainer.Text = functionForm.Function;
                 }
             }
             catch { }

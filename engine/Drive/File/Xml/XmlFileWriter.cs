@@ -36,8 +36,8 @@ namespace ZALBEFEN.DataSync.Drive.File.Xml
         /// <param name="fileName">Path and XML file name</param>
         public override void Write(DataTable table, string fileName)
         {
-            var cnt = Serialize(table, _targetFile);
-            System.IO.File.WriteAllText(fileName, cnt);
+            var xml = Serialize(table, _targetFile);
+            System.IO.File.WriteAllText(fileName, xml);
         }
 
         public static string Serialize(DataTable table, ITargetFileOperation operation)
@@ -46,9 +46,9 @@ namespace ZALBEFEN.DataSync.Drive.File.Xml
             // zero-length file.
             if (table.Rows.Count == 0) return "";
             StringWriter writer = new StringWriter();
-            // Note the negation: singleRecord is true when SingleRecordPerFile is false, and only
-            // then is the root element kept.
-            var singleRecord = !((XMLTargetFile)operation).SingleRecordPerFile;
+            // keepRootElement is true when SingleRecordPerFile is false, so only multi-record
+            // files keep the root element.
+            var keepRootElement = !((XMLTargetFile)operation).SingleRecordPerFile;
             string sxmlElem = ((XMLTargetFile)operation).ElementNodeName;
             string sxmlRoot = ((XMLTargetFile)operation).RootNodeName;
             if (string.IsNullOrEmpty(sxmlRoot)) sxmlRoot = "root";
@@ -66,7 +66,7 @@ namespace ZALBEFEN.DataSync.Drive.File.Xml
             dataSet.WriteXml(writer, XmlWriteMode.IgnoreSchema);
 
             StringBuilder stblock = writer.GetStringBuilder();
-            if (!singleRecord)
+            if (!keepRootElement)
             {
                 // Eliminar el inicio y el final en que normalmente aparece...
                 string strOpening = "<" + sxmlRoot + ">";

@@ -108,15 +108,15 @@ namespace ZALBEFEN.DataSync.Sources.BigData.AzCosmosDBSource
             {
                 while (resultSetIterator.HasMoreResults)
                 {
-                    ResponseMessage querynamicResult = resultSetIterator.ReadNextAsync(cts1.Token).Result;
+                    ResponseMessage pageResponse = resultSetIterator.ReadNextAsync(cts1.Token).Result;
 
-                    if (querynamicResult.IsSuccessStatusCode)
+                    if (pageResponse.IsSuccessStatusCode)
                     {
-                        LastContinuationToken = querynamicResult.ContinuationToken;
+                        LastContinuationToken = pageResponse.ContinuationToken;
                         // A null or empty continuation token means the last page has been read.
-                        HasMoreRecords = !string.IsNullOrEmpty(querynamicResult.ContinuationToken);
+                        HasMoreRecords = !string.IsNullOrEmpty(pageResponse.ContinuationToken);
 
-                        using var sr = new StreamReader(querynamicResult.Content);
+                        using var sr = new StreamReader(pageResponse.Content);
 
                         using var reader = new Newtonsoft.Json.JsonTextReader(sr);
                         var batch = Newtonsoft.Json.Linq.JObject.Load(reader);
@@ -150,7 +150,7 @@ namespace ZALBEFEN.DataSync.Sources.BigData.AzCosmosDBSource
                     else
                     {
                         // Rows already read in this call are discarded along with the table.
-                        throw new Exception(querynamicResult.ErrorMessage);
+                        throw new Exception(pageResponse.ErrorMessage);
                     }
                 }
             }

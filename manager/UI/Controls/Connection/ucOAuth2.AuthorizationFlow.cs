@@ -159,8 +159,8 @@ namespace TelroVan.UI.Controls.Connection
                     labelListeningOn.Visible = true;
                     // GetContext blocks until the browser calls back, so it runs off the UI
                     // thread.
-                    th = new Thread(new ThreadStart(StartListen));
-                    th.Start();
+                    _listenerThread = new Thread(new ThreadStart(StartListen));
+                    _listenerThread.Start();
                 }
             }
             catch (Exception e)

@@ -102,7 +102,7 @@ namespace TelroVan.UI.Controls.Connection
 
 
         private HttpListener myListener = null;
-        private Thread th = null;
+        private Thread _listenerThread = null;
         private int _randomPort = 0;
 
         Random _random = new Random();

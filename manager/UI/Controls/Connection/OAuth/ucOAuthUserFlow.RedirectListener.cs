@@ -28,8 +28,8 @@ namespace TelroVan.UI.Controls.Connection.OAuth
                     labelListeningOn.Text = "Listening on: " + prefix;
                     labelListeningOn.Visible = true;
 
-                    th = new Thread(new ThreadStart(StartListen));
-                    th.Start();
+                    _listenerThread = new Thread(new ThreadStart(StartListen));
+                    _listenerThread.Start();
                 }
             }
             catch (Exception ex)

@@ -47,7 +47,7 @@ namespace TelroVan.UI.Controls.Connection.OAuth {
 		#region setup socket listener and thread variables
 
 		private HttpListener myListener = null;
-		private Thread th = null;
+		private Thread _listenerThread = null;
 		/// <summary>
 		/// Holds 0 until a port is assigned.
 		/// </summary>

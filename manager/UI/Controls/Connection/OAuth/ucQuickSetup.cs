@@ -341,7 +341,7 @@ namespace TelroVan.UI.Controls.Connection.OAuth
 
         private dynamic GetEmptySettings()
         {
-            OAuthDisplay opl = new OAuthDisplay();
+            OAuthDisplay display = new OAuthDisplay();
             dynamic defSettings = new
             {
                 key = "",
@@ -396,8 +396,8 @@ namespace TelroVan.UI.Controls.Connection.OAuth
             string json = JsonConvert.SerializeObject(defSettings);
             object settings = JsonConvert.DeserializeObject<object>(json);
 
-            opl.Settings = settings;
-            return opl;
+            display.Settings = settings;
+            return display;
         }
         internal dynamic SelectedOAuthSettings { get { return _selectedOAuthSettings; } set { _selectedOAuthSettings = value; } }
 
