@@ -901,11 +901,11 @@ IF(EXISTS(SELECT 1 FROM SYS.Columns WHERE object_id = OBJECT_ID('{0}')
 
         public static bool IsTransientError(SqlException ex)
         {
-            if (ex.Number == (int)40197 || ex.Number == (int)40501 ||
-                                       ex.Number == (int)10053 || ex.Number == (int)10054 ||
-                                       ex.Number == (int)10060 || ex.Number == (int)40613 ||
-                                       ex.Number == (int)40143 || ex.Number == (int)233 ||
-                                       ex.Number == (int)64 || ex.Number == 20)
+            if (ex.Number == 40197 || ex.Number == 40501 ||
+                                       ex.Number == 10053 || ex.Number == 10054 ||
+                                       ex.Number == 10060 || ex.Number == 40613 ||
+                                       ex.Number == 40143 || ex.Number == 233 ||
+                                       ex.Number == 64 || ex.Number == 20)
                 return true;
             return false;
         }

@@ -376,7 +376,7 @@ namespace ZALBEFEN.DataSync.Drive
                             Container = fullBaseURL,
                             LastModified = file.LastWriteTime,
                             MustDownload = true,
-                            Size = (long)file.Length,
+                            Size = file.Length,
                             TmpReadyForUse = false
                         };
                         rt.Add(f);

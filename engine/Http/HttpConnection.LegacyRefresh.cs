@@ -34,7 +34,7 @@ namespace ZALBEFEN.DataSync.Http {
                 data += "&client_secret=" + Uri.EscapeDataString(settings.ClientSecret);
 
             #region Get Config Parameters for Bearer Token Request (if exists)
-            string u = (string)settings.OAuthTokenURL;
+            string u = settings.OAuthTokenURL;
             string m = "POST";
             string c = "application/x-www-form-urlencoded";
             bool q = false;

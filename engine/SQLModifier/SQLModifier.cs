@@ -166,8 +166,7 @@ namespace ZALBEFEN.DataSync.SQLModifier
 		{ 
 			get  
 			{ 
-				bool boo = IsSELECT && (!string.IsNullOrEmpty(this.UpsertColumns) || !string.IsNullOrEmpty(this.TimestampColumn)); 
-				return boo;
+				return IsSELECT && (!string.IsNullOrEmpty(this.UpsertColumns) || !string.IsNullOrEmpty(this.TimestampColumn)); 
 			} 
 		}
 		public string OriginalSql { get { return _sql; } }

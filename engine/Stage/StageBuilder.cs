@@ -284,8 +284,7 @@ namespace ZALBEFEN.DataSync.Stage
                                                             , string extraFieldsSQL = "")
         {
             var columns = SourceColumn.Build(sourceDataTable);
-            var snb = new SqlBuilderManager(SourceSystemType.SQLServer, columns);
-            IScriptBuilder scriptBuilder = snb.ScriptBuilder;
+            IScriptBuilder scriptBuilder = new SqlBuilderManager(SourceSystemType.SQLServer, columns).ScriptBuilder;
             var SQL = scriptBuilder.BuildCreateTableDDL(tableName
                                                         , colsToExclude
                                                         , extraFieldsSQL

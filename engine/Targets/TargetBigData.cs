@@ -148,7 +148,7 @@ namespace ZALBEFEN.DataSync.Targets
 					// SelectedColumns is a comma-separated list.
 					if (!hasCustomDocumentTemplate && s.SelectedColumns != null && s.SelectedColumns.Length > 0)
                     {
-						dt = TxManager.RemoveColumnsNotIn(dt, ((string)s.SelectedColumns).Split(','));
+						dt = TxManager.RemoveColumnsNotIn(dt, s.SelectedColumns.Split(','));
                     }
 
 					// recsExported is passed as the start offset into dt. The return value is the

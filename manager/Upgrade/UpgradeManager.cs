@@ -270,8 +270,8 @@ namespace TelroVan.Upgrade
                     {
                         int major = version.Major;
                         int minor = version.Minor;
-                        int revision = (int)version.Revision;
-                        int build = (int) version.Build;
+                        int revision = version.Revision;
+                        int build = version.Build;
 
                         if ((major < status.MajorVersion) ||
                             ((major == status.MajorVersion) && (minor < status.MinorVersion)) ||

@@ -441,14 +441,13 @@ namespace Agent
                         // The parameter rows come from the parameter's SQL on its connection, as the editor's preview gets them.
                         var dp = j["DynamicParameter"] is JObject d ? d.ToObject<DynamicParameter>() : null;
                         var dt = dp == null ? null : DBUtility.GetDataTableFromSQL(_agent.ResolveConnection(dp.connection).Item1, dp.data, false);
-                        var src = new HttpEndpointSource(cs, stg, opts, r.UpsertColumns, timeout, r.PropagateDelete, pipelineJson, dt, dp, so, conns);
-                        return src;
+                        return new HttpEndpointSource(cs, stg, opts, r.UpsertColumns, timeout, r.PropagateDelete, pipelineJson, dt, dp, so, conns);
                     }
                 case "BIGDATA":
                     return new BigDataSource(cs, BigDataReadOptions.GetFromJsonData(j), stg, r.TimestampCol, new ScriptExecOptions { JobKey = r.JobKey, Guid = r.Guid }, conns, pipelineJson, timeout > 0 ? timeout : 300);
                 case "MESSAGING":
                     // Consumes what the job's listener has put in its BatchDataQueue.
-                    return new MessagingSource(stg, (MessagingOptions)MessagingOptions.GetFromJsonData(j), new BatchDataQueue(r.JobKey), pipelineJson, conns);
+                    return new MessagingSource(stg, MessagingOptions.GetFromJsonData(j), new BatchDataQueue(r.JobKey), pipelineJson, conns);
                 default:
                     {
                         string delSql = (string)j["DeletedRecordsSQL"];

@@ -468,8 +468,8 @@ namespace ZALBEFEN.DataSync.Sources.Engines
 
                                 Debug.WriteLine("--> paging marker: " + pagingMarker);
                                 Debug.WriteLine("--> hwm: " + _lastTsPointer);
-                                uriPath = DataSync.Targets.BaseTargetSystem.ResolveTargetObjectName(ruri, ExecOptions, null, OnOutput, false, false) as string;
-                                payload = DataSync.Targets.BaseTargetSystem.ResolveTargetObjectName(PayloadToUse, ExecOptions, null, OnOutput, false, false) as string;
+                                uriPath = DataSync.Targets.BaseTargetSystem.ResolveTargetObjectName(ruri, ExecOptions, null, OnOutput, false, false);
+                                payload = DataSync.Targets.BaseTargetSystem.ResolveTargetObjectName(PayloadToUse, ExecOptions, null, OnOutput, false, false);
                             }
                         }
                         if (hasMoreRows)

@@ -291,15 +291,15 @@ namespace ZALBEFEN.DataSync.Targets.File
                     // after the initial read as we might corrup the rest. Also, targets do take varying data 
                     // types.
                     DataTable transSource = dt.Copy();
-                    // Disabled steps are skipped. Each enabled step must cast to
-                    // ITransformationExternal, or the cast fails and is reported as an upsert
-                    // failure. Each step receives the previous step's output.
+                    // Disabled steps are skipped. Each enabled step runs its two-argument
+                    // ITransformationExternal.Apply, which every ITransformation has, so no cast
+                    // is needed. Each step receives the previous step's output.
                     foreach (ITransformation trans in DataPipeline)
                     {
                         if (!trans.Disabled)
                         {
                             OnOutput?.Invoke(StagingArea.JobKey, "Writer-DriveEndpoint", MessageLevel.Debug, "Processing Data Pipeline: " + trans.Name + "...");                            
-                            transSource = ((ITransformationExternal)trans).Apply(transSource, _pipelineConnections);
+                            transSource = trans.Apply(transSource, _pipelineConnections);
                         }
                     }
                     // Batching below uses the transformed table, so the row count may differ from

@@ -26,8 +26,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging
             switch (Service)
             {
                 case "azeventhub":
-                    List<object[]> r = GetGeneric("$Resources/EventHubs");
-                    return r;
+                    return GetGeneric("$Resources/EventHubs");
                 case "azbus":
                     if (mode == 1)
                     {
@@ -37,8 +36,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging
                     }
                     else
                     {
-                        List<object[]> r3 = GetGeneric(EntityPath + "/Subscriptions");
-                        return r3;
+                        return GetGeneric(EntityPath + "/Subscriptions");
                     }
                 default:
                     return new List<object[]>();

@@ -135,7 +135,7 @@ namespace ZALBEFEN.APISpec
             build.OpenApiSpec = null;
             build.OpenApiSpecDisplay = null;
             build.HTTPParameters = parameters.ToArray();
-            build.ResponseSchema = (recordSchema?["properties"] as JObject)?.Properties().Select(p => (HTTPResponseSchema)HTTPResponseSchema.Build(p)).ToArray();
+            build.ResponseSchema = (recordSchema?["properties"] as JObject)?.Properties().Select(p => HTTPResponseSchema.Build(p)).ToArray();
             return build;
         }
     }

@@ -140,8 +140,6 @@ namespace TelroVan.Transformation.External
 
                 if(selectedMethod != null && selectedMethod.GetParameters().Length == 2)
                 {
-                    dynamic obj = (dynamic)itemToTransform;
-
                     // The plug-in receives a copy, so changes it makes never reach the caller's
                     // table.
                     result = (DataTable)InvokeUnwrapped(selectedMethod, itemToTransform, table.Copy(), connection);
@@ -149,8 +147,6 @@ namespace TelroVan.Transformation.External
                 {
                     if (selectedMethod != null && selectedMethod.GetParameters().Length == 1)
                     {
-                        dynamic obj = (dynamic)itemToTransform;
-
                         result = (DataTable)InvokeUnwrapped(selectedMethod, itemToTransform, table.Copy());
                     }
                     else

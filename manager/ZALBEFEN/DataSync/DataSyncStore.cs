@@ -249,9 +249,8 @@ namespace ZALBEFEN.DataSync
                         if (msg.IsSuccessStatusCode)
                         {
                             //lets read the get..
-                            Task<string> T = (msg.Content.ReadAsStringAsync());
                             // Blocks the continuation until the body has been read.
-                            agentStatus = JsonConvert.DeserializeObject<AgentStatus>(T.Result);
+                            agentStatus = JsonConvert.DeserializeObject<AgentStatus>(msg.Content.ReadAsStringAsync().Result);
                             result.Status = agentStatus;
                         }
                     }

@@ -78,8 +78,7 @@ namespace ZALBEFEN.DataSync.Drive.File.Xml
             }
 
             // Trim drops whitespace left at the edges after the root tags are cut.
-            var dio = stblock.ToString().Trim();
-            return dio;
+            return stblock.ToString().Trim();
         }
     }
 

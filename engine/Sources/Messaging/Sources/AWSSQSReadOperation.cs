@@ -115,7 +115,7 @@ namespace ZALBEFEN.DataSync.Sources.Messaging.Sources
 
                                     // Deletion needs the receipt handle, stored in MessageTagOrId,
                                     // not MessageId.
-                                    var k = client.DeleteMessageAsync(this.QueueURLToUse, nextMsg.MessageTagOrId).GetAwaiter().GetResult();
+                                    client.DeleteMessageAsync(this.QueueURLToUse, nextMsg.MessageTagOrId).GetAwaiter().GetResult();
                                 }
                             }
 

@@ -117,7 +117,7 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.RabbitMQ
                         DataRow row = pc.DataRow;
                         // A MessagePayload sends its Content bytes. Any other message is sent as
                         // UTF-8 text.
-                        byte[] data = (pc.Message is MessagePayload ? ((MessagePayload)messagePayload).Content : Encoding.UTF8.GetBytes(((PayloadContainer)payload).Message));
+                        byte[] data = (pc.Message is MessagePayload ? messagePayload.Content : Encoding.UTF8.GetBytes(((PayloadContainer)payload).Message));
 
                         string rowRoutingKey = BaseTargetSystem.ParseRaw(routingKey, row);
                         // A comma-separated key publishes the same body once per key. For example,

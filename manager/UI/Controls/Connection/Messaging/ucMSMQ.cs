@@ -42,7 +42,7 @@ namespace TelroVan.UI.Controls.Connection.Messaging
             {
                 // The path is written as both rootQueueName and queueName. Formatter index 0 gives
                 // "XML", and any other index, including -1, gives "BINARY".
-                return (string)JsonConvert.SerializeObject((object)new
+                return JsonConvert.SerializeObject(new
                 {
                     internalName = _INTERNAL_NAME_,
                     friendlyName = _FRIENDLY_NAME_,
