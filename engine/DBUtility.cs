@@ -62,6 +62,11 @@ namespace ZALBEFEN.DataSync
 
         internal sealed class AllowAllAssemblyVersionsDeserializationBinder : SerializationBinder
         {
+            // Besides this assembly's own types, a package holds only these framework types; any
+            // other type is refused, so a package file cannot have other objects built.
+            private static readonly Type[] PackageFrameworkTypes = { typeof(DataTable), typeof(Dictionary<string, byte[]>),
+                typeof(KeyValuePair<string, byte[]>), EqualityComparer<string>.Default.GetType(), typeof(Version) };
+
             public override Type BindToType(string assemblyName, string typeName)
             {
                 Type typeToDeserialize = null;
@@ -73,8 +78,10 @@ namespace ZALBEFEN.DataSync
 
                 // Get the type using the typeName and assemblyName
                 typeToDeserialize = Type.GetType(String.Format("{0}, {1}",
-                    typeName, assemblyName));
+                    typeName, assemblyName)) ?? PackageFrameworkTypes.FirstOrDefault(t => t.FullName == typeName);
 
+                if (typeToDeserialize == null || (typeToDeserialize.Assembly != Assembly.GetExecutingAssembly() && !PackageFrameworkTypes.Contains(typeToDeserialize)))
+                    throw new SerializationException("A change package may not hold the type " + typeName);
                 return typeToDeserialize;
             }
         }
@@ -851,7 +858,7 @@ IF(EXISTS(SELECT 1 FROM SYS.Columns WHERE object_id = OBJECT_ID('{0}')
                             colDataType = "varbinary(" + col.MaxLength.ToString() + ")";
                         break;
                     case "decimal":
-                        colDataType = "decimal";
+                        colDataType = "decimal(38,10)";
                         break;
                     case "double":
                         colDataType = "float(53)";
