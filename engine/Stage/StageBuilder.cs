@@ -527,7 +527,7 @@ END
                             colType = "varbinary(" + col.MaxLength + ")";
                         break;
                     case "decimal":
-                        colType = "decimal";
+                        colType = "decimal(38,10)";
                         break;
                     case "double":
                         colType = "float(53)";
