@@ -6,7 +6,7 @@ namespace ZALBEFEN.DataSync
 {
     /// <summary>
     /// Reads staged rows in batches starting at record position Index. When DeletedRecordsOnly is
-    /// false, stores flagged as deleted operations are passed over.
+    /// false, stores flagged as deleted operations are passed over; when true, all other stores are.
     /// </summary>
     public class StageReader
     {
@@ -34,7 +34,7 @@ namespace ZALBEFEN.DataSync
             skip = 0;
             foreach (var rb in _stagingArea.Package.Operations)
             {
-                if (rb.IsDeletedOp && !DeletedRecordsOnly) continue;
+                if (rb.IsDeletedOp != DeletedRecordsOnly) continue;
 
                 cnt += rb.RecordsAvailable;
                 currentIndex++;
@@ -58,7 +58,7 @@ namespace ZALBEFEN.DataSync
             {
                 foreach (var rb in _stagingArea.TMPDataStores.Values)
                 {
-                    if (rb.IsDeletedOp && !DeletedRecordsOnly) continue;
+                    if (rb.IsDeletedOp != DeletedRecordsOnly) continue;
 
                     if (currentIndexOfDataStage-- > 0)
                     {
