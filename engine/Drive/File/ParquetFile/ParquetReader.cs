@@ -298,11 +298,10 @@ namespace ZALBEFEN.DataSync.Drive.File.ParquetFile
                                         {
                                             var rowIdx = 0;
                                             DataRow row = null;
-                                            // The key must start with DZ_CAST_ and end with the
-                                            // column name, ignoring case; the first match wins. As
-                                            // a suffix match, "DZ_CAST_GUID::USER_ID" also applies
-                                            // to a column named "ID".
-                                            var metadataKey = metadata != null ? metadata.Keys.FirstOrDefault(p => p.ToUpper().StartsWith("DZ_CAST_") && p.ToUpper().EndsWith(columns[colIdx].Field.Name.ToUpper())) : null;
+                                            // The key must start with DZ_CAST_ and end with "::"
+                                            // and the column name, ignoring case; the first match
+                                            // wins.
+                                            var metadataKey = metadata != null ? metadata.Keys.FirstOrDefault(p => p.ToUpper().StartsWith("DZ_CAST_") && p.ToUpper().EndsWith("::" + columns[colIdx].Field.Name.ToUpper())) : null;
                                             foreach (var b in columns[colIdx].Data)
                                             {
                                                 // Cancellation stops only the current column. Later

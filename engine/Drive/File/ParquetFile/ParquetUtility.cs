@@ -105,7 +105,7 @@ namespace ZALBEFEN.DataSync.Drive.File.ParquetFile
 
         /// <summary>
         /// Expects a lowercased Parquet type name. Unknown names map to string. DZ_CAST_ keys use
-        /// the same suffix match as the reader.
+        /// the same name match as the reader.
         /// </summary>
         public static Type ConvertStringToDataType(string type, string columnName = null, Dictionary<string, string> metadata = null)
         {
@@ -115,7 +115,7 @@ namespace ZALBEFEN.DataSync.Drive.File.ParquetFile
                     var t = typeof(string);
                     if (columnName != null && metadata != null)
                     {
-                        var metadataKey = metadata.Keys.FirstOrDefault(p => p.ToUpper().StartsWith("DZ_CAST_") && p.ToUpper().EndsWith(columnName.ToUpper()));
+                        var metadataKey = metadata.Keys.FirstOrDefault(p => p.ToUpper().StartsWith("DZ_CAST_") && p.ToUpper().EndsWith("::" + columnName.ToUpper()));
                         if (metadataKey != null)
                         {
                             if (metadataKey.ToUpper().StartsWith("DZ_CAST_GUID::"))
@@ -130,7 +130,7 @@ namespace ZALBEFEN.DataSync.Drive.File.ParquetFile
                     var d = typeof(DateTimeOffset);
                     if (columnName != null && metadata != null)
                     {
-                        var metadataKey = metadata.Keys.FirstOrDefault(p => p.ToUpper().StartsWith("DZ_CAST_") && p.ToUpper().EndsWith(columnName.ToUpper()));
+                        var metadataKey = metadata.Keys.FirstOrDefault(p => p.ToUpper().StartsWith("DZ_CAST_") && p.ToUpper().EndsWith("::" + columnName.ToUpper()));
                         if (metadataKey != null)
                         {
                             if (metadataKey.ToUpper().StartsWith("DZ_CAST_DT::") || metadataKey.ToUpper().StartsWith("DZ_CAST_DT_UTC::"))
