@@ -15,7 +15,7 @@ namespace ZALBEFEN.DataSync.Drive.File
 
         /// <summary>
         /// Null or empty text leaves every property at its default. A JSON object is read as
-        /// BaseTargetFile; any other JSON value is handed to Load as it stands.
+        /// BaseTargetFile; a JSON string is read as the BaseTargetFile JSON that it holds.
         /// </summary>
         public TargetFileOptions(string options)
         { 
@@ -31,8 +31,8 @@ namespace ZALBEFEN.DataSync.Drive.File
                 }
                 else
                 {
-                    // Backward compatiable
-                    Load(jsonOptions);
+                    // Backward compatiable: the options object stored as JSON text in a string
+                    Load(JsonConvert.DeserializeObject<BaseTargetFile>((string)jsonOptions));
                 }
             }
         }
