@@ -196,12 +196,12 @@ namespace ZALBEFEN.DataSync.ScriptBuilder
                         string field = OBJECT_MARK_LEFT + fieldClean + OBJECT_MARK_RIGHT;
                         if (forceUpperCase) field = field.ToUpper();
                         bool hasFieldQuotes = false;
-                        // Each key, once its marks are removed, must match a column name exactly,
-                        // including case.
-                        SourceColumn c = _columns.FirstOrDefault(q => q.ColumnName == fieldClean);
+                        // Each key, once its marks are removed, must match a column name, ignoring
+                        // case as IsUpsertColumn does; the placeholder takes the column's own name.
+                        SourceColumn c = _columns.FirstOrDefault(q => string.Equals(q.ColumnName, fieldClean, StringComparison.CurrentCultureIgnoreCase));
                         hasFieldQuotes = ColumnRequiresQuotes(c);
 
-                        joinCond += (joinCond.Length == 0 ? "" : " AND ") + (string.IsNullOrEmpty(alias) ? "" : alias + ".") + field + " = " + (hasFieldQuotes ? FIELD_QUOTE : "") + "{{" + fieldClean + "}}" + (hasFieldQuotes ? FIELD_QUOTE : "");
+                        joinCond += (joinCond.Length == 0 ? "" : " AND ") + (string.IsNullOrEmpty(alias) ? "" : alias + ".") + field + " = " + (hasFieldQuotes ? FIELD_QUOTE : "") + "{{" + c.ColumnName + "}}" + (hasFieldQuotes ? FIELD_QUOTE : "");
                     }
                 }
             }
