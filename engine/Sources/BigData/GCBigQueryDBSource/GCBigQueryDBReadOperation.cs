@@ -24,6 +24,7 @@ namespace ZALBEFEN.DataSync.Sources.BigData.GCBigQueryDBSource
         public CancellationTokenSource Token { get; set; } = null;
         public object LastContinuationToken { get; set; }
         public bool HasMoreRecords { get; set; }
+        private BigQueryJob _lastJob = null;
         bool IBigDataReadOperation.HideDBName { get { return true; } }
         bool IBigDataReadOperation.HideTableName { get { return true; } }
 
@@ -207,15 +208,15 @@ namespace ZALBEFEN.DataSync.Sources.BigData.GCBigQueryDBSource
             BigQueryClient pConn = Connection.GetQueryTableConnection();
             string query = Options.SelectCommand;
             long totalReadCount = 0;
-            // Paging state is reset on every call, so each Read starts at the first page of a
-            // fresh job.
-            this.LastContinuationToken = null;
+            // Without a continuation token, each Read starts at the first page of a fresh job; with
+            // one, it resumes the previous call's job at that page.
+            this.LastContinuationToken = continuationToken;
             this.HasMoreRecords = false;
             const int PAGESIZE = 1000;
 
             // The query cache is off, and job errors are thrown before any page is fetched.
-            BigQueryJob job = pConn.CreateQueryJob(query, null, new QueryOptions { UseQueryCache = false });
-            job = job.PollUntilCompleted().ThrowOnAnyError();
+            BigQueryJob job = continuationToken != null && _lastJob != null ? _lastJob : pConn.CreateQueryJob(query, null, new QueryOptions { UseQueryCache = false });
+            _lastJob = job = job.PollUntilCompleted().ThrowOnAnyError();
 
             // Examples: count 0 becomes 1000; a preview of 5000 becomes 1000; a non-preview read
             // of 5000 stays 5000 and takes five pages.
