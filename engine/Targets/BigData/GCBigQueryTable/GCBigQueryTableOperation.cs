@@ -233,12 +233,12 @@ namespace ZALBEFEN.DataSync.Targets.BigData.GCBigQueryTable
                             field.Type = "BYTES";
                             break;
                         case "float":
-                            field.Type = "FLOAT";
-                            break;
                         case "single":
-                        case "decimal":
                         case "double":
                         case "real":
+                            field.Type = "FLOAT";
+                            break;
+                        case "decimal":
                             // NUMERIC(20,9) holds 20 digits with 9 after the point, so at most 11
                             // before it.
                             field.Type = "NUMERIC";
