@@ -240,7 +240,7 @@ namespace ZALBEFEN.DataSync.Targets.BigData.AzCosmosDBTarget
             }
             finally
             {
-
+                clsCosmosClient.Dispose();
             }
         }
 
