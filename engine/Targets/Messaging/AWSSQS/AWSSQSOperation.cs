@@ -113,6 +113,9 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.AWSSQS
                         }
                         e.MessageGroupId = groupId;
                     }
+                    // The deduplication id is the value of the named field in the entry's row.
+                    if (!string.IsNullOrEmpty(this._options.DeduplicationIdField))
+                        e.MessageDeduplicationId = dr2[this._options.DeduplicationIdField].ToString();
                 }
 
                 // Headers and metadata become string message attributes. Metadata keys carry

@@ -2,7 +2,8 @@ namespace ZALBEFEN.DataSync.Targets.Messaging.AWSSQS
 {
     /// <summary>
     /// Target options for SQS. The constructor fixes the system type. MessageGroupId is applied
-    /// only to FIFO queues and may hold row placeholders.
+    /// only to FIFO queues and may hold row placeholders. DeduplicationIdField names the row field
+    /// whose value is a FIFO message's deduplication id.
     /// </summary>
     public class MessagingOptionsAWSSQS : IMessagingTargetOptions
     {
