@@ -375,6 +375,17 @@ namespace ZALBEFEN.DataSync.Sources.Engines
                 //Custom SQL where delete information is segregated from current data:
                 ret = se.FetchNextInternal(DBA, sqlRead, this.UpsertColumns, null, SystemType, StagingArea,
                     out isBulk, null, out hasMoreRecords, 0, totalFound, hasCustomDeletedSQL, token, true);
+                if (ret.Rows.Count > 0) StagingArea.AddIDs(ret, token);
+
+                execDetailStopwatch.Stop();
+
+                // The delete pointer is the highest delete timestamp fetched.
+                returnResult.Count = ret.Rows.Count;
+                returnResult.TotalCount = ret.Rows.Count;
+                if (ret.Rows.Count > 0 && !string.IsNullOrEmpty(LastTsDelField) && ret.Columns.Contains(LastTsDelField))
+                    returnResult.LastTsDelPointer = DataOperations.AsStringPointer(SourceExecution.GetMaxValue(ret, LastTsDelField, null), this.SystemType == SourceSystemType.SQLServer);
+                returnResult.Success = !token.IsCancellationRequested;
+                returnResult.Duration = execDetailStopwatch.Elapsed;
             }
             else //standard approach - i.e. delete all records
             {
