@@ -183,6 +183,20 @@ namespace Tests.Agent
         #endregion
 
         [Fact]
+        public void SegregatedDeletesGiveTheirCountAndDeletePointer()
+        {
+            Sql(MariaDb, $"CREATE TABLE {_table} (id INT PRIMARY KEY, deleted DATETIME)");
+            Sql(MariaDb, $"INSERT INTO {_table} VALUES (1, '2024-01-01 10:00:00'), (2, '2024-01-05 10:00:00')");
+            var source = new ZALBEFEN.DataSync.Sources.Engines.DBSource(MariaDb, new InMemoryStagingArea("id", false, "job1"), null, $"SELECT id FROM {_table}", true, 30, "id", null,
+                DeletedRecordsIdentification.UseCustom_DELETED_ONLY, $"SELECT id, deleted FROM {_table} WHERE deleted > '?'", "deleted");
+            source.OnOutput += (job, area, level, message) => { };
+            FetchResult result = source.FetchAllIDs(CancellationToken.None);
+            Assert.True(result.Success);
+            Assert.Equal(2, result.Count);
+            Assert.Equal("2024-01-05 10:00:00.000", result.LastTsDelPointer);
+        }
+
+        [Fact]
         public void DbReaderThenOdbcWriter_CarryChangesByTimestamp()
         {
             SourceTable();

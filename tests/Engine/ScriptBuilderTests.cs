@@ -63,6 +63,14 @@ namespace Tests.Engine
         }
 
         [Fact]
+        public void UpsertKeyInAnotherCaseFindsItsColumn()
+        {
+            string upsert = new SqlBuilderManager(SourceSystemType.SQLServer, Columns(), new[] { "id" }).ScriptBuilder.BuildUpsertCommand("sales", "dbo", "orders");
+            Assert.Contains("= {{Id}}", upsert);
+            Assert.DoesNotContain("{{id}}", upsert);
+        }
+
+        [Fact]
         public void GenericBuilderScriptsUnquotedNames()
         {
             // Its marks are empty: names stay unquoted (PostgreSQL and other ODBC targets).

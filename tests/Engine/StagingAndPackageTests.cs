@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using BriteVio.SyncFile;
 using Org.BouncyCastle.Bcpg;
@@ -79,6 +82,43 @@ namespace Tests.Engine
             Assert.Throws<Newtonsoft.Json.JsonReaderException>(() => SyncFileManager.LoadFile(file, null, null));
             Assert.ThrowsAny<Exception>(() => SyncFileManager.LoadFile(file, sec, "wrong"));
             AssertPackage(new InMemoryStagingArea(file, sec, "secret"));
+        }
+
+        [Fact]
+        public void PackageHoldingAnotherTypeIsRefused()
+        {
+            byte[] bytes;
+            using (var ms = new MemoryStream()) { new BinaryFormatter().Serialize(ms, new System.Collections.ArrayList { "x" }); bytes = ms.ToArray(); }
+            string file = Path.Combine(_dir, "other.pkg");
+            File.WriteAllText(file, Newtonsoft.Json.JsonConvert.SerializeObject(new CDCPackageWrapper_V1 { Version = SyncFileManager.PackageVersion, Package = bytes }));
+            Assert.Throws<SerializationException>(() => SyncFileManager.LoadFile(file, null, null));
+        }
+
+        [Fact]
+        public void StageReaderReadsOnlyTheStoresOfItsKind()
+        {
+            var stores = new Dictionary<string, StgOperationStatus>
+            {
+                ["u"] = new StgOperationStatus { Key = "u", Category = "upsert", RecordsAvailable = 2, Path = StageFile(Batch(1, 3)) },
+                ["d"] = new StgOperationStatus { Key = "d", Category = "delete", RecordsAvailable = 1, IsDeletedOp = true, Path = StageFile(Batch(2)) }
+            };
+            string file = SyncFileManager.CreateFile("job1", "e1", false, "Id", SyncStrategy.Standard, stores, null, Path.Combine(_dir, "d.pkg"), null, "dbo.src", null);
+            var loaded = new InMemoryStagingArea(file, null, null);
+
+            var deletes = new StageReader(loaded, 0, true);
+            Assert.True(deletes.MoveNext());
+            Assert.Equal(new[] { 2 }, deletes.Data.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Id"])));
+            var upserts = new StageReader(loaded);
+            Assert.True(upserts.MoveNext());
+            Assert.Equal(new[] { 1, 3 }, upserts.Data.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Id"])));
+        }
+
+        // a stage file as the staging areas write it: the table's XML with its schema, gzipped
+        string StageFile(DataTable t)
+        {
+            string path = Path.Combine(_dir, Guid.NewGuid().ToString("N"));
+            using (var f = File.Create(path)) using (var z = new GZipStream(f, CompressionMode.Compress)) t.WriteXml(z, XmlWriteMode.WriteSchema);
+            return path;
         }
 
         string WritePackage(string encKeyFile)

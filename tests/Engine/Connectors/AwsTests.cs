@@ -82,5 +82,22 @@ namespace Tests.Engine.Connectors
             Assert.Single(messages);
             Assert.Equal("{\"id\":7}", Encoding.UTF8.GetString(messages[0].Content));
         }
+
+        [Fact]
+        public void Sqs_FifoMessagesTakeTheDeduplicationIdField()
+        {
+            string queue = Services.Unique("h3sqs") + ".fifo";
+            using (var admin = new AmazonSQSClient("test", "test", new AmazonSQSConfig { ServiceURL = Services.MotoUrl }))
+            {
+                admin.CreateQueueAsync(new Amazon.SQS.Model.CreateQueueRequest(queue) { Attributes = { ["FifoQueue"] = "true" } }).GetAwaiter().GetResult();
+                string cs = JsonConvert.SerializeObject(new { service = "awssqs", serviceUrl = Services.MotoUrl, accessKey = "test", accessSecret = "test", accountId = Account, queueName = queue });
+                var writer = new AWSSQSOperation((AWSSQSConnection)MessagingConnectionManager.Get(cs), new MessagingOptionsAWSSQS { MessageGroupId = "g", DeduplicationIdField = "id" }, CancellationToken.None);
+                var rows = FileRoundTripTests.Orders();
+                writer.Send(new List<object> { new PayloadContainer { Message = "a", DataRow = rows.Rows[0] }, new PayloadContainer { Message = "b", DataRow = rows.Rows[1] } }, 5);
+
+                var received = admin.ReceiveMessageAsync(new Amazon.SQS.Model.ReceiveMessageRequest(admin.GetQueueUrlAsync(queue).GetAwaiter().GetResult().QueueUrl) { MaxNumberOfMessages = 10, AttributeNames = { "MessageDeduplicationId" } }).GetAwaiter().GetResult();
+                Assert.Equal(new[] { "1", "2" }, received.Messages.Select(m => m.Attributes["MessageDeduplicationId"]).OrderBy(i => i));
+            }
+        }
     }
 }

@@ -102,9 +102,10 @@ namespace Tests.Engine.Connectors
             table.Columns.Add("id", typeof(int));
             table.Columns.Add("at", typeof(DateTime));
             table.Columns.Add("ref", typeof(Guid));
+            table.Columns.Add("ef", typeof(string));
             var at = new DateTime(2024, 5, 6, 7, 8, 9, DateTimeKind.Utc);
             var reference = Guid.NewGuid();
-            table.Rows.Add(1, at, reference);
+            table.Rows.Add(1, at, reference, "x");
             string file = Path.Combine(_folder, "typed.parquet");
             Directory.CreateDirectory(_folder);
             new ParquetWriter(LocalPath, new ParquetTargetFile()).Write(table, file);
@@ -115,6 +116,17 @@ namespace Tests.Engine.Connectors
             Assert.Equal(typeof(Guid), read.Columns["ref"].DataType);
             Assert.Equal(at, read.Rows[0]["at"]);
             Assert.Equal(reference, read.Rows[0]["ref"]);
+            // a column whose name ends another column's name keeps its own type
+            Assert.Equal("x", read.Rows[0]["ef"]);
+        }
+
+        [Fact]
+        public void TargetFileOptionsReadFromAJsonString()
+        {
+            string options = Newtonsoft.Json.JsonConvert.SerializeObject(new CSVTargetFile { FileName = "orders.csv", ContainerName = "out" });
+            var read = new TargetFileOptions(Newtonsoft.Json.JsonConvert.SerializeObject(options));
+            Assert.Equal("orders.csv", read.FileName);
+            Assert.Equal("out", read.ContainerName);
         }
 
         [Fact]
