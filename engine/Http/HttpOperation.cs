@@ -29,7 +29,7 @@ namespace ZALBEFEN.DataSync.Http
 
         private static readonly object lock_httpclient = new object();
         /// <summary>
-        /// Shared by every instance, so one client per key serves all connections in the process.
+        /// Shared by every instance, so a key's clients serve all connections in the process.
         /// </summary>
         private static Dictionary<string, HttpClientWrapper> _httpClient = new Dictionary<string, HttpClientWrapper>();
         public static Dictionary<string, HttpClientWrapper> HttpClientConnections { get { return _httpClient; } }
@@ -184,32 +184,22 @@ namespace ZALBEFEN.DataSync.Http
             // lower-cased. Calls differing only in query string share a client, its cookies and
             // its default headers.
             string key = method.ToLower() + "|" + (uri ?? "").Split('?')[0].ToLower() + "|" + contentType?.ToLower() + "|" + headers?.ToLower();
-            // Double-checked: the outer test skips the lock once the key exists, and the inner
-            // test stops two threads from both adding it.
-            if (!_httpClient.ContainsKey(key))
-            {
-                lock (lock_httpclient)
-                {
-                    if (!_httpClient.ContainsKey(key))
-                    {
-                        // Redirects are followed by hand in the loop below so each hop can be
-                        // capped, given or denied credentials, and kept off the limits; cookies
-                        // persist per cached client.
-                        HttpClientWrapper wr = HttpClientWrapper.Build(key, new HttpClient(new HttpClientHandler() { AllowAutoRedirect = false, CookieContainer = new System.Net.CookieContainer(), AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate }));
-                        _httpClient.Add(key, wr);
-                    }
-                }
-            }
-
             HttpClient threadSafeHttpClient = null;
 
             // simple lock condition logic only to prevent de-sync condition with properties.
 
             lock (lock_httpclient)
             {
-                if (_httpClient[key].CallInProgress)
+                // A client in use holds that call's default headers and credentials, so a call
+                // made meanwhile takes the key's next client (one "|" more), made when there is none.
+                while (_httpClient.ContainsKey(key) && _httpClient[key].CallInProgress) key += "|";
+                if (!_httpClient.ContainsKey(key))
                 {
-                    System.Diagnostics.Debug.WriteLine("!!!!****!!!! SHOULD NOT HAPPEN -- HTTP/S LOCK CONDITION !!!!****!!!!");
+                    // Redirects are followed by hand in the loop below so each hop can be
+                    // capped, given or denied credentials, and kept off the limits; cookies
+                    // persist per cached client.
+                    HttpClientWrapper wr = HttpClientWrapper.Build(key, new HttpClient(new HttpClientHandler() { AllowAutoRedirect = false, CookieContainer = new System.Net.CookieContainer(), AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate }));
+                    _httpClient.Add(key, wr);
                 }
 
                 _httpClient[key].LastCallSentOn = DateTime.UtcNow;

@@ -110,6 +110,20 @@ namespace Tests.Engine.Http
         }
 
         [Fact]
+        public void Concurrent_CallsOnOnePathKeepTheirOwnKey()
+        {
+            using (var server = new LocalHttpServer((req, body) => LocalHttpServer.Reply(req.Headers["X-Key"] == req.QueryString["k"] ? 200 : 403, "{}")))
+            {
+                // Two connections, each with its own key, read the same path at once.
+                System.Threading.Tasks.Parallel.For(0, 200, new System.Threading.Tasks.ParallelOptions { MaxDegreeOfParallelism = 8 }, i =>
+                {
+                    string k = i % 2 == 0 ? "a" : "b";
+                    Reader(JsonConvert.SerializeObject(new { displayName = "HTTP", uri = server.BaseUrl, authType = "apikey", useQuery = false, keyName = "X-Key", keyVal = k, encodePwd64 = false }), "same?k=" + k).Peek();
+                });
+            }
+        }
+
+        [Fact]
         public void Throttle_HoldsBackCallsOverTheLimit()
         {
             using (var server = new LocalHttpServer((req, body) => LocalHttpServer.Reply(200, "{}")))
