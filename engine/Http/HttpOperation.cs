@@ -70,8 +70,7 @@ namespace ZALBEFEN.DataSync.Http
         {
             string headersStr = null;
             if (request.Headers != null) headersStr = JsonConvert.SerializeObject(request.Headers);
-            // Body wins over BodyAsBytes when both are set. Headers are sent as JSON text, which
-            // also becomes part of the client cache key.
+            // Body wins over BodyAsBytes when both are set. Headers are sent as JSON text.
             ExecSend(request.Body == null ? (object)request.BodyAsBytes : (object)request.Body, request.Verb, request.Uri, request.ContentType, headersStr, throwErrorIfStatusNotIn, execTimeout, noRefreshDesired);
         }
 
@@ -180,10 +179,10 @@ namespace ZALBEFEN.DataSync.Http
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
 
-            // A client is cached per verb, path without query, content type and header text, all
-            // lower-cased. Calls differing only in query string share a client, its cookies and
-            // its default headers.
-            string key = method.ToLower() + "|" + (uri ?? "").Split('?')[0].ToLower() + "|" + contentType?.ToLower() + "|" + headers?.ToLower();
+            // A client is cached per verb, scheme, host and port, and content type, all
+            // lower-cased, so calls to other paths or with other header text share a client and
+            // its cookies; the headers are set again on every pass below.
+            string key = method.ToLower() + "|" + (Uri.TryCreate(uri, UriKind.Absolute, out Uri keyUri) ? keyUri.GetLeftPart(UriPartial.Authority).ToLower() : "") + "|" + contentType?.ToLower();
             HttpClient threadSafeHttpClient = null;
 
             // simple lock condition logic only to prevent de-sync condition with properties.

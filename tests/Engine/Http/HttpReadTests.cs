@@ -124,6 +124,21 @@ namespace Tests.Engine.Http
         }
 
         [Fact]
+        public void DistinctPathsAndHeaders_ShareOneCachedClient()
+        {
+            using (var server = new LocalHttpServer((req, body) => LocalHttpServer.Reply(200, "{}")))
+            {
+                string conn = JsonConvert.SerializeObject(new { displayName = "HTTP", uri = server.BaseUrl, authType = "none" });
+                for (int i = 0; i < 5; i++)
+                {
+                    var options = new HttpReadOptions { HTTPURI = "items/" + i, HTTPVerb = "GET", HTTPContentType = "application/json", HTTPHeaders = "[{\"Key\":\"X-Row\",\"Value\":\"" + i + "\"}]" };
+                    new HttpReadOperation(options, new HttpConnection(conn)).Peek();
+                }
+                Assert.Single(HttpOperation.HttpClientConnections.Keys, k => k.Contains(":" + server.Port));
+            }
+        }
+
+        [Fact]
         public void Throttle_HoldsBackCallsOverTheLimit()
         {
             using (var server = new LocalHttpServer((req, body) => LocalHttpServer.Reply(200, "{}")))
