@@ -233,7 +233,7 @@ namespace ZALBEFEN.DataSync.Drive
                     session.DisableVersionCheck = true;
                     session.Open(GetWinSCPSession());
                     TransferOperationResult transferResult = session.GetFiles(remoteFile, localTmpFile, false, null);
-
+                    transferResult.Check();
                 }
             }
             return localTmpFile;

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FluentFTP;
+using FluentFTP.Exceptions;
 
 namespace WinSCP
 {
@@ -63,16 +64,29 @@ namespace WinSCP
 
         public TransferOperationResult PutFiles(string localPath, string remotePath, bool remove, TransferOptions options)
         {
-            FtpStatus status = _client.UploadFile(localPath, remotePath, FtpRemoteExists.Overwrite, true);
-            if (status == FtpStatus.Success && remove) System.IO.File.Delete(localPath);
-            return new TransferOperationResult { IsSuccess = status == FtpStatus.Success };
+            TransferOperationResult result = Transfer(() => _client.UploadFile(localPath, remotePath, FtpRemoteExists.Overwrite, true), $"Upload of {localPath} to {remotePath} failed.");
+            if (result.IsSuccess && remove) System.IO.File.Delete(localPath);
+            return result;
         }
 
         public TransferOperationResult GetFiles(string remotePath, string localPath, bool remove, TransferOptions options)
         {
-            FtpStatus status = _client.DownloadFile(localPath, remotePath, FtpLocalExists.Overwrite);
-            if (status == FtpStatus.Success && remove) _client.DeleteFile(remotePath);
-            return new TransferOperationResult { IsSuccess = status == FtpStatus.Success };
+            TransferOperationResult result = Transfer(() => _client.DownloadFile(localPath, remotePath, FtpLocalExists.Overwrite), $"Download of {remotePath} to {localPath} failed.");
+            if (result.IsSuccess && remove) _client.DeleteFile(remotePath);
+            return result;
+        }
+
+        /// <summary>A failed transfer (a missing file, a refused path) is reported in the result, for Check to throw, not thrown here.</summary>
+        static TransferOperationResult Transfer(Func<FtpStatus> transfer, string failedMessage)
+        {
+            try
+            {
+                return transfer() == FtpStatus.Success ? new TransferOperationResult { IsSuccess = true } : new TransferOperationResult { Failure = new FtpException(failedMessage) };
+            }
+            catch (FtpException ex)
+            {
+                return new TransferOperationResult { Failure = ex };
+            }
         }
 
         public void CreateDirectory(string path) => _client.CreateDirectory(path);

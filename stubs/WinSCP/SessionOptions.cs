@@ -50,5 +50,12 @@ namespace WinSCP
     public sealed class TransferOperationResult
     {
         public bool IsSuccess { get; internal set; }
+        internal Exception Failure { get; set; }
+
+        /// <summary>Throws what made the transfer fail; does nothing when it succeeded.</summary>
+        public void Check()
+        {
+            if (!IsSuccess) throw Failure;
+        }
     }
 }

@@ -34,6 +34,14 @@ namespace Tests.Engine.Connectors
             Assert.Equal("orders.csv", listed.Single().FileName);
         }
 
+        private static IDriveConnection Ftp() => DriveManager.Get(JsonConvert.SerializeObject(new { service = "ftp", uri = Services.FtpUri, userId = Services.FtpUser, password = Services.FtpPassword, passive = true, ignoreSSLErrors = false }), CancellationToken.None);
+
+        [Fact]
+        public void GetFile_MissingRemoteFileThrows()
+        {
+            Assert.ThrowsAny<System.Exception>(() => Ftp().GetFile(Services.Unique("missing") + ".csv"));
+        }
+
         [Fact]
         public void WrongPasswordFails()
         {
