@@ -121,6 +121,7 @@ namespace ZALBEFEN.DataSync.Drive
                 session.DisableVersionCheck = true;
                 session.Open(GetWinSCPSession());
                 var r = session.PutFiles(localFileName, remoteFile, false, new TransferOptions());
+                r.Check();
             }
         }
 

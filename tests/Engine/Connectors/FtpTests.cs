@@ -43,6 +43,13 @@ namespace Tests.Engine.Connectors
         }
 
         [Fact]
+        public void Copy_MissingLocalFileThrows()
+        {
+            string local = Path.Combine(Path.GetTempPath(), Services.Unique("missing") + ".csv");
+            Assert.ThrowsAny<System.Exception>(() => Ftp().Copy(local, "orders.csv", Services.Unique("h3ftp")));
+        }
+
+        [Fact]
         public void WrongPasswordFails()
         {
             string cs = JsonConvert.SerializeObject(new { service = "ftp", uri = Services.FtpUri, userId = Services.FtpUser, password = "wrong", passive = true, ignoreSSLErrors = false });
