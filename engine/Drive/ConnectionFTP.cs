@@ -94,16 +94,19 @@ namespace ZALBEFEN.DataSync.Drive
         public bool ContainerExists(string containerName)
         {
             // Lists the parent folder and looks for a directory entry whose name equals the
-            // argument exactly.
+            // folder's last part exactly; the session's starting folder has no entry, and listing
+            // shows it exists.
+            string folder = GetURIFolder(GetFullURI(containerName), false);
             string fullBaseURL = GetURIFolder(GetFullURI(containerName), true);
             using (Session session = new Session())
             {
                 session.DisableVersionCheck = true;
                 session.Open(GetWinSCPSession());
                 RemoteDirectoryInfo dirContent = session.ListDirectory(fullBaseURL);
+                if (folder == ".") return true;
                 foreach (RemoteFileInfo file in dirContent.Files)
                 {
-                    if (file.IsDirectory && file.Name == containerName)
+                    if (file.IsDirectory && file.Name == folder.Substring(folder.LastIndexOf('/') + 1))
                         return true;
                 }
             }

@@ -50,6 +50,20 @@ namespace Tests.Engine.Connectors
         }
 
         [Fact]
+        public void ContainerExists_NestedSlashedAndDefault()
+        {
+            string folder = Services.Unique("h3ftp");
+            IDriveConnection ftp = Ftp();
+            ftp.CreateContainerIfNotExists(folder);
+            ftp.CreateContainerIfNotExists(folder + "/sub");
+
+            Assert.True(ftp.ContainerExists(folder + "/sub"));
+            Assert.True(ftp.ContainerExists("/" + folder));
+            Assert.True(ftp.ContainerExists());
+            Assert.False(ftp.ContainerExists(folder + "/none"));
+        }
+
+        [Fact]
         public void WrongPasswordFails()
         {
             string cs = JsonConvert.SerializeObject(new { service = "ftp", uri = Services.FtpUri, userId = Services.FtpUser, password = "wrong", passive = true, ignoreSSLErrors = false });
