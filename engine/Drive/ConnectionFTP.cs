@@ -422,7 +422,7 @@ namespace ZALBEFEN.DataSync.Drive
                         string newPattern = (subFolder.Length > 0 ? subFolder + "/" : "") + fldr + "/" + pattern;
                         var newRt = ListFiles(newPattern, includeSubdirectories, lastTsPointer, firstFileOnly);
                         rt.AddRange(newRt);
-                        return rt.ToArray();
+                        if (rt.Count > 0) return rt.ToArray();
                     }
                 }
             }

@@ -64,6 +64,19 @@ namespace Tests.Engine.Connectors
         }
 
         [Fact]
+        public void ListFiles_FirstFileFoundInALaterSubfolder()
+        {
+            string folder = Services.Unique("h3ftp");
+            IDriveConnection ftp = Ftp();
+            string local = Path.GetTempFileName();
+            File.WriteAllText(local, "id\n1\n");
+            ftp.Copy(local, "notes.txt", folder + "/a");
+            ftp.Copy(local, "orders.csv", folder + "/z");
+
+            Assert.Equal("orders.csv", ftp.ListFiles(folder + "/*.csv", true, null, true).Single().FileName);
+        }
+
+        [Fact]
         public void WrongPasswordFails()
         {
             string cs = JsonConvert.SerializeObject(new { service = "ftp", uri = Services.FtpUri, userId = Services.FtpUser, password = "wrong", passive = true, ignoreSSLErrors = false });
