@@ -93,6 +93,22 @@ namespace Tests.Manager
         }
 
         [Fact]
+        public void MarketPlaceTileThatNeedsAnUpgradeShowsTheNoticeAndQuickSetup()
+        {
+            using (var f = new TelroVan.UI.Management.v2.FormNewFromTemplate(null))
+            {
+                var m = (ucMarketPlace)Field(f, "ucMarketPlace1");
+                f.Show();
+                var tile = new ucComponent(JObject.Parse("{\"key\":\"items\",\"display\":\"Items\",\"description\":\"\",\"version\":\"9\",\"licenseLevel\":\"free\",\"iconUri\":\"\"}"));
+                tile.GetType().GetMethod("SetUpgradeRequired", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tile, new object[] { true });
+                Assert.Null(Editors.JobEditorTests.BoxShownBy(() =>
+                    m.GetType().GetMethod("NewComponent_OnAdapterMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m, new object[] { tile })));
+                Assert.True(((Panel)Field(m, "panelUpgradeReq")).Visible);
+                Assert.True(((Panel)Field(m, "panelQuickSetup")).Visible);
+            }
+        }
+
+        [Fact]
         public void FtpSourceShowsTheConnectionsUriAndAnotherConnectionDropsIt()
         {
             var source = new ucDriveSource { SyncStore = new DataSyncStore("http://127.0.0.1:1/") };

@@ -84,13 +84,13 @@ namespace TelroVan.UI.Controls.Components
 
                 labelComponentName.Text = SelectedComponent.AdapterName;
                 textBoxDesc.Text = SelectedComponent.Description;
+                ClearInfoPanel();
                 panelUpgradeReq.Visible = SelectedComponent.RequiresUpgrade;
 
                 string servUri = SelectedComponent.Item.serviceUriContains;
                 string templateKey = SelectedComponent.Item.key;
 
                 panelQuickSetup.Visible = true;
-                ClearInfoPanel();
 
                 if (panelUpgradeReq.Visible)
                 {
