@@ -108,6 +108,31 @@ namespace Tests.Manager
             }
         }
 
+        static ucHTTPParameters ParameterGrid(Form f, int count)
+        {
+            var p = new ucHTTPParameters();
+            for (int i = 0; i < count; i++) p.AddParameter(new HTTPParameter("p" + i));
+            p.Dock = DockStyle.Fill;
+            f.Controls.Add(p);
+            f.Show();
+            Application.DoEvents();
+            return p;
+        }
+
+        [Fact]
+        public void ParameterGridRefreshedAgainKeepsOneEditorPerRow()
+        {
+            using (var f = new Form { Width = 600, Height = 300 })
+            {
+                var p = ParameterGrid(f, 3);
+                var grid = (DataGridView)Field(p, "dataGridViewResult");
+                int editors = grid.Controls.OfType<TextBox>().Count();
+                p.RefreshUI();
+                Application.DoEvents();
+                Assert.Equal(editors, grid.Controls.OfType<TextBox>().Count());
+            }
+        }
+
         [Fact]
         public void FtpSourceShowsTheConnectionsUriAndAnotherConnectionDropsIt()
         {

@@ -85,6 +85,21 @@ namespace TelroVan.UI.Controls.Job.Source
                 owner.Controls.Add(_formats);
             }
 
+            Control[] Editors => new Control[] { _textBox, _checkBox, _checkBox3States, _dateTime, _date, _numeric, _comboBox, _formats };
+
+            /// <summary>
+            /// A row taken out of the grid, as RefreshUI's Rows.Clear does, takes its cell's
+            /// editors and grid handlers with it.
+            /// </summary>
+            protected override void OnDataGridViewChanged()
+            {
+                base.OnDataGridViewChanged();
+                if (DataGridView != null) return;
+                _owner.CellStateChanged -= _owner_CellStateChanged;
+                _owner.Scroll -= _owner_Scroll;
+                foreach (Control c in Editors) c.Dispose();
+            }
+
 
             internal Control CurrentControl
             {
