@@ -134,6 +134,21 @@ namespace Tests.Manager
         }
 
         [Fact]
+        public void ParameterGridScrolledHidesTheEditorsOfRowsThatLeftTheView()
+        {
+            using (var f = new Form { Width = 600, Height = 300 })
+            {
+                var grid = (DataGridView)Field(ParameterGrid(f, 30), "dataGridViewResult");
+                grid[3, 0].Value = "first";
+                Application.DoEvents();
+                grid.CurrentCell = grid[0, 29];
+                Application.DoEvents();
+                Assert.False(grid.Rows[0].Displayed);
+                Assert.DoesNotContain(grid.Controls.OfType<TextBox>(), t => t.Visible && t.Text == "first");
+            }
+        }
+
+        [Fact]
         public void FtpSourceShowsTheConnectionsUriAndAnotherConnectionDropsIt()
         {
             var source = new ucDriveSource { SyncStore = new DataSyncStore("http://127.0.0.1:1/") };

@@ -100,6 +100,15 @@ namespace TelroVan.UI.Controls.Job.Source
                 foreach (Control c in Editors) c.Dispose();
             }
 
+            /// <summary>
+            /// Paint shows only the editors of rows in view, so a row scrolled out of view has its
+            /// editors hidden here; they would otherwise stay drawn where the row was.
+            /// </summary>
+            internal void HideEditors()
+            {
+                foreach (Control c in Editors) c.Hide();
+            }
+
 
             internal Control CurrentControl
             {
@@ -1270,6 +1279,7 @@ namespace TelroVan.UI.Controls.Job.Source
 
                 // Rows with a negative index have no value cell to look up.
                 if (e.Row.Index < 0) return;
+                if (!e.Row.Displayed) ((HTTPParameterValueCell)dataGridViewResult[3, e.Row.Index]).HideEditors();
                 if ((e.StateChanged != DataGridViewElementStates.Visible))
                 {
                     Debug.WriteLine(" -> hiding cell...");
