@@ -14,8 +14,7 @@ namespace Tests.Engine.Connectors
         public void FileUploadedAndListed()
         {
             string folder = Services.Unique("h3ftp");
-            string cs = JsonConvert.SerializeObject(new { service = "ftp", uri = Services.FtpUri, userId = Services.FtpUser, password = Services.FtpPassword, passive = true, ignoreSSLErrors = false });
-            IDriveConnection ftp = DriveManager.Get(cs, CancellationToken.None);
+            IDriveConnection ftp = Ftp();
             Assert.IsType<ConnectionFTP>(ftp);
 
             ftp.CreateContainerIfNotExists(folder);
